@@ -1,0 +1,8 @@
+namespace SellaTro.CBSControl.CBS6Control
+{
+    public enum UniLoginType
+    {
+        PW,
+        Msg
+    }
+}

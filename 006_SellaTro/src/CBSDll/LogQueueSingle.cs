@@ -1,0 +1,6 @@
+namespace SellaTro.CBSDll
+{
+    public delegate void InvokeWrok(object[] workResult);
+
+    public delegate void LastOneSingle();
+}

@@ -1,0 +1,17 @@
+namespace SellaTro.CBSDll
+{
+    /// <summary>
+    /// Base type for page handlers. Both members do nothing unless a subclass overrides them.
+    /// </summary>
+    public class Operation
+    {
+        public virtual void CreatContent(object[] parames)
+        {
+        }
+
+        public virtual void DisPoseConet()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SellaTro.GARNOVODll
+{
+    /// <summary>
+    /// 消息队列
+    /// </summary>
+    public class MessageQueue
+    {
+    }
+}
