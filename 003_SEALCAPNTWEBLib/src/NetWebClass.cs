@@ -99,6 +99,93 @@ namespace SEALCAPNTWEBLib
     [ClassInterface(ClassInterfaceType.None), Guid("8A3ACF7C-EAE9-41AD-AA5B-108B19B73A68"), ComSourceInterfaces("SEALCAPNTWEBLib._DSealCapNtWebEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), ComImport]
     public class SealCapNtWebClass : _DSealCapNtWeb, SealCapNtWeb, _DSealCapNtWebEvents_Event
     {
+        // Properties 1-43: the control's settings and the fields it reads off an ID card.
+        [DispId(1)]
+        public virtual extern bool bIsRecord { [MethodImpl(MethodImplOptions.InternalCall), DispId(1)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(1)] set; }
+        [DispId(2)]
+        public virtual extern string cPicName { [MethodImpl(MethodImplOptions.InternalCall), DispId(2)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(2)] set; }
+        [DispId(3)]
+        public virtual extern string cFileList { [MethodImpl(MethodImplOptions.InternalCall), DispId(3)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(3)] set; }
+        [DispId(4)]
+        public virtual extern string mergegap { [MethodImpl(MethodImplOptions.InternalCall), DispId(4)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(4)] set; }
+        [DispId(5)]
+        public virtual extern string PhotoFormat { [MethodImpl(MethodImplOptions.InternalCall), DispId(5)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(5)] set; }
+        [DispId(6)]
+        public virtual extern bool bUploadDel { [MethodImpl(MethodImplOptions.InternalCall), DispId(6)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(6)] set; }
+        [DispId(7)]
+        public virtual extern string CustomSavePath { [MethodImpl(MethodImplOptions.InternalCall), DispId(7)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(7)] set; }
+        [DispId(8)]
+        public virtual extern bool WriteLog { [MethodImpl(MethodImplOptions.InternalCall), DispId(8)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(8)] set; }
+        [DispId(9)]
+        public virtual extern int asfBitRate { [MethodImpl(MethodImplOptions.InternalCall), DispId(9)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(9)] set; }
+        [DispId(10)]
+        public virtual extern string strProxyServer { [MethodImpl(MethodImplOptions.InternalCall), DispId(10)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(10)] set; }
+        [DispId(11)]
+        public virtual extern string HttpResponse { [MethodImpl(MethodImplOptions.InternalCall), DispId(11)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(11)] set; }
+        [DispId(12)]
+        public virtual extern string ProxyUser { [MethodImpl(MethodImplOptions.InternalCall), DispId(12)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(12)] set; }
+        [DispId(13)]
+        public virtual extern string ProxyPassword { [MethodImpl(MethodImplOptions.InternalCall), DispId(13)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(13)] set; }
+        [DispId(14)]
+        public virtual extern string Img2Base64 { [MethodImpl(MethodImplOptions.InternalCall), DispId(14)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(14)] set; }
+        [DispId(15)]
+        public virtual extern bool markdown { [MethodImpl(MethodImplOptions.InternalCall), DispId(15)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(15)] set; }
+        [DispId(16)]
+        public virtual extern string CustomImgName { [MethodImpl(MethodImplOptions.InternalCall), DispId(16)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(16)] set; }
+        [DispId(17)]
+        public virtual extern bool bDeleteIDBmp { [MethodImpl(MethodImplOptions.InternalCall), DispId(17)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(17)] set; }
+        [DispId(18)]
+        public virtual extern string sIDInfoChar { [MethodImpl(MethodImplOptions.InternalCall), DispId(18)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(18)] set; }
+        [DispId(19)]
+        public virtual extern string idName { [MethodImpl(MethodImplOptions.InternalCall), DispId(19)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(19)] set; }
+        [DispId(20)]
+        public virtual extern string idSex { [MethodImpl(MethodImplOptions.InternalCall), DispId(20)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(20)] set; }
+        [DispId(21)]
+        public virtual extern string idNation { [MethodImpl(MethodImplOptions.InternalCall), DispId(21)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(21)] set; }
+        [DispId(22)]
+        public virtual extern string idBirth { [MethodImpl(MethodImplOptions.InternalCall), DispId(22)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(22)] set; }
+        [DispId(23)]
+        public virtual extern string idAddress { [MethodImpl(MethodImplOptions.InternalCall), DispId(23)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(23)] set; }
+        [DispId(24)]
+        public virtual extern string idNum { [MethodImpl(MethodImplOptions.InternalCall), DispId(24)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(24)] set; }
+        [DispId(25)]
+        public virtual extern string idIssue { [MethodImpl(MethodImplOptions.InternalCall), DispId(25)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(25)] set; }
+        [DispId(26)]
+        public virtual extern string idValidity { [MethodImpl(MethodImplOptions.InternalCall), DispId(26)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(26)] set; }
+        [DispId(27)]
+        public virtual extern string idBirthYear { [MethodImpl(MethodImplOptions.InternalCall), DispId(27)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(27)] set; }
+        [DispId(28)]
+        public virtual extern string idBirthMonth { [MethodImpl(MethodImplOptions.InternalCall), DispId(28)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(28)] set; }
+        [DispId(29)]
+        public virtual extern string idBirthDay { [MethodImpl(MethodImplOptions.InternalCall), DispId(29)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(29)] set; }
+        [DispId(30)]
+        public virtual extern string strIDHeadData { [MethodImpl(MethodImplOptions.InternalCall), DispId(30)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(30)] set; }
+        [DispId(31)]
+        public virtual extern string IDCardImgName { [MethodImpl(MethodImplOptions.InternalCall), DispId(31)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(31)] set; }
+        [DispId(32)]
+        public virtual extern string IDHeadImgName { [MethodImpl(MethodImplOptions.InternalCall), DispId(32)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(32)] set; }
+        [DispId(33)]
+        public virtual extern string strCardImgSavePath { [MethodImpl(MethodImplOptions.InternalCall), DispId(33)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(33)] set; }
+        [DispId(34)]
+        public virtual extern string ImgName { [MethodImpl(MethodImplOptions.InternalCall), DispId(34)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(34)] set; }
+        [DispId(35)]
+        public virtual extern bool bShowMsgBox { [MethodImpl(MethodImplOptions.InternalCall), DispId(35)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(35)] set; }
+        [DispId(36)]
+        public virtual extern short pDPI { [MethodImpl(MethodImplOptions.InternalCall), DispId(36)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(36)] set; }
+        [DispId(37)]
+        public virtual extern short nRotateAngle { [MethodImpl(MethodImplOptions.InternalCall), DispId(37)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(37)] set; }
+        [DispId(38)]
+        public virtual extern short nColorSpace { [MethodImpl(MethodImplOptions.InternalCall), DispId(38)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(38)] set; }
+        [DispId(39)]
+        public virtual extern short WndLeft { [MethodImpl(MethodImplOptions.InternalCall), DispId(39)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(39)] set; }
+        [DispId(40)]
+        public virtual extern short WndTop { [MethodImpl(MethodImplOptions.InternalCall), DispId(40)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(40)] set; }
+        [DispId(41)]
+        public virtual extern short WndRight { [MethodImpl(MethodImplOptions.InternalCall), DispId(41)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(41)] set; }
+        [DispId(42)]
+        public virtual extern short WndBottom { [MethodImpl(MethodImplOptions.InternalCall), DispId(42)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(42)] set; }
+        [DispId(43)]
+        public virtual extern bool bGB2312Encode { [MethodImpl(MethodImplOptions.InternalCall), DispId(43)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(43)] set; }
         /// <summary>
         /// Each DispId has to match the id the control publishes for that member. Calls are routed
         /// by these ids, not by the member names, so renaming a member is safe but changing an id
@@ -222,6 +309,92 @@ namespace SEALCAPNTWEBLib
     [ComImport, TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FHidden), Guid("56E29921-F363-4FC6-ADF5-0C307B58A65D"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _DSealCapNtWeb
     {
+        [DispId(1)]
+        bool bIsRecord { [MethodImpl(MethodImplOptions.InternalCall), DispId(1)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(1)] set; }
+        [DispId(2)]
+        string cPicName { [MethodImpl(MethodImplOptions.InternalCall), DispId(2)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(2)] set; }
+        [DispId(3)]
+        string cFileList { [MethodImpl(MethodImplOptions.InternalCall), DispId(3)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(3)] set; }
+        [DispId(4)]
+        string mergegap { [MethodImpl(MethodImplOptions.InternalCall), DispId(4)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(4)] set; }
+        [DispId(5)]
+        string PhotoFormat { [MethodImpl(MethodImplOptions.InternalCall), DispId(5)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(5)] set; }
+        [DispId(6)]
+        bool bUploadDel { [MethodImpl(MethodImplOptions.InternalCall), DispId(6)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(6)] set; }
+        [DispId(7)]
+        string CustomSavePath { [MethodImpl(MethodImplOptions.InternalCall), DispId(7)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(7)] set; }
+        [DispId(8)]
+        bool WriteLog { [MethodImpl(MethodImplOptions.InternalCall), DispId(8)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(8)] set; }
+        [DispId(9)]
+        int asfBitRate { [MethodImpl(MethodImplOptions.InternalCall), DispId(9)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(9)] set; }
+        [DispId(10)]
+        string strProxyServer { [MethodImpl(MethodImplOptions.InternalCall), DispId(10)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(10)] set; }
+        [DispId(11)]
+        string HttpResponse { [MethodImpl(MethodImplOptions.InternalCall), DispId(11)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(11)] set; }
+        [DispId(12)]
+        string ProxyUser { [MethodImpl(MethodImplOptions.InternalCall), DispId(12)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(12)] set; }
+        [DispId(13)]
+        string ProxyPassword { [MethodImpl(MethodImplOptions.InternalCall), DispId(13)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(13)] set; }
+        [DispId(14)]
+        string Img2Base64 { [MethodImpl(MethodImplOptions.InternalCall), DispId(14)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(14)] set; }
+        [DispId(15)]
+        bool markdown { [MethodImpl(MethodImplOptions.InternalCall), DispId(15)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(15)] set; }
+        [DispId(16)]
+        string CustomImgName { [MethodImpl(MethodImplOptions.InternalCall), DispId(16)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(16)] set; }
+        [DispId(17)]
+        bool bDeleteIDBmp { [MethodImpl(MethodImplOptions.InternalCall), DispId(17)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(17)] set; }
+        [DispId(18)]
+        string sIDInfoChar { [MethodImpl(MethodImplOptions.InternalCall), DispId(18)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(18)] set; }
+        [DispId(19)]
+        string idName { [MethodImpl(MethodImplOptions.InternalCall), DispId(19)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(19)] set; }
+        [DispId(20)]
+        string idSex { [MethodImpl(MethodImplOptions.InternalCall), DispId(20)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(20)] set; }
+        [DispId(21)]
+        string idNation { [MethodImpl(MethodImplOptions.InternalCall), DispId(21)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(21)] set; }
+        [DispId(22)]
+        string idBirth { [MethodImpl(MethodImplOptions.InternalCall), DispId(22)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(22)] set; }
+        [DispId(23)]
+        string idAddress { [MethodImpl(MethodImplOptions.InternalCall), DispId(23)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(23)] set; }
+        [DispId(24)]
+        string idNum { [MethodImpl(MethodImplOptions.InternalCall), DispId(24)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(24)] set; }
+        [DispId(25)]
+        string idIssue { [MethodImpl(MethodImplOptions.InternalCall), DispId(25)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(25)] set; }
+        [DispId(26)]
+        string idValidity { [MethodImpl(MethodImplOptions.InternalCall), DispId(26)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(26)] set; }
+        [DispId(27)]
+        string idBirthYear { [MethodImpl(MethodImplOptions.InternalCall), DispId(27)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(27)] set; }
+        [DispId(28)]
+        string idBirthMonth { [MethodImpl(MethodImplOptions.InternalCall), DispId(28)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(28)] set; }
+        [DispId(29)]
+        string idBirthDay { [MethodImpl(MethodImplOptions.InternalCall), DispId(29)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(29)] set; }
+        [DispId(30)]
+        string strIDHeadData { [MethodImpl(MethodImplOptions.InternalCall), DispId(30)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(30)] set; }
+        [DispId(31)]
+        string IDCardImgName { [MethodImpl(MethodImplOptions.InternalCall), DispId(31)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(31)] set; }
+        [DispId(32)]
+        string IDHeadImgName { [MethodImpl(MethodImplOptions.InternalCall), DispId(32)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(32)] set; }
+        [DispId(33)]
+        string strCardImgSavePath { [MethodImpl(MethodImplOptions.InternalCall), DispId(33)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(33)] set; }
+        [DispId(34)]
+        string ImgName { [MethodImpl(MethodImplOptions.InternalCall), DispId(34)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(34)] set; }
+        [DispId(35)]
+        bool bShowMsgBox { [MethodImpl(MethodImplOptions.InternalCall), DispId(35)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(35)] set; }
+        [DispId(36)]
+        short pDPI { [MethodImpl(MethodImplOptions.InternalCall), DispId(36)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(36)] set; }
+        [DispId(37)]
+        short nRotateAngle { [MethodImpl(MethodImplOptions.InternalCall), DispId(37)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(37)] set; }
+        [DispId(38)]
+        short nColorSpace { [MethodImpl(MethodImplOptions.InternalCall), DispId(38)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(38)] set; }
+        [DispId(39)]
+        short WndLeft { [MethodImpl(MethodImplOptions.InternalCall), DispId(39)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(39)] set; }
+        [DispId(40)]
+        short WndTop { [MethodImpl(MethodImplOptions.InternalCall), DispId(40)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(40)] set; }
+        [DispId(41)]
+        short WndRight { [MethodImpl(MethodImplOptions.InternalCall), DispId(41)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(41)] set; }
+        [DispId(42)]
+        short WndBottom { [MethodImpl(MethodImplOptions.InternalCall), DispId(42)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(42)] set; }
+        [DispId(43)]
+        bool bGB2312Encode { [MethodImpl(MethodImplOptions.InternalCall), DispId(43)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(43)] set; }
         /// <summary>
         /// Same id as setRotate on the coclass. The angle is passed as a 32-bit int.
         /// </summary>
@@ -317,5 +490,30 @@ namespace SEALCAPNTWEBLib
         short RefreshLocalImg();
         [DispId(0x52), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         void TifTool();
+    }
+
+    /// <summary>
+    /// The control's event dispinterface. The capture control raises no event the program handles,
+    /// so it declares no members; the sink helper and the wrapper's multicaster implement it.
+    /// </summary>
+    [ComImport, Guid("8A22F2B7-8923-448C-8979-9ADDAF163688"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
+    public interface _DSealCapNtWebEvents
+    {
+    }
+
+    /// <summary>
+    /// The .NET event side of _DSealCapNtWebEvents; its provider connects handlers to the control.
+    /// </summary>
+    [ComEventInterface(typeof(_DSealCapNtWebEvents), typeof(_DSealCapNtWebEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
+    public interface _DSealCapNtWebEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// The coclass interface: creating it creates SealCapNtWebClass.
+    /// </summary>
+    [ComImport, Guid("56E29921-F363-4FC6-ADF5-0C307B58A65D"), CoClass(typeof(SealCapNtWebClass))]
+    public interface SealCapNtWeb : _DSealCapNtWeb, _DSealCapNtWebEvents_Event
+    {
     }
 }
