@@ -9,6 +9,8 @@ namespace SellaTro.CBSDll
     /// Strings go in and come back as ANSI text. An out IntPtr is a buffer the library
     /// allocates; the caller reads it with Marshal.PtrToStringAnsi and hands it back through
     /// FreeBuffer.
+    /// The library is not part of this source and is not built here: it is loaded from the
+    /// program folder at run time.
     /// </summary>
     public class FMBaseDll
     {
@@ -16,7 +18,7 @@ namespace SellaTro.CBSDll
         /// The library's file name. LoginCBS6 looks for this exact name in the load error's
         /// message to pick the DLL-specific login error text.
         /// </summary>
-        public const string DllName = "FMBaseDll.dll";
+        private const string DllName = "FMBaseDll.dll";
 
         [DllImport(DllName, CharSet = CharSet.Ansi)]
         public static extern int InitDll(string szAppName, bool bCheckSign, IntPtr hAppHandle);
