@@ -18,13 +18,9 @@ using System.Windows.Interop;
 using Point = System.Windows.Point;
 using SellaTro.CBSControl.CBS6Control;
 using SellaTro.Resources;
-using System.ServiceProcess;
 using System.Xml.Linq;
 using CefSharp;
 using CefSharp.WinForms;
-using CefSharp.Event;
-using CefSharp.Model;
-using CefSharp.Internals;
 using Microsoft.VisualBasic;
 
 

@@ -23,7 +23,6 @@ using System.Runtime.Serialization.Json;
 using System.Text.RegularExpressions;
 using Sci.Lib.Authen;
 using System.Security.Cryptography.X509Certificates;
-using NPOI.OpenXmlFormats.Dml;
 using System.Web.UI.WebControls;
 using System.Collections.Specialized;
 using SqlDb;

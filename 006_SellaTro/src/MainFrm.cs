@@ -15,7 +15,6 @@ using System.Diagnostics;
 using SellaTro.Entity;
 using System.Net.NetworkInformation;
 using SellaTro.Resources;
-using System.Runtime.Remoting.Messaging;
 using SellaTro.DataAccess;
 using System.Windows.Controls.Primitives;
 

@@ -4,7 +4,6 @@ using System.IO;
 using SellaTro.Chrome.ChromeEvent;
 using SellaTro.Chrome;
 using SellaTro.CBSDll;
-using System.Runtime.Remoting.Lifetime;
 using SellaTro.CBSControl;
 using CefSharp.WinForms;
 using CefSharp;

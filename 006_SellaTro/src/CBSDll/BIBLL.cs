@@ -1,6 +1,5 @@
 using CefSharp.WinForms;
 using SellaTro.CBSControl;
-using NPOI.Util.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;

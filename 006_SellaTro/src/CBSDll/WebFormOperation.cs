@@ -11,11 +11,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
 using System.Windows.Media.Media3D;
 using ZALDAZO.Utility;
-using static BaseFrame;
 
 namespace SellaTro.CBSDll
 {
