@@ -30,11 +30,11 @@ namespace TalteLix
 
         public void CheckProtocolContainerMain()
         {
-            lb_next.Content = SetupGarnovo.GetValue("Interface/WelcomeCheck", "Btn_Next");
-            lb_pre.Content = SetupGarnovo.GetValue("Interface/WelcomeCheck", "Btn_Pre");
-            lb_readAgree.Content = SetupGarnovo.GetValue("Interface/WelcomeCheck", "Text_Agreed");
-            lb_installProtocol.Content = SetupGarnovo.GetValue("Interface/WelcomeCheck", "Text_Protocol");
-            bd_next.Background = (SetupGarnovo.IsCBSTT) ? TryFindResource("btnBackGroundTT") as LinearGradientBrush : TryFindResource("btnBackGround") as LinearGradientBrush;
+            lb_next.Content = SetupCbs.GetValue("Interface/WelcomeCheck", "Btn_Next");
+            lb_pre.Content = SetupCbs.GetValue("Interface/WelcomeCheck", "Btn_Pre");
+            lb_readAgree.Content = SetupCbs.GetValue("Interface/WelcomeCheck", "Text_Agreed");
+            lb_installProtocol.Content = SetupCbs.GetValue("Interface/WelcomeCheck", "Text_Protocol");
+            bd_next.Background = (SetupCbs.IsCBSTT) ? TryFindResource("btnBackGroundTT") as LinearGradientBrush : TryFindResource("btnBackGround") as LinearGradientBrush;
             // Reapplies the Next opacity from the current tick state, so the page matches isChosen
             // when it is set up again.
             IsChosenChanged();
@@ -63,7 +63,7 @@ namespace TalteLix
             }
             else
             {
-                image_chosenBox.Source = (SetupGarnovo.IsCBSTT) ? new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/CBSTT/ic_checkbox_focused.png", UriKind.Absolute)) : new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/ic_checkbox_focused.png", UriKind.Absolute));
+                image_chosenBox.Source = (SetupCbs.IsCBSTT) ? new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/CBSTT/ic_checkbox_focused.png", UriKind.Absolute)) : new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/ic_checkbox_focused.png", UriKind.Absolute));
             }
             
             // The flip must follow the image swap, because the branch above decides on the old
@@ -99,7 +99,7 @@ namespace TalteLix
             // gives no hover feedback.
             if(isChosen)
             {
-                bd_next.Background = (SetupGarnovo.IsCBSTT) ? TryFindResource("btnBackGroundTTFocuse") as LinearGradientBrush : TryFindResource("btnBackGroundFocuse") as LinearGradientBrush;
+                bd_next.Background = (SetupCbs.IsCBSTT) ? TryFindResource("btnBackGroundTTFocuse") as LinearGradientBrush : TryFindResource("btnBackGroundFocuse") as LinearGradientBrush;
             }
         }
 
@@ -107,7 +107,7 @@ namespace TalteLix
         {
             if (isChosen)
             {
-                bd_next.Background = (SetupGarnovo.IsCBSTT) ? TryFindResource("btnBackGroundTT") as LinearGradientBrush : TryFindResource("btnBackGround") as LinearGradientBrush;
+                bd_next.Background = (SetupCbs.IsCBSTT) ? TryFindResource("btnBackGroundTT") as LinearGradientBrush : TryFindResource("btnBackGround") as LinearGradientBrush;
             }
         }
 
@@ -131,7 +131,7 @@ namespace TalteLix
             // image.
             if(!isChosen)
             {
-                image_chosenBox.Source = (SetupGarnovo.IsCBSTT) ? new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/CBSTT/ic_checkbox_hover.png", UriKind.Absolute)) : new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/ic_checkbox_hover.png", UriKind.Absolute));
+                image_chosenBox.Source = (SetupCbs.IsCBSTT) ? new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/CBSTT/ic_checkbox_hover.png", UriKind.Absolute)) : new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/ic_checkbox_hover.png", UriKind.Absolute));
             }
         }
 

@@ -39,11 +39,11 @@ namespace TalteLix
                     progPath += "\\";
                 }
                         {
-                            lb_installPath.Content = SetupGarnovo.GetValue("Interface/ChosenInstallPath", "Text_InstallPath");                       
-                            lb_pre.Content = SetupGarnovo.GetValue("Interface/ChosenInstallPath", "Btn_Pre");                            
-                            lb_next.Content = SetupGarnovo.GetValue("Interface/ChosenInstallPath", "Btn_Next");                         
-                            BrdNext.Background = (SetupGarnovo.IsCBSTT) ? TryFindResource("btnBackGroundTT") as LinearGradientBrush : TryFindResource("btnBackGround") as LinearGradientBrush; 
-                            isInstalled = SetupGarnovo.Installed;
+                            lb_installPath.Content = SetupCbs.GetValue("Interface/ChosenInstallPath", "Text_InstallPath");                       
+                            lb_pre.Content = SetupCbs.GetValue("Interface/ChosenInstallPath", "Btn_Pre");                            
+                            lb_next.Content = SetupCbs.GetValue("Interface/ChosenInstallPath", "Btn_Next");                         
+                            BrdNext.Background = (SetupCbs.IsCBSTT) ? TryFindResource("btnBackGroundTT") as LinearGradientBrush : TryFindResource("btnBackGround") as LinearGradientBrush; 
+                            isInstalled = SetupCbs.Installed;
                             // While installed, the browse box keeps the XAML opacity of 0.5. Only
                             // a fresh install raises it to 1 below.
                             setBrowserIsEnabel(!isInstalled); 
@@ -52,7 +52,7 @@ namespace TalteLix
                                 Imgbrowser.Source = new BitmapImage(new Uri("pack://application:,,,/Setup;component/image/btn_install_files_dis.png", UriKind.Absolute));
                                 // On an existing install the folder comes from the stored registry
                                 // value and cannot be changed here.
-                                insallPath = SetupGarnovo.GetRegistryValue(SetupGarnovo.OpenRegSubKey(SetupGarnovo.GetValue("Setup/OldReg",string.Empty)), "InstallPath");
+                                insallPath = SetupCbs.GetRegistryValue(SetupCbs.OpenRegSubKey(SetupCbs.GetValue("Setup/OldReg",string.Empty)), "InstallPath");
                             }
                             else
                             {
@@ -63,7 +63,7 @@ namespace TalteLix
                                 // The default template's "_$ProgramFiles\" token is swapped for
                                 // the Program Files folder, e.g. "_$ProgramFiles\X" becomes
                                 // "C:\Program Files\X".
-                                insallPath = SetupGarnovo.GetValue("Setup/Default",string.Empty).Replace("_$ProgramFiles\\", progPath);
+                                insallPath = SetupCbs.GetValue("Setup/Default",string.Empty).Replace("_$ProgramFiles\\", progPath);
                             }
                             showPathTxt(insallPath);
 
@@ -193,8 +193,8 @@ namespace TalteLix
         private void lb_next_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // The chosen folder is published only when Next is pressed. Browsing alone does not
-            // change SetupGarnovo.InstallPath.
-            SetupGarnovo.InstallPath = insallPath;
+            // change SetupCbs.InstallPath.
+            SetupCbs.InstallPath = insallPath;
             if(null != ChosenInstallPathFunEvent)
             {
                 // Next always proceeds, since there is no condition here. Back returns to
@@ -206,12 +206,12 @@ namespace TalteLix
 
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
-            BrdNext.Background = (SetupGarnovo.IsCBSTT) ? TryFindResource("btnBackGroundTTFocuse") as LinearGradientBrush : TryFindResource("btnBackGroundFocuse") as LinearGradientBrush;
+            BrdNext.Background = (SetupCbs.IsCBSTT) ? TryFindResource("btnBackGroundTTFocuse") as LinearGradientBrush : TryFindResource("btnBackGroundFocuse") as LinearGradientBrush;
         }
 
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
-            BrdNext.Background = (SetupGarnovo.IsCBSTT) ? TryFindResource("btnBackGroundTT") as LinearGradientBrush : TryFindResource("btnBackGround") as LinearGradientBrush;
+            BrdNext.Background = (SetupCbs.IsCBSTT) ? TryFindResource("btnBackGroundTT") as LinearGradientBrush : TryFindResource("btnBackGround") as LinearGradientBrush;
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

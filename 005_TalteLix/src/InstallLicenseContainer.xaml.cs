@@ -53,21 +53,21 @@ namespace TalteLix
             // page still appears and may simply show no suggested licence.
             try
             {
-                lb_installLicense.Content = SetupGarnovo.GetValue("Interface/InstallLicense", "Text_InstallLicense");
-                lb_next.Content = SetupGarnovo.GetValue("Interface/InstallLicense", "Btn_Next");
-                lb_pre.Content = SetupGarnovo.GetValue("Interface/InstallLicense", "Btn_Pre");
+                lb_installLicense.Content = SetupCbs.GetValue("Interface/InstallLicense", "Text_InstallLicense");
+                lb_next.Content = SetupCbs.GetValue("Interface/InstallLicense", "Btn_Next");
+                lb_pre.Content = SetupCbs.GetValue("Interface/InstallLicense", "Btn_Pre");
 
-                BrdNext.Background = (SetupGarnovo.IsCBSTT) ? this.TryFindResource("btnBackGroundTT") as LinearGradientBrush : this.TryFindResource("btnBackGround") as LinearGradientBrush;
+                BrdNext.Background = (SetupCbs.IsCBSTT) ? this.TryFindResource("btnBackGroundTT") as LinearGradientBrush : this.TryFindResource("btnBackGround") as LinearGradientBrush;
                 
                 #region 判断是否安装过
-                this.isInstalled = SetupGarnovo.Installed;
+                this.isInstalled = SetupCbs.Installed;
                 // Both steps run only on an upgrade; a fresh install starts with chosenLicensePath
                 // null.
                 if (isInstalled)
                 {
                     // The stored InstallPath is expected to end with a separator, since
                     // "Bin\\license.dat" is appended directly.
-                    this.chosenLicensePath = SetupGarnovo.GetRegistryValue(SetupGarnovo.OpenRegSubKey(SetupGarnovo.GetValue("Setup/OldReg", "")), "InstallPath") + "Bin\\license.dat";
+                    this.chosenLicensePath = SetupCbs.GetRegistryValue(SetupCbs.OpenRegSubKey(SetupCbs.GetValue("Setup/OldReg", "")), "InstallPath") + "Bin\\license.dat";
                     if (File.Exists(this.chosenLicensePath))
                     {
                         showPathTxt(this.chosenLicensePath);
@@ -80,7 +80,7 @@ namespace TalteLix
                     }
 
                     //上次部分升级包未下载完，删除未下载txt记录
-                    string PacList = SetupGarnovo.GetRegistryValue(SetupGarnovo.OpenRegSubKey(SetupGarnovo.GetValue("Setup/OldReg", "")), "InstallPath") + "SysData\\FilesToBeDownloaded.txt";
+                    string PacList = SetupCbs.GetRegistryValue(SetupCbs.OpenRegSubKey(SetupCbs.GetValue("Setup/OldReg", "")), "InstallPath") + "SysData\\FilesToBeDownloaded.txt";
                     if (File.Exists(PacList))
                     {
                         File.Delete(PacList);
@@ -201,7 +201,7 @@ namespace TalteLix
         {
             // The path is published before the check so the ExistLicenseFunEvent handler can see
             // it.
-            SetupGarnovo.LicensePath = (this.chosenLicensePath == null ? "" : this.chosenLicensePath);
+            SetupCbs.LicensePath = (this.chosenLicensePath == null ? "" : this.chosenLicensePath);
             // With no ExistLicenseFunEvent subscriber, Next does nothing at all.
             if (this.ExistLicenseFunEvent != null)
             {
@@ -225,7 +225,7 @@ namespace TalteLix
         /// </summary>
         public void Closing()
         {
-            SetupGarnovo.LicensePath = (this.chosenLicensePath == null ? "" : this.chosenLicensePath);
+            SetupCbs.LicensePath = (this.chosenLicensePath == null ? "" : this.chosenLicensePath);
         }
         #endregion
 
@@ -250,12 +250,12 @@ namespace TalteLix
         {
             // The hover brush depends on the same IsCBSTT flag as the initial brush, so both must
             // keep to one resource pair.
-            BrdNext.Background = (SetupGarnovo.IsCBSTT) ? this.TryFindResource("btnBackGroundTTFocuse") as LinearGradientBrush : this.TryFindResource("btnBackGroundFocuse") as LinearGradientBrush;
+            BrdNext.Background = (SetupCbs.IsCBSTT) ? this.TryFindResource("btnBackGroundTTFocuse") as LinearGradientBrush : this.TryFindResource("btnBackGroundFocuse") as LinearGradientBrush;
         }
 
         private void Border_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            BrdNext.Background = (SetupGarnovo.IsCBSTT) ? this.TryFindResource("btnBackGroundTT") as LinearGradientBrush : this.TryFindResource("btnBackGround") as LinearGradientBrush;
+            BrdNext.Background = (SetupCbs.IsCBSTT) ? this.TryFindResource("btnBackGroundTT") as LinearGradientBrush : this.TryFindResource("btnBackGround") as LinearGradientBrush;
         }
     }
 }

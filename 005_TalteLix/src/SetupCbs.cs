@@ -660,11 +660,7 @@ namespace TalteLix
 
                             {
 
-                                // Trim returns a new string that is discarded, so the value below
-                                // is written untrimmed.
-                                item2.InnerText.Trim();
-
-                                injrk.SetValue(item2.Name, changeEncode(item2.InnerText));
+                                injrk.SetValue(item2.Name, changeEncode(item2.InnerText.Trim()));
 
                             }
 

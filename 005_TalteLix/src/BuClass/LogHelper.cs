@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows;
+using SellaTro.CBSDll;
 
 namespace TalteLix.BuClass
 {
