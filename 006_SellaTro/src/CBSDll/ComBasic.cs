@@ -7,11 +7,9 @@ using System.Drawing.Printing;
 using System.Threading;
 using SellaTro.Entity;
 using SellaTro.CBSControl;
-using SellaTro.CBSSurface;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Windows.Controls.Primitives;
-using SellaTro.CommEvents;
 using System.Linq;
 using WindowsForms = System.Windows.Forms;
 
@@ -67,7 +65,7 @@ namespace SellaTro.CBSDll
         {
             try
             {
-                return SellaTro.CommEvents.FMBaseDllBLL.Sign(basestr);
+                return SellaTro.CBSDll.FMBaseDllBLL.Sign(basestr);
             }
             catch (Exception)
             {

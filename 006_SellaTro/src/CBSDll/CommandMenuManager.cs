@@ -1,7 +1,6 @@
 using CefSharp.WinForms;
 using SellaTro.CBSControl;
 using SellaTro.Entity;
-using SellaTro.ViewModel.CBSStart;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,3 @@
-using SellaTro.CommWindow;
 using SellaTro.Entity;
 using Microsoft.Win32;
 using System;

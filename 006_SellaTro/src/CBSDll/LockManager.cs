@@ -1,9 +1,7 @@
-using CBS.Desktop.Application.Resources;
 using System;
 using System.Windows.Media.Imaging;
 using System.Windows;
 using System.Windows.Controls;
-using SellaTro.Utility;
 using System.Windows.Interop;
 
 namespace SellaTro.CBSDll

@@ -1,11 +1,8 @@
 using System;
 using System.Runtime.Serialization.Json;
-using SellaTro.Utility;
 using SellaTro.CBSDll;
 using System.Web.UI;
-using SellaTro.Menu;
 using System.Web.UI.WebControls;
-using WUIControl;
 
 namespace SellaTro.CBSDll
 {

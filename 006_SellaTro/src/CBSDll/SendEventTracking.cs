@@ -179,7 +179,7 @@ namespace SellaTro.CBSDll
                         // returns one after an exception.
                         if (!string.IsNullOrEmpty(sendData))
                         {
-                            int result = BusinessSendLayer.WCF.FMBaseDllBLL.setBuriedPoint(sendData, out strResultErrMsg);
+                            int result = SellaTro.CBSDll.FMBaseDllBLL.setBuriedPoint(sendData, out strResultErrMsg);
                             // Only a result of 1 counts as success; any other value logs the
                             // message returned by setBuriedPoint.
                             if (result == 1)

@@ -2,16 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using CBDll.CFormBll;
 using System.Xml;
-using XML_WebService;
 using System.IO;
 using System.Reflection;
-using SellaTro.Utility;
 using SellaTro.Entity;
-using CBSBLL.MenuBLL;
-using Contect.BLL;
-using ContectBLL;
 
 namespace SellaTro.CBSDll
 {

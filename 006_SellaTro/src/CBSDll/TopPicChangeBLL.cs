@@ -1,5 +1,4 @@
 using SellaTro.Entity;
-using SellaTro.FMBaseDll;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,7 +126,7 @@ namespace SellaTro.CBSDll
                 {
                     string path = AppDomain.CurrentDomain.BaseDirectory;
                     int index = path.LastIndexOf(@"\");
-                    string FILENO = FMBaseDll.FMBaseDllBLL.UploadAttachFile(path.Substring(0, index - 4) + @"\Images\ImagesTmp\" + item.FILNAM);
+                    string FILENO = SellaTro.CBSDll.FMBaseDllBLL.UploadAttachFile(path.Substring(0, index - 4) + @"\Images\ImagesTmp\" + item.FILNAM);
 
 
                     if (!String.IsNullOrEmpty(FILENO))

@@ -3,8 +3,6 @@ using CefSharp.WinForms;
 using SellaTro.CBSControl;
 using SellaTro.Chrome;
 using SellaTro.Chrome.ChromeEvent;
-using SellaTro.ProjectPublic;
-using SellaTro.ProjectPublic.Operations;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -14,7 +12,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
 using System.Windows.Media.Media3D;
-using ZALDAZO.Utility;
 using static BaseFrame;
 
 namespace SellaTro.CBSDll

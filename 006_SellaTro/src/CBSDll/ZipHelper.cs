@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 using System.Security.Cryptography;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace SellaTro.CBSDll

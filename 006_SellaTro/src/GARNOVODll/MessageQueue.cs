@@ -1,4 +1,4 @@
-namespace SellaTro.GARNOVODll
+namespace SellaTro.CBSDll
 {
     /// <summary>
     /// 消息队列

@@ -3,7 +3,7 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace SellaTro.GARNOVODll
+namespace SellaTro.CBSDll
 {
     /// <summary>
     /// 工作消息
@@ -126,7 +126,7 @@ namespace SellaTro.GARNOVODll
         /// </summary>
         /// <param name="wm"></param>
         /// <param name="obj"></param>
-        public static void SendWorkMessage(InvokeWrok fp_wm, object[] obj)
+        public static void SendWorkMessage(InvokeWrok fp_wm, params object[] obj)
         {
             try
             {
@@ -195,7 +195,7 @@ namespace SellaTro.GARNOVODll
         /// </summary>
         /// <param name="wm"></param>
         /// <param name="obj"></param>
-        public static void SendLowWorkMessage(InvokeWrok fp_wm, object[] obj)
+        public static void SendLowWorkMessage(InvokeWrok fp_wm, params object[] obj)
         {
             try
             {
