@@ -1,4 +1,3 @@
-using SellaTro.Common;
 using SellaTro.Entity;
 using System;
 using System.Linq;

@@ -438,6 +438,29 @@ namespace SellaTro.CBSDll
 
         #endregion
 
+        #region 实体默认值
+
+        /// <summary>
+        /// 实体默认值: 可写的字符串属性为null时设为空串, 解析服务器数据缺字段时不留null
+        /// </summary>
+        public static void SetDefault(object fp_entity)
+        {
+            if (fp_entity == null)
+            {
+                return;
+            }
+            foreach (System.Reflection.PropertyInfo item in fp_entity.GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+            {
+                if (item.PropertyType == typeof(string) && item.CanRead && item.CanWrite
+                    && item.GetIndexParameters().Length == 0 && item.GetValue(fp_entity, null) == null)
+                {
+                    item.SetValue(fp_entity, string.Empty, null);
+                }
+            }
+        }
+
+        #endregion
+
         #region URL
 
         public static string DecodeUrl(string fp_url)
