@@ -7,8 +7,9 @@ namespace Accessibility
     /// <summary>
     /// Accessibility interface (IAccessible). Since not all functions are
     /// available using automation, this interface is very useful.
+    /// Only three members are declared, so calls go through IDispatch by DISPID, not by vtable slot.
     /// </summary>
-    [ComImport, Guid("618736E0-3C3D-11CF-810C-00AA00389B71"), TypeIdentifier]
+    [ComImport, Guid("618736E0-3C3D-11CF-810C-00AA00389B71"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IAccessible
     {
         /// <summary>
