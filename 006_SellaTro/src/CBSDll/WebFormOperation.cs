@@ -9,10 +9,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
 using System.Windows.Media.Media3D;
-using static BaseFrame;
 
 namespace SellaTro.CBSDll
 {
