@@ -1,4 +1,4 @@
-using SellaTro.GARNOVODll;
+using SellaTro.CBSDll;
 using System;
 using System.IO;
 using System.Windows;
@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
 
-namespace SellaTro.GARNOVOControl
+namespace SellaTro.CBSControl
 {
     /// <summary>
     /// AddBgroundPic.xaml 的交互逻辑

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace SellaTro.GARNOVOControl
+namespace SellaTro.CBSControl
 {
     /// <summary>
     /// BgroundPicContral.xaml 的交互逻辑

@@ -1,4 +1,4 @@
-using SellaTro.GARNOVODll;
+using SellaTro.CBSDll;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -6,7 +6,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 
-namespace SellaTro.GARNOVOControl
+namespace SellaTro.CBSControl
 {
     /// <summary>
     /// BtnMsgBox.xaml 的交互逻辑

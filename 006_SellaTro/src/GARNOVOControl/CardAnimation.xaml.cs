@@ -1,11 +1,11 @@
-using SellaTro.GARNOVODll;
+using SellaTro.CBSDll;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 
-namespace SellaTro.GARNOVOControl
+namespace SellaTro.CBSControl
 {
     /// <summary>
     /// CardAnimation.xaml 的交互逻辑

@@ -1,5 +1,5 @@
-using SellaTro.GARNOVOControl.GARNOVO6Control;
-using SellaTro.GARNOVODll;
+using SellaTro.CBSControl.CBS6Control;
+using SellaTro.CBSDll;
 using SellaTro.Entity;
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 
-namespace SellaTro.GARNOVOControl
+namespace SellaTro.CBSControl
 {
     /// <summary>
     /// DynamicNetStatus.xaml 的交互逻辑

@@ -1,4 +1,4 @@
-using SellaTro.GARNOVODll;
+using SellaTro.CBSDll;
 using SellaTro.Entity;
 using System;
 using System.Windows;
@@ -7,7 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace SellaTro.GARNOVOControl
+namespace SellaTro.CBSControl
 {
     /// <summary>
     /// SearchItem.xaml 的交互逻辑

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace SellaTro.GARNOVOControl
+namespace SellaTro.CBSControl
 {
     /// <summary>
     /// SecondMenuItem.xaml 的交互逻辑

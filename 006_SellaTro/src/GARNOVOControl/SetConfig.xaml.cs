@@ -1,10 +1,10 @@
-using SellaTro.GARNOVODll;
+using SellaTro.CBSDll;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace SellaTro.GARNOVOControl
+namespace SellaTro.CBSControl
 {
     /// <summary>
     /// SetConfig.xaml 的交互逻辑
