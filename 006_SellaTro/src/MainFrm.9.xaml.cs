@@ -723,11 +723,11 @@ namespace SellaTro
             this.imgExpend.IsEnabled = true;
             // CLoseWebEx ends the session with no prompt. UnLock first checks the USB key on the
             // work thread, and the result comes back through bgCallBck_checkUK.
-            if (CloseResult == (int)LockWindow.CloseResult.CLoseWebEx)
+            if (CloseResult == (int)PwdLockWin.CloseResult.CLoseWebEx)
             {
                 reLogin(false);
             }
-            else if (CloseResult == (int)LockWindow.CloseResult.UnLock)
+            else if (CloseResult == (int)PwdLockWin.CloseResult.UnLock)
             {
                 SellaTro.CBSDll.WorkThread.SendWorkMessage(new InvokeWrok(isUkIn), new object[] { new Action<object[]>(bgCallBck_checkUK) });
             }

@@ -24,7 +24,7 @@ namespace SellaTro
         {
             try
             {
-                MsgBoxWindow mb = new MsgBoxWindow(fp_MessageBoxModel, fp_TitleStr, fp_isError, fp_MessageStr, true);
+                MsgBoxNewWin mb = new MsgBoxNewWin(fp_MessageBoxModel, fp_TitleStr, fp_isError, fp_MessageStr, true);
                 mb.ShowDialog();
                 return mb.GetResult();
             }
@@ -54,7 +54,7 @@ namespace SellaTro
         {
             try
             {
-                MsgBoxWindow msgBoxWindows = new MsgBoxWindow(fp_MessageBoxModel, fp_TitleStr, fp_isError, fp_MessageStr, fp_showImg);
+                MsgBoxNewWin msgBoxWindows = new MsgBoxNewWin(fp_MessageBoxModel, fp_TitleStr, fp_isError, fp_MessageStr, fp_showImg);
                 // A disabled owner is skipped, so the box then opens without an owner.
                 if (owner != null && owner.IsEnabled)
                 {
@@ -83,7 +83,7 @@ namespace SellaTro
         /// <returns></returns>
         public static int Show(int fp_MessageBoxModel, string fp_TitleStr, int fp_isError, string fp_MessageStr)
         {
-            MsgBoxWindow msgBoxWindows = new MsgBoxWindow(fp_MessageBoxModel, fp_TitleStr, fp_isError, fp_MessageStr);
+            MsgBoxNewWin msgBoxWindows = new MsgBoxNewWin(fp_MessageBoxModel, fp_TitleStr, fp_isError, fp_MessageStr);
 
             // While IsOk is true this blocks the calling thread, checking again every 100 ms
             // before the box is shown.

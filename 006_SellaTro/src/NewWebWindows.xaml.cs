@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.IO;
-using SellaTro.Chrome.ChromeEvent;
+using static SellaTro.Chrome.ChromeEvent;
 using SellaTro.Chrome;
 using SellaTro.CBSDll;
 using System.Runtime.Remoting.Lifetime;

@@ -45,6 +45,11 @@ namespace SellaTro
         }
 
         /// <summary>
+        /// WinCloseResult values, as CloseWindow sets them, that the main window acts on.
+        /// </summary>
+        public enum CloseResult { CLoseWebEx = 2, UnLock = 3 }
+
+        /// <summary>
         /// 锁定事件
         /// </summary>
         public event LockClose LockCloseEvent;

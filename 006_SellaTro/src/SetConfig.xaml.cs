@@ -2,7 +2,7 @@ using CefSharp;
 using CefSharp.WinForms;
 using SellaTro.CBSControl;
 using SellaTro.CBSDll;
-using SellaTro.Chrome.ChromeEvent;
+using static SellaTro.Chrome.ChromeEvent;
 using Sashulin;
 using System;
 using System.ComponentModel;

@@ -1,6 +1,6 @@
 using CefSharp.WinForms;
 using SellaTro.Chrome;
-using SellaTro.Chrome.ChromeEvent;
+using static SellaTro.Chrome.ChromeEvent;
 using SellaTro.CBSControl;
 using System;
 

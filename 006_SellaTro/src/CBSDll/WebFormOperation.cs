@@ -2,7 +2,7 @@ using CefSharp;
 using CefSharp.WinForms;
 using SellaTro.CBSControl;
 using SellaTro.Chrome;
-using SellaTro.Chrome.ChromeEvent;
+using static SellaTro.Chrome.ChromeEvent;
 using SellaTro.ProjectPublic;
 using SellaTro.ProjectPublic.Operations;
 using Microsoft.Win32;

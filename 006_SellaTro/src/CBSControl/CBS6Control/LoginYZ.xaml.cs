@@ -187,8 +187,8 @@ namespace SellaTro.CBSControl.CBS6Control
 
         private void lblLoginType_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            uniLoginType = (uniLoginType == UniLoginType.Pwd ? UniLoginType.Msg : UniLoginType.Pwd);
-            lblLoginType.Content = uniLoginType == UniLoginType.Pwd ? strMsg : strPW;
+            uniLoginType = (uniLoginType == UniLoginType.PW ? UniLoginType.Msg : UniLoginType.PW);
+            lblLoginType.Content = uniLoginType == UniLoginType.PW ? strMsg : strPW;
             uPwd.Visibility = uPwd.Visibility == Visibility.Hidden ? Visibility.Visible : Visibility.Hidden;
             uVerCod.Visibility = uVerCod.Visibility == Visibility.Hidden ? Visibility.Visible : Visibility.Hidden;
         }

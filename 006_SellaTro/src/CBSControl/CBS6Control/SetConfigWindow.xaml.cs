@@ -48,7 +48,7 @@ namespace SellaTro.CBSControl.CBS6Control
 
         bool IsMini = false;
 
-        CBS6Login.LoginCBS6 loginFrm;
+        LoginCBS6 loginFrm;
 
         #region private function
         /// <summary>
@@ -152,7 +152,7 @@ namespace SellaTro.CBSControl.CBS6Control
         /// 构造函数
         /// </summary>
         /// <param name="getInfo">是否获取通信设置信息</param>
-        public SetConfigWindow(Boolean getInfo, CBS6Login.LoginCBS6 _loginFrm):this()
+        public SetConfigWindow(Boolean getInfo, LoginCBS6 _loginFrm):this()
         {
             ChangeLanguage();
             loginFrm = _loginFrm;
