@@ -48,13 +48,13 @@ namespace SellaTro
         /// <param name="fp_isError">提示类型：true--错误提示；false--非错误提示，如询问</param>
         /// <param name="fp_MessageStr">信息语言编码</param>
         /// <param name="owner">所属窗体，若为空则为最前端打开，否则固定在父窗口前排打开</param>
-        /// <param name="fp_showImg">是否显示图片，传false则代表让信息框放右边，默认不显示图片</param>
+        /// <param name="isMini">是否显示图片，传false则代表让信息框放右边，默认不显示图片</param>
         /// <returns></returns>
-        public static int Show(int fp_MessageBoxModel, string fp_TitleStr, bool fp_isError, string fp_MessageStr, Window owner, bool fp_showImg = true, int height = 198, int width = 360)
+        public static int Show(int fp_MessageBoxModel, string fp_TitleStr, bool fp_isError, string fp_MessageStr, Window owner, bool isMini = true, int height = 198, int width = 360)
         {
             try
             {
-                MsgBoxNewWin mb = new MsgBoxNewWin(fp_MessageBoxModel, fp_TitleStr, fp_isError, fp_MessageStr, fp_showImg, height, width);
+                MsgBoxNewWin mb = new MsgBoxNewWin(fp_MessageBoxModel, fp_TitleStr, fp_isError, fp_MessageStr, isMini, height, width);
                 // A null or disabled owner leaves the box without an owner.
                 if (owner != null && owner.IsEnabled)
                 {

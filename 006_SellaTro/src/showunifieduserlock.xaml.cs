@@ -22,11 +22,11 @@ namespace SellaTro
         /// <summary>
         /// 构造函数
         /// </summary>
-        public ShowUnifiedUserLock(string mbStr, string szMblFlg, MainFrm mainFrm, MainFromSize mainFromSize, bool bShowAuthDlg = false)
+        public ShowUnifiedUserLock(string mbStr, string szMblFlg, MainFrm mainFrm, MainFromSize mainFromSize, bool isUpdate = false)
         {
             InitializeComponent();
             _mainFromSize = mainFromSize;
-            this._bShowAuthDlg = bShowAuthDlg;
+            this._bShowAuthDlg = isUpdate;
 
             // tLockArea holds left, top, width, height in that order; the dark backdrop covers
             // exactly that area.

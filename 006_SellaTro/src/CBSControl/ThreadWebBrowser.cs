@@ -116,7 +116,7 @@ namespace SellaTro.CBSControl
             }));
         }
 
-        public void InvokeScript(string scriptName, object[] args)
+        public void InvokeScript(string scriptName, params object[] args)
         {
             AddAction(new Action(() =>
             {

@@ -185,7 +185,7 @@ namespace SellaTro.CBSDll
             }
         }
 		
-        public static void ClosePage(string menuID, ExtendedWebBrowser homeWebBrowser_ie, ChromiumWebBrowser homeCwb)
+        public static void ClosePage(string menuID, ExtendedWebBrowser homeWebBrowser_ie, ChromiumWebBrowser homeCwb = null)
         {
             try
             {

@@ -5,7 +5,7 @@ namespace SellaTro.CBSDll
     /// </summary>
     public class Operation
     {
-        public virtual void CreatContent(object[] parames)
+        public virtual void CreatContent(params object[] parames)
         {
         }
 
