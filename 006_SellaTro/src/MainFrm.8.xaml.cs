@@ -205,7 +205,7 @@ namespace SellaTro
 
                                     if (!string.IsNullOrEmpty(s) && s == "exporting")
                                     {
-                                        if (MsgBox.Show((int)3, "WSPY014", false, "WSPY015", this, true) != (int)DialogResult.Retry)
+                                        if (MsgBox.Show((int)3, "WSPY014", false, "WSPY015", this, true) != (int)System.Windows.Forms.DialogResult.Retry)
                                         {
                                             return;
                                         }
