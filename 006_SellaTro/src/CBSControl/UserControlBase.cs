@@ -1,4 +1,3 @@
-using SellaTro.Helper;
 using System.Windows.Controls;
 
 namespace SellaTro.CBSControl
