@@ -66,6 +66,8 @@ namespace SellaTro.CBSDll
         //获取解析对应的内容 languageCode  默认给中文
         public static void GetContentsByLanguageCode(int languageCode)
         {
+            // Shared with windows that size themselves by language (SysCom.LANG_CODE_EN).
+            SysCom.m_languageCode = languageCode;
             try
             {
                 string path = "";
