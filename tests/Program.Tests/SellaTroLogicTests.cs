@@ -100,7 +100,7 @@ namespace Program.Tests
             Assert.False(ZipHelper.UnZip(Path.Combine(root, "none.zip"), root));
         }
 
-        // ---- login texts and skins (SkinBll) ----
+        // ---- login texts (LanguageStr) and skins (SkinBll) ----
 
         static SkinBll SkinBllReading(string settingPath)
         {
@@ -111,32 +111,79 @@ namespace Program.Tests
             return bll;
         }
 
-        [Fact]
-        public void LoginTextsLoadForTheChosenLanguage()
+        /// <summary>
+        /// Runs LanguageStr in a domain of its own whose base directory is an install folder
+        /// "...\X\Bin\", as LanguageStr derives SysData\LoginContent.xml from it.
+        /// </summary>
+        public class LanguageStrProbe : MarshalByRefObject
         {
-            string file = Path.Combine(NewTempDir(), "LoginContent.xml");
-            File.WriteAllText(file,
-                "<Root>"
-                + "<CHS><ArrayOfContent><Content><Name>WSLG001</Name><ContentText>登录</ContentText></Content></ArrayOfContent></CHS>"
-                + "<ENG><ArrayOfContent><Content><Name>WSLG001</Name><ContentText>Log in</ContentText></Content>"
-                + "<Content><Name>WSLG002</Name><ContentText>User</ContentText></Content></ArrayOfContent></ENG>"
-                + "</Root>");
+            public void Load(int languageCode) { LanguageStr.GetContentsByLanguageCode(languageCode); }
+            public string Text(string key) { return LanguageStr.getLocalTrans(key); }
+            public int LanguageCode() { return SysCom.m_languageCode; }
+        }
 
-            var bll = new SkinBll { loginContentXmlPath = file, loginContentDic = new Dictionary<string, string>() };
-            Dictionary<string, string> texts = bll.GetContents(437);
-            Assert.Equal("Log in", texts["WSLG001"]);
-            Assert.Equal("User", texts["WSLG002"]);
-
-            // an unknown code page reads the Simplified Chinese section
-            var other = new SkinBll { loginContentXmlPath = file, loginContentDic = new Dictionary<string, string>() };
-            Assert.Equal("登录", other.GetContents(0)["WSLG001"]);
+        static LanguageStrProbe ProbeInstall(string loginContentXml, out AppDomain domain)
+        {
+            string root = NewTempDir();
+            string bin = Path.Combine(root, "X\\Bin\\");
+            Directory.CreateDirectory(bin);
+            foreach (string name in new[] { "Program.Tests.dll", "SellaTro.exe" })
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name), Path.Combine(bin, name));
+            }
+            if (loginContentXml != null)
+            {
+                // XmlDocument.Load reads the path as a file URI, so "X\SysData\..." names these folders
+                Directory.CreateDirectory(Path.Combine(root, "X", "SysData"));
+                File.WriteAllText(Path.Combine(root, "X", "SysData", "LoginContent.xml"), loginContentXml);
+            }
+            domain = AppDomain.CreateDomain("install", null, new AppDomainSetup { ApplicationBase = bin });
+            return (LanguageStrProbe)domain.CreateInstanceAndUnwrap(typeof(LanguageStrProbe).Assembly.FullName, typeof(LanguageStrProbe).FullName);
         }
 
         [Fact]
-        public void MissingLoginTextFileLeavesTheTextsEmpty()
+        public void LanguageStrLoadsLoginTextsAndFallsBackToTheKey()
         {
-            var bll = new SkinBll { loginContentXmlPath = Path.Combine(NewTempDir(), "none.xml"), loginContentDic = new Dictionary<string, string>() };
-            Assert.Empty(bll.GetContents(437));
+            AppDomain domain;
+            LanguageStrProbe probe = ProbeInstall(
+                "<Root>"
+                + "<CHS><ArrayOfContent><Content><Name>WSLG001</Name><ContentText>Denglu</ContentText></Content></ArrayOfContent></CHS>"
+                + "<ENG><ArrayOfContent><Content><Name>WSLG001</Name><ContentText>Log in</ContentText></Content>"
+                + "<Content><Name>WSLG002</Name><ContentText>User</ContentText></Content></ArrayOfContent></ENG>"
+                + "</Root>", out domain);
+            try
+            {
+                probe.Load(437);
+                Assert.Equal("Log in", probe.Text("WSLG001"));
+                Assert.Equal("WSLG999", probe.Text("WSLG999"));
+                Assert.Equal(SysCom.LANG_CODE_EN, probe.LanguageCode());
+
+                // switching language replaces the texts it has and keeps the others
+                probe.Load(936);
+                Assert.Equal("Denglu", probe.Text("WSLG001"));
+                Assert.Equal("User", probe.Text("WSLG002"));
+                Assert.NotEqual(SysCom.LANG_CODE_EN, probe.LanguageCode());
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        [Fact]
+        public void WithoutLoginContentEveryTextIsItsKey()
+        {
+            AppDomain domain;
+            LanguageStrProbe probe = ProbeInstall(null, out domain);
+            try
+            {
+                probe.Load(437);
+                Assert.Equal("WSLG001", probe.Text("WSLG001"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
 
         [Fact]
