@@ -211,6 +211,18 @@ namespace Program.Tests
             Assert.Empty(SkinBllReading(Path.Combine(NewTempDir(), "none.xml")).GetSkins(437));
         }
 
+        // ---- menu search by pinyin initials ----
+
+        [Fact]
+        public void MenuNamesGiveTheirPinyinInitials()
+        {
+            Assert.True(PinYinConverter.IsChinese("A股查询"));
+            Assert.False(PinYinConverter.IsChinese("Query 1"));
+            Assert.Equal("AGCXZH", PinYinConverter.GetFirst("A股查询账户"));
+            Assert.Equal("ZZZF-2", PinYinConverter.GetFirst("转账支付-2"));
+            Assert.Equal(string.Empty, PinYinConverter.GetFirst(null));
+        }
+
         // ---- URL and query rules used when pages open ----
 
         [Fact]
