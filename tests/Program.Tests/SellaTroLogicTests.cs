@@ -11,13 +11,24 @@ namespace Program.Tests
     /// <summary>
     /// The client's logic layer (SellaTro.CBSDll) as its windows call it.
     /// </summary>
-    public class SellaTroLogicTests
+    public class SellaTroLogicTests : IDisposable
     {
-        static string NewTempDir()
+        private readonly List<string> tempDirs = new List<string>();
+
+        string NewTempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "sellatro-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            tempDirs.Add(dir);
             return dir;
+        }
+
+        public void Dispose()
+        {
+            foreach (string dir in tempDirs)
+            {
+                try { Directory.Delete(dir, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+            }
         }
 
         // ---- JSON from the server ----
@@ -122,7 +133,7 @@ namespace Program.Tests
             public int LanguageCode() { return SysCom.m_languageCode; }
         }
 
-        static LanguageStrProbe ProbeInstall(string loginContentXml, out AppDomain domain)
+        LanguageStrProbe ProbeInstall(string loginContentXml, out AppDomain domain)
         {
             string root = NewTempDir();
             string bin = Path.Combine(root, "X\\Bin\\");
