@@ -22,14 +22,13 @@ namespace SellaTro.CBSControl
         private int currentLoadIndex = 1;
 
         /// <summary>
-        /// The animation starts as soon as the control is created.
+        /// The animation runs while the control is in the window.
         /// </summary>
         public LoadingPan()
         {
             InitializeComponent();
             loadingtimer.Interval = new TimeSpan(0, 0, 0, 0, 42);
             loadingtimer.Tick += new EventHandler(loadingtimer_Tick);
-            loadingtimer.Start();
         }
 
         private void loadingtimer_Tick(object sender, EventArgs e)
@@ -68,9 +67,14 @@ namespace SellaTro.CBSControl
             }
         }
 
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            SetStatues = true;
+        }
+
         /// <summary>
         /// A panel taken out of the window stops, as the LoadingAnimation window does when it
-        /// closes; the window adds it back with SetStatues = true.
+        /// closes.
         /// </summary>
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
