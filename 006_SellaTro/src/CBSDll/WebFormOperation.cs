@@ -3,8 +3,6 @@ using CefSharp.WinForms;
 using SellaTro.CBSControl;
 using SellaTro.Chrome;
 using static SellaTro.Chrome.ChromeEvent;
-using SellaTro.ProjectPublic;
-using SellaTro.ProjectPublic.Operations;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -13,7 +11,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Windows.Media.Media3D;
-using ZALDAZO.Utility;
 
 namespace SellaTro.CBSDll
 {
