@@ -1,8 +1,4 @@
-using CBSControl.CBS6Common;
 using CefSharp.WinForms;
-using Entity.CBS6JSBridge.ModuleObject;
-using JSBridgeModuleImp;
-using LoginService;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -19,14 +15,10 @@ using System.Windows.Media;
 using System.Xml;
 using SellaTro.CBSControl;
 using SellaTro.CBSControl.CBS6Control;
-using SellaTro.CBSControl.CBS6JSBridge;
 using SellaTro.CBSDll;
 using SellaTro.Entity;
 using System.Xml.Linq;
 using System.Windows.Media.Animation;
-using SoftKeypad;
-using com.welbenix.cbs.cbs7.common.ccval.Worker;
-using com.welbenix.cbs.cbs7.common.ccval.Prerequisite.Job.Complex;
 
 namespace SellaTro
 {

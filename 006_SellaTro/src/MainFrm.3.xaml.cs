@@ -11,17 +11,14 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using WindowsFormsApp10;
 using SellaTro.CBSDll;
 using SellaTro.Entity;
-using SellaTro.Component;
 using CefSharp;
 using CefSharp.WinForms;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using Ctrls = System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using WindowsFormsApp11;
 using System.Windows.Media.Animation;
 using System.Security.Cryptography;
 

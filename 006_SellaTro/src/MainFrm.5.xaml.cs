@@ -18,14 +18,11 @@ using SellaTro.CBSDll;
 
 using SellaTro.Entity;
 using System.Net.WebSockets;
-using com.cwbstech.utils;
 using System.Runtime.Serialization.Json;
 using System.Text.RegularExpressions;
-using Sci.Lib.Authen;
 using System.Security.Cryptography.X509Certificates;
 using System.Web.UI.WebControls;
 using System.Collections.Specialized;
-using SqlDb;
 using CefSharp;
 
 namespace SellaTro

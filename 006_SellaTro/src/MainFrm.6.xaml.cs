@@ -20,7 +20,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using ComPassword;
 using System.Windows.Threading;
-using cwber;
 using Window = System.Windows.Window;
 using Control = System.Windows.Controls.Control;
 using Panel = System.Windows.Forms.Panel;

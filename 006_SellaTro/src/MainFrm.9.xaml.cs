@@ -6,14 +6,12 @@ using System.Windows.Media;
 using SellaTro.CBSDll;
 using SellaTro.Entity;
 using System.Windows.Threading;
-using PForm;
 using SellaTro.CBSControl;
 using System.Resources;
 using Microsoft.Win32;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Animation;
 using ComPassword;
-using Client.CPL.CPLDLL;
 using System.Diagnostics;
 using System.Management;
 using System.Linq;
@@ -24,11 +22,9 @@ using WindowState = System.Windows.WindowState;
 using MessageBox = System.Windows.MessageBox;
 using CefSharp.WinForms;
 using CefSharp;
-using SellaTro.CBSDll.CefSharpBrowser;
 using ExtendedWebBrowser = SellaTro.CBSControl.ExtendedWebBrowser;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using SellaTro.Enums;
 
 namespace SellaTro
 {

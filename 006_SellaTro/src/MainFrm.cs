@@ -14,8 +14,6 @@ using SellaTro.CBSDll;
 using System.Diagnostics;
 using SellaTro.Entity;
 using System.Net.NetworkInformation;
-using SellaTro.Resources;
-using SellaTro.DataAccess;
 using System.Windows.Controls.Primitives;
 
 namespace SellaTro
