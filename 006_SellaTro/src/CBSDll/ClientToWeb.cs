@@ -689,7 +689,7 @@ namespace SellaTro.CBSDll
             }
         }
 
-        public static void CallWebFunc(ExtendedWebBrowser webBrowser_ie,ChromiumWebBrowser cwb,string webFuncName,object[] args)
+        public static void CallWebFunc(ExtendedWebBrowser webBrowser_ie,ChromiumWebBrowser cwb,string webFuncName,object[] args = null)
         {
             LogHelper.WriteInfoLog("CallWebFunc->" + webFuncName);
             try
