@@ -1,5 +1,4 @@
 using SellaTro.CBSDll;
-using SellaTro.ChangeSkinClasses;
 using SellaTro.Entity;
 using System;
 using System.Windows;

@@ -1,5 +1,4 @@
 using SellaTro.CBSDll;
-using SellaTro.Helper;
 using System.Windows;
 using System.Windows.Controls;
 
