@@ -554,6 +554,7 @@ namespace SellaTro
         }
         public void frm_ReloadHomePageEvent()
         {
+            ClientToWeb.refreshWebHome(homeWebBrowser_ie, homeCwb);
         }
 
         private void Rectangle_MouseDown(object sender, MouseButtonEventArgs e)
