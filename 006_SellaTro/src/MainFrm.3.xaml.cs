@@ -265,6 +265,7 @@ namespace SellaTro
 
                 WorkThread.SendWorkMessage(new InvokeWrok(getBuriedPointParam));
                 CreateSaveCBSinfoTimer();
+                getSysNotice(null);
                 WorkThread.SendWorkMessage(new InvokeWrok(StartErp));
                 // The certificate timers start only for safe logins and only after a non-empty
                 // ICNO is read. An empty ICNO is logged and nothing is scheduled.

@@ -130,7 +130,10 @@ namespace SellaTro
             var listNotice = lgObj.SysNoticeList;
             Dispatcher.Invoke(new Action(() =>
             {
-                int countnum = listNotice.Count;
+                foreach (SysNotice notice in listNotice)
+                {
+                    new NoticeWindow(notice).Show();
+                }
             }));
         }
 
