@@ -554,6 +554,7 @@ namespace SellaTro
         }
         public void frm_ReloadHomePageEvent()
         {
+            SetShowHomePage(true);
         }
 
         private void Rectangle_MouseDown(object sender, MouseButtonEventArgs e)
