@@ -510,6 +510,7 @@ namespace SellaTro
             // winStateChangeEvent.
             noNetWinFrm.WindowState = this.WindowState;
             noNetWinFrm.Activate();
+            showNetStatus.NoNetWindowExisted = true;
 
             if (!noNetWinFrm.isDialogWin)
             {
@@ -523,6 +524,11 @@ namespace SellaTro
 
         void showNetStatus_CloseNoNetWinEvent()
         {
+            if (noNetWinFrm != null)
+            {
+                noNetWinFrm.Close();
+            }
+            showNetStatus.NoNetWindowExisted = false;
         }
 
         /// <summary>
@@ -539,7 +545,7 @@ namespace SellaTro
 
         void msgBox_closeWinEvent()
         {
-
+            showNetStatus.NoNetWindowExisted = false;
         }
 
         private void noNetWinFrm_winStateChangeEvent(WindowState winState)
