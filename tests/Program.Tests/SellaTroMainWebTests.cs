@@ -48,6 +48,14 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void UploadWithoutTheNativeLibraryFailsSoTheFileCountsAsNotUploaded()
+        {
+            string fileNo, fileSize;
+            Assert.Equal(-1, FMBaseDllBLL.UploadFile(typeof(SellaTroMainWebTests).Assembly.Location, out fileNo, out fileSize));
+            Assert.Equal("", fileNo);
+        }
+
+        [Fact]
         public void NetworkCheckOfAHostThatDoesNotResolveReportsTheNetworkAsDown()
         {
             Assert.Equal(0, CheckNetState.GetNetNew("nohost.invalid"));
