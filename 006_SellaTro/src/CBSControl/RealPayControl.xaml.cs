@@ -33,6 +33,7 @@ namespace SellaTro.CBSControl
                     int Failcount = value.Where(r => r.PayStateCode == "2").Count();
                     txtRealPay.Content = value.Where(r => r.PayStateCode == "0" || r.PayStateCode == "3").Count().ToString() + LanguageStr.getTranStr("WSPY003");
                     Img_connSta.Source = new BitmapImage(new Uri(@"pack://application:,,,/SellaTro;component/Images/ic_statusbar_paying.png", UriKind.Absolute));
+                    bdDetail.Visibility = Visibility.Visible;
 
                     if (Failcount > 0)
                     {
@@ -68,7 +69,7 @@ namespace SellaTro.CBSControl
                 else
                 {
                     // An empty or null list hides the success and failure area and shows the idle
-                    // icon and text. A non-empty list never sets bdDetail back to visible.
+                    // icon and text.
                     bdDetail.Visibility = Visibility.Collapsed;
                     Img_connSta.Source = new BitmapImage(new Uri(@"pack://application:,,,/SellaTro;component/Images/ic_statusbar_payend.png", UriKind.Absolute));
                     txtRealPay.Content = LanguageStr.getTranStr("WSPY002");
