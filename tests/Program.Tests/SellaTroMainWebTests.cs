@@ -48,6 +48,13 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void WithoutAHomePageTheFirstLoginTipsGetNoAnswerSoTheHomeTimerKeepsAsking()
+        {
+            // HomeWebLoadedTimer_Tick stops asking only when the answer is not "-1".
+            Assert.Equal("-1", ClientToWeb.advertisingIsShow(null, null));
+        }
+
+        [Fact]
         public void UploadWithoutTheNativeLibraryFailsSoTheFileCountsAsNotUploaded()
         {
             string fileNo, fileSize;
