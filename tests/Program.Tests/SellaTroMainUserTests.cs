@@ -64,5 +64,30 @@ namespace Program.Tests
             Assert.True(double.TryParse(menus[1].Attributes["ZoomVal"].Value, out zoom));
             Assert.Equal(125, zoom);
         }
+
+        // ---- user info: UpdateUserInfo.btnSure_MouseDown -> UploadPhoto -> FMBaseDllBLL.UpIMGAndSetUIF ----
+
+        [Fact]
+        public void UserInfoSaveWithoutTheNativeLibraryFailsAndGivesNoFileNumbers()
+        {
+            string fileNo;
+            // false keeps the login's user fields as they were and lets the form be sent again
+            Assert.False(FMBaseDllBLL.UpIMGAndSetUIF("", "010-12345678", "a@b.example", "Name", "User", "13800000000", out fileNo));
+            Assert.Equal("", fileNo);
+        }
+
+        // ---- unlock (PwdLockWin), settings (SetConfigWindow), exit and re-login (MainFrm.CloseMainFrm, LoginOut) ----
+
+        [Fact]
+        public void UnlockSettingsAndLogoutDoNotPassWithoutTheNativeLibrary()
+        {
+            string err;
+            // the unlock's worker never raises LockCloseEvent, so the window stays locked
+            Assert.Throws<DllNotFoundException>(() => FMBaseDllBLL.checkPassword("password1", out err));
+            // SetConfigWindow.SaveSetInformation shows no success and keeps the window open
+            Assert.Throws<DllNotFoundException>(() => FMBaseDllBLL.SaveCommCfg("host", "PROXYAUTO", "", ""));
+            // LoginOut and CloseMainFrm tear nothing down before the bank's logout succeeds
+            Assert.Throws<DllNotFoundException>(() => FMBaseDllBLL.Logout(false));
+        }
     }
 }
