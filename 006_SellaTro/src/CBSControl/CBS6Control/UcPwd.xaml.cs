@@ -127,6 +127,7 @@ namespace SellaTro.CBSControl.CBS6Control
                 // The secure box is created lazily on the first click and then kept.
                 this.pwdBox = new ComPassword.PasswordBox();
                 this.PwdBoxHost.Child = this.pwdBox;
+                this.pwdBox.MouseEnter += new EventHandler(pwdBox_GotFocus);
             }
 
             this.pwdBoxMouseDown = true;
