@@ -1,0 +1,61 @@
+using System;
+using SellaTro.CBSDll;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The start and sign-in of the client (LoginCBS6) through the classes the login window calls.
+    /// FMBaseDll.dll, the bank's native client core, is not here: these tests follow the client's
+    /// own path when it is missing.
+    /// </summary>
+    [Collection("FMBaseDllBLL.LoginExceptionMsg")]
+    public class SellaTroLoginTests
+    {
+        // ---- start: LoginCBS6.initDll -> FMBaseDllBLL.InitDll ----
+
+        [Fact]
+        public void StartWithoutTheNativeLibraryFailsAndKeepsItsNameForTheLoginErrorText()
+        {
+            FMBaseDllBLL.LoginExceptionMsg.Clear();
+
+            Assert.Throws<DllNotFoundException>(() => FMBaseDllBLL.InitDll(true, IntPtr.Zero));
+
+            // getMenus picks the library's own error text when a collected message names it
+            Assert.Single(FMBaseDllBLL.LoginExceptionMsg);
+            Assert.Contains("FMBaseDll.dll", FMBaseDllBLL.LoginExceptionMsg[0]);
+        }
+
+        // ---- password, certificate and phone-code login: LoginCBS6.LoginMainFrm ----
+
+        [Fact]
+        public void LoginWithoutTheNativeLibraryIsRefusedAndTheMessageKept()
+        {
+            FMBaseDllBLL.LoginExceptionMsg.Clear();
+
+            // false sends LoginMainFrm down its failure path, which restores the login form
+            Assert.False(FMBaseDllBLL.LoginbyPsmAndGetUrl("user", "pwd", "", "cid", "1920*1080", "1", "", ""));
+            Assert.Single(FMBaseDllBLL.LoginExceptionMsg);
+        }
+
+        // ---- phone-code login: LoginContainer.uVerCod_GetVerCodeClickEvent ----
+
+        [Fact]
+        public void CodeRequestWithoutTheNativeLibraryFails()
+        {
+            string err;
+            Assert.NotEqual(1, FMBaseDllBLL.GetVerCod("13800000000", "127.0.0.1", out err));
+        }
+
+        // ---- QR-code login: LoginCBS6.GetQRCodeAndInit ----
+
+        [Fact]
+        public void QRCodeWithoutTheNativeLibraryGivesNoCodeSoTheErrorPageShows()
+        {
+            string nbr, code, err;
+            Assert.NotEqual(1, FMBaseDllBLL.GetQRCode(out nbr, out code, out err));
+            Assert.Equal("", nbr);
+            Assert.Equal("", code);
+        }
+    }
+}
