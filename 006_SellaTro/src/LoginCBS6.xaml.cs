@@ -1123,6 +1123,7 @@ namespace SellaTro
             sysMenuStr = FMBaseDllBLL.GetSysMenu();
             strHelp = FMBaseDllBLL.GetHelpMenu();
             strUsrMnu = FMBaseDllBLL.GetUserMenu(languageCode);
+            curLanguage = FMBaseDllBLL.GetCurrentLanguage();
             LogHelper.WriteInfoLog("获取菜单 end:");
 
             //二代租户使用“易记随机码”并且需要随机码－根据接口获取不需要显示的一级菜单
