@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using SellaTro.CBSDll;
 using Xunit;
 
@@ -56,6 +57,40 @@ namespace Program.Tests
             Assert.NotEqual(1, FMBaseDllBLL.GetQRCode(out nbr, out code, out err));
             Assert.Equal("", nbr);
             Assert.Equal("", code);
+        }
+
+        // ---- update check: UpdateContainer.btnDown_MouseDown -> downInstall -> FileDownLoad ----
+
+        [Fact]
+        public void InstallerIsDownloadedWhereTheInstallButtonLooksForIt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "sellatro-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string source = Path.Combine(dir, "SellaTroSetup 6.1.exe");
+                File.WriteAllText(source, "installer");
+                string target = Path.Combine(dir, "temp");
+                string url = new Uri(source).AbsoluteUri;
+
+                Assert.Equal(0, FileDownLoad.IsFileComplete(url, target));
+                Assert.True(FileDownLoad.DownLoadFile(url, target));
+
+                // 1 lets the button start the installer from this path
+                Assert.Equal(1, FileDownLoad.IsFileComplete(url, target));
+                string local = FileDownLoad.getLoaclPath(url, target);
+                Assert.EndsWith(".exe", local);
+                Assert.Equal("installer", File.ReadAllText(local));
+
+                // a download that fails is not taken for one still running
+                string missing = new Uri(Path.Combine(dir, "gone.exe")).AbsoluteUri;
+                Assert.False(FileDownLoad.DownLoadFile(missing, target));
+                Assert.Equal(0, FileDownLoad.IsFileComplete(missing, target));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
