@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Microsoft.Win32;
 using SellaTro.CBSDll;
 using Xunit;
 
@@ -91,6 +92,37 @@ namespace Program.Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+    }
+
+    /// <summary>
+    /// The update card's install button hands over to Setup through the registry.
+    /// </summary>
+    [Collection("HKLM SOFTWARE\\BELBERIA")]
+    public class SellaTroLoginInstallTests : IDisposable
+    {
+        const string AppKey = @"SOFTWARE\BELBERIA\SellaTro\Application";
+
+        public SellaTroLoginInstallTests()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\BELBERIA\SellaTro", false);
+        }
+
+        public void Dispose()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\BELBERIA\SellaTro", false);
+        }
+
+        [Fact]
+        public void C7InstallAsksSetupForTheUnattendedInstallAndC9InstallDoesNot()
+        {
+            // UpdateContainer / InstallWarn, install type 0: Setup starts DefaultInstallProcess on "Y"
+            SysCom.setDefaultInstall();
+            Assert.Equal("Y", Registry.LocalMachine.OpenSubKey(AppKey).GetValue("DefaultInstall"));
+
+            // InstallWarn, install type 1 (C9): the flag is taken away
+            SysCom.uninstallAuto();
+            Assert.Null(Registry.LocalMachine.OpenSubKey(AppKey).GetValue("DefaultInstall"));
         }
     }
 }
