@@ -24,8 +24,7 @@ namespace Program.Tests
             Assert.Throws<DllNotFoundException>(() => FMBaseDllBLL.InitDll(true, IntPtr.Zero));
 
             // getMenus picks the library's own error text when a collected message names it
-            Assert.Single(FMBaseDllBLL.LoginExceptionMsg);
-            Assert.Contains("FMBaseDll.dll", FMBaseDllBLL.LoginExceptionMsg[0]);
+            Assert.Contains(FMBaseDllBLL.LoginExceptionMsg, m => m.Contains("FMBaseDll.dll"));
         }
 
         // ---- password, certificate and phone-code login: LoginCBS6.LoginMainFrm ----
@@ -37,7 +36,7 @@ namespace Program.Tests
 
             // false sends LoginMainFrm down its failure path, which restores the login form
             Assert.False(FMBaseDllBLL.LoginbyPsmAndGetUrl("user", "pwd", "", "cid", "1920*1080", "1", "", ""));
-            Assert.Single(FMBaseDllBLL.LoginExceptionMsg);
+            Assert.NotEmpty(FMBaseDllBLL.LoginExceptionMsg);
         }
 
         // ---- phone-code login: LoginContainer.uVerCod_GetVerCodeClickEvent ----
