@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    // 006: the main window's status bar jobs whose own logic runs without WPF.
+    // 006: the main window's web-page and status bar jobs whose own logic runs without WPF.
     public class SellaTroMainWebTests
     {
         // The C9 path of the bank status refresh: the direct-status answer is parsed and turned
@@ -66,6 +66,23 @@ namespace Program.Tests
         public void NetworkCheckOfAHostThatDoesNotResolveReportsTheNetworkAsDown()
         {
             Assert.Equal(0, CheckNetState.GetNetNew("nohost.invalid"));
+        }
+
+        [Fact]
+        public void HomePageBrowserIsSharedUntilDisposedAndOpensItsAddress()
+        {
+            var home = WebBrowserFactory.CreateChromiumWebBrowser_Home("http://localhost/home");
+            Assert.Same(home, WebBrowserFactory.CreateChromiumWebBrowser_Home("http://localhost/other"));
+            Assert.IsType<SellaTro.Chrome.ChromeRequestHandler>(home.RequestHandler);
+            Assert.False(WebBrowserFactory.IsNull_Home());
+
+            home.Dispose();
+            Assert.True(WebBrowserFactory.IsNull_Home());
+            var again = WebBrowserFactory.CreateChromiumWebBrowser_Home("http://localhost/other");
+            Assert.NotSame(home, again);
+            again.CreateControl();
+            Assert.Equal("http://localhost/other", again.Address);
+            again.Dispose();
         }
     }
 }
