@@ -7,7 +7,6 @@ using SellaTro.CBSDll;
 using SellaTro.CBSControl;
 using CefSharp.WinForms;
 using CefSharp;
-using SellaTro.Chrome.JsExtendFun.ExtendFun.TransferToDll;
 
 namespace SellaTro
 {

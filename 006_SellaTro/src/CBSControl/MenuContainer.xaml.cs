@@ -14,7 +14,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using System.Xml;
 using SellaTro.CBSDll;
-using SellaTro.CBSImg;
 
 namespace SellaTro.CBSControl
 {

@@ -1,4 +1,3 @@
-using SellaTro.CBSControl.CBSComService;
 using SellaTro.CBSDll;
 using SellaTro.Entity;
 using System;

@@ -9,8 +9,6 @@ using System.Windows.Media.Imaging;
 using ComPassword;
 using System.Windows.Forms.Integration;
 using Color = System.Windows.Media.Color;
-using SellaTro.resource.message;
-using FMService.InterfaceService;
 
 namespace SellaTro.CBSControl.CBS6Control
 {
