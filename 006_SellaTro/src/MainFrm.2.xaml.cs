@@ -551,7 +551,7 @@ namespace SellaTro
                 {
 
                     // Any user type other than a, n or p falls here. Type "a" gets no item 20, and
-                    // every branch listed below, including "n", ends with the same six items.
+                    // "p" with a logo of its own also gets the logo items.
                     if (userType.ToLower() != "a" && userType.ToLower() != "n" && userType.ToLower() != "p")
                     {
                         MnuArr = new int[] { 100, 16, 13, 19, 20, 99 };
@@ -566,13 +566,14 @@ namespace SellaTro
                         string showLogoAutStr = FMBaseDllBLL.getShowPrjLogo();
                         if (logoAutStr == "Y")//使用自定义背景图片
                         {
+                            // 22 changes the logo; 24 hides a shown logo and 23 shows a hidden one.
                             if (showLogoAutStr == "Y")
                             {
-                                MnuArr = new int[] { 100, 16, 13, 19, 20, 99 };
+                                MnuArr = new int[] { 100, 16, 13, 19, 20, 22, 24, 99 };
                             }
                             else
                             {
-                                MnuArr = new int[] { 100, 16, 13, 19, 20, 99 };
+                                MnuArr = new int[] { 100, 16, 13, 19, 20, 22, 23, 99 };
                             }
                         }
                         else

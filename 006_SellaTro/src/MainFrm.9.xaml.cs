@@ -432,6 +432,7 @@ namespace SellaTro
         private void initLanguage()
         {
             SellaTro.CBSDll.LanguageStr.ChangeLanguage_ContentControl1("WSMF004", this.lb_often, this.Dispatcher, false);
+            SellaTro.CBSDll.LanguageStr.ChangeLanguage_ContentControl1("WSMF005", this.lbHomeConfig, this.Dispatcher, false);
             ConState.ChangeLanguage("WSMF007");
             FepStatus.ChangeLanguage();
             SellaTro.CBSDll.LanguageStr.ChangeLanguage_textBlock("WSSH026", txtGuid, Dispatcher);
@@ -464,6 +465,22 @@ namespace SellaTro
             else if (this.WindowState == WindowState.Minimized && !ShowHome && this.showDialogList.Count == 0 && this.MainPan.Children.Contains(TabContainer))
             {
                 TabContainer.MenuShowPan.Visibility = Visibility.Collapsed;
+            }
+            // A lock window built while minimised is shown on restore; a shown one hides and
+            // shows its password window with this window.
+            foreach (Window owned in this.OwnedWindows)
+            {
+                TransparentWin lockWin = owned as TransparentWin;
+                if (lockWin != null && !lockWin.isTransparentWinExist && this.WindowState != WindowState.Minimized)
+                {
+                    lockWin.WindowState = this.WindowState;
+                    lockWin.Show();
+                    lockWin.isTransparentWinExist = true;
+                }
+                else if (lockWin != null)
+                {
+                    lockWin.Window_StateChanged(this.WindowState);
+                }
             }
         }
 
@@ -680,7 +697,7 @@ namespace SellaTro
             this.imgPhone.IsEnabled = false;
             this.imgExpend.IsEnabled = false;
             // When the main window is minimized, the lock window is built and the controls are
-            // disabled, but the window is not shown.
+            // disabled; Window_StateChanged shows it when the main window is restored.
             if (!mini && tLockWin != null)
             {
                 tLockWin.Show();
