@@ -97,6 +97,8 @@ namespace SellaTro
             }
 
             string pwdExtendurl = _lgObj.WebPageInfo.SvrURL;
+            showNetStatus.strProxyHttpUrl = pwdExtendurl;
+            showNetStatus.strServerUrl = _loginFrm.STRServerUrl;
 
             LoadZoomVal();
 

@@ -816,6 +816,7 @@ namespace SellaTro
                 autoLockManage.SetTimerState(false);
                 useMsg.SetGetNoticeTimeStatues(false);
                 bankStatueManage.SetGetBankInfoStatues(false);
+                showNetStatus.SetTimerState(false);
                 if (this.closeLoadTimer != null && this.closeLoadTimer.IsEnabled)
                 {
                     this.closeLoadTimer.Stop();

@@ -554,7 +554,7 @@ namespace SellaTro
         }
         public void frm_ReloadHomePageEvent()
         {
-            SetShowHomePage(true);
+            ClientToWeb.refreshWebHome(homeWebBrowser_ie, homeCwb);
         }
 
         private void Rectangle_MouseDown(object sender, MouseButtonEventArgs e)

@@ -598,6 +598,22 @@ namespace Program.Tests
     // 006: the main window's web-page and status bar jobs whose own logic runs without WPF.
     public class SellaTroMainWebTests
     {
+        // A menu click (CFormOperation) goes to the work thread with a key; the DoEvents pass the
+        // thread queues every 100 ms must not swallow it while the thread is busy.
+        [Fact]
+        public void AMenuMessageQueuedWhileTheWorkThreadIsBusyStillRuns()
+        {
+            using (System.Threading.ManualResetEvent release = new System.Threading.ManualResetEvent(false))
+            using (System.Threading.ManualResetEvent ran = new System.Threading.ManualResetEvent(false))
+            {
+                WorkThread.SendWorkMessage(new InvokeWrok(o => release.WaitOne(5000)), null);
+                System.Threading.Thread.Sleep(300);
+                WorkThread.SendWorkMessage(new InvokeWrok(o => ran.Set()), null, "MENU01");
+                release.Set();
+                Assert.True(ran.WaitOne(5000));
+            }
+        }
+
         // The C9 path of the bank status refresh: the direct-status answer is parsed and turned
         // into the list the status bar shows. Both steps are private; the refresh itself needs
         // the native library and the bank's server.

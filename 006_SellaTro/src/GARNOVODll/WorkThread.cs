@@ -167,12 +167,11 @@ namespace SellaTro.CBSDll
                 {
                     InitWorkThread();
                 }
-                // The check looks only for a waiting SendDoEventsToWork, whatever method is being
-                // sent, so any keyed message is dropped while a DoEvents tick is pending.
+                // Only a DoEvents pass is dropped while another one is still waiting.
                 lock (WorkMessageQue)
                 {
                     //当前方法为SendDoEvents时, 添加前先判断有没有重复添加
-                    if (WorkMessageQue.ToList().Find(x => x.Invoke.Method.Name.Equals("SendDoEventsToWork")) != null)
+                    if (fp_wm.Method.Name.Equals("SendDoEventsToWork") && WorkMessageQue.ToList().Find(x => x.Invoke.Method.Name.Equals("SendDoEventsToWork")) != null)
                     {
                         LogHelper.WriteTestLog("SendDoEventsToWork task already exists.");
                     }
