@@ -468,16 +468,15 @@ namespace SellaTro
             }
             // A lock window built while minimised is shown on restore; a shown one hides and
             // shows its password window with this window.
-            foreach (Window owned in this.OwnedWindows)
+            foreach (TransparentWin lockWin in this.OwnedWindows.OfType<TransparentWin>())
             {
-                TransparentWin lockWin = owned as TransparentWin;
-                if (lockWin != null && !lockWin.isTransparentWinExist && this.WindowState != WindowState.Minimized)
+                if (!lockWin.isTransparentWinExist && this.WindowState != WindowState.Minimized)
                 {
                     lockWin.WindowState = this.WindowState;
                     lockWin.Show();
                     lockWin.isTransparentWinExist = true;
                 }
-                else if (lockWin != null)
+                else
                 {
                     lockWin.Window_StateChanged(this.WindowState);
                 }
