@@ -5,7 +5,7 @@ namespace SellaTro
 {
     /// <summary>
     /// Sets the visible region of the login window: the 800x520 background, plus the strip of the
-    /// 360x480 login panel (top 20) that has slid out past the background's right edge.
+    /// 360x480 login panel (top 20) that stands past the background's right edge.
     /// </summary>
     public static class RectRegionVisible
     {
@@ -13,6 +13,9 @@ namespace SellaTro
         private const int BackgroundHeight = 520;
         private const int PanelTop = 20;
         private const int PanelHeight = 480;
+        // At the end of the 78-px slide-in the panel's right edge stands 553 + 360 from the background's left edge.
+        private const int PanelRight = 553 + 360;
+        private const int SlideDistance = 78;
         private const int RGN_OR = 2;
 
         [DllImport("gdi32.dll")]
@@ -28,8 +31,9 @@ namespace SellaTro
         private static extern int SetWindowRgn(IntPtr hWnd, IntPtr hRgn, bool bRedraw);
 
         /// <summary>
-        /// The background starts centerPX from the window's left edge. The panel strip is movePX
-        /// wide plus a border of borderPX around the panel (0 and 0 show the background alone).
+        /// The background starts centerPX from the window's left edge. The panel strip grows with
+        /// movePX (0 to 78) until it holds the whole part of the panel past the background, plus a
+        /// border of borderPX around the panel (0 and 0 show the background alone).
         /// Sizes are in WPF units and scaled by dpiRatio to pixels.
         /// </summary>
         public static void CreateLoginRegionCenter(IntPtr hwnd, int borderPX, int movePX, double dpiRatio, int centerPX)
@@ -38,7 +42,7 @@ namespace SellaTro
             int right = Scale(centerPX + BackgroundWidth, dpiRatio);
             IntPtr region = CreateRectRgn(left, 0, right, Scale(BackgroundHeight, dpiRatio));
             IntPtr panel = CreateRectRgn(right, Scale(PanelTop - borderPX, dpiRatio),
-                Scale(centerPX + BackgroundWidth + movePX + borderPX, dpiRatio), Scale(PanelTop + PanelHeight + borderPX, dpiRatio));
+                Scale(centerPX + BackgroundWidth + movePX * (PanelRight - BackgroundWidth) / SlideDistance + borderPX, dpiRatio), Scale(PanelTop + PanelHeight + borderPX, dpiRatio));
             CombineRgn(region, region, panel, RGN_OR);
             DeleteObject(panel);
             // The window owns the region from here on, so it is not deleted.
