@@ -72,6 +72,7 @@ namespace SellaTro
             cwb.FrameLoadStart += Cwb_FrameLoadStart;
             cwb.AddressChanged += Cwb_AddressChanged;
             windowsFormsHost1.Child = cwb;
+            cwb.Load(fp_url);
             cwb.InitializeLifetimeService();
         }
 
@@ -278,6 +279,7 @@ namespace SellaTro
             cwb.FrameLoadStart += Cwb_FrameLoadStart;
             cwb.AddressChanged += Cwb_AddressChanged;
             windowsFormsHost1.Child = cwb;
+            cwb.Load(fp_url);
             cwb.InitializeLifetimeService();
         }
 
