@@ -38,6 +38,7 @@ namespace CefWebBrowerTC
             ChromeWebBrowser chromeWebBrowser1 = new ChromeWebBrowser();
             chromeWebBrowser1.BrowserNewWindow += chromeWebBrowser1_BrowserNewWindow;
             chromeWebBrowser1.BrowserTitleChange += chromeWebBrowser1_BrowserTitleChange;
+            chromeWebBrowser1.BrowserFrameLoadStart += browser_BrowserFrameLoadStart;
             chromeWebBrowser1.Initialize(settings);
             tabPage.Controls.Add(chromeWebBrowser1);
             chromeWebBrowser1.Validate();
@@ -54,7 +55,9 @@ namespace CefWebBrowerTC
             // returns false and changes nothing.
             if (fp_index > -1 && fp_index < tabControl1.TabPages.Count)
             {
+                TabPage closedPage = tabControl1.TabPages[fp_index];
                 tabControl1.TabPages.RemoveAt(fp_index);
+                closedPage.Dispose();
                 return true;
             }
             else
