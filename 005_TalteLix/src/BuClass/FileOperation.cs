@@ -255,11 +255,15 @@ namespace TalteLix.BuClass
             }
             catch (Exception fp_e)
             {
-                // With UiThread null the error is dropped silently; otherwise it is rethrown on
+                // With UiThread null the error goes to the exception callback; otherwise it is rethrown on
                 // the UI thread so the app's unhandled-exception handler shows it.
                 if (((CopyPar)fp_par).UiThread != null)
                 {
                     ((CopyPar)fp_par).UiThread.BeginInvoke(DispatcherPriority.Normal, (Action)(() => { throw fp_e; }));
+                }
+                else if (((CopyPar)fp_par).callBackMe_CopyException != null)
+                {
+                    ((CopyPar)fp_par).callBackMe_CopyException(fp_e.Message);
                 }
             }
         }
