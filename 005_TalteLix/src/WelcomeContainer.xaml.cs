@@ -58,6 +58,7 @@ namespace TalteLix
                     {
                         WelcomeFunEvent("grid1");
                     }
+                    return;
                 }
                 // Shorter interval after the first tick. The hand-over to "grid1" comes 1 second
                 // after the fade starts.
@@ -73,6 +74,7 @@ namespace TalteLix
                 // language card is requested straight away instead of waiting for the timer.
                 if (SetupCbs.IsLoadXml != string.Empty)
                 {
+                    checkXmlTimer.Stop();
                     System.Windows.MessageBox.Show("加载配置文件失败，" + SetupCbs.IsLoadXml);
                     if (WelcomeFunEvent != null)
                     {
