@@ -89,6 +89,8 @@ namespace SellaTro
                     string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
                     int num1 = baseDirectory.LastIndexOf("\\");
                     string skinPath = baseDirectory.Substring(0, num1 - 4) + "\\\\" + theam1.Path;
+                    if (string.Equals(skinPath, skinDirPath, StringComparison.OrdinalIgnoreCase))
+                        return;
                     this.ApplySkin(skinPath, theam1.Name);
                 }
                 catch (Exception ex1)
