@@ -175,7 +175,7 @@ namespace SellaTro
                 {
                     
                     string extensionName = System.IO.Path.GetExtension(dialog.FileName);
-                    if (strImgExtension.IndexOf(extensionName) < 0)//未指定的图片文件不处理
+                    if (strImgExtension.IndexOf(extensionName, StringComparison.OrdinalIgnoreCase) < 0)//未指定的图片文件不处理
                     {
                         return;
                     }
@@ -342,6 +342,7 @@ namespace SellaTro
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     MsgBox.Show(2, "", false, "WSMB006" + error, this, true);
+                    IsUploading = false;
                 }));
             }
            
