@@ -35,6 +35,8 @@ namespace SellaTro.CBSControl.CBS6Control
             try
             {
                 //当滑动值改变的时候判断是否可以滑动
+                LowerSlider.ValueChanged -= LowerSlider_ValueChanged;
+                UpperSlider.ValueChanged -= UpperSlider_ValueChanged;
                 LowerSlider.ValueChanged += LowerSlider_ValueChanged;
                 UpperSlider.ValueChanged += UpperSlider_ValueChanged;
             }
