@@ -296,7 +296,7 @@ namespace SellaTro.CBSControl.CBS6Control
             try
             {
                 // Each tick queues at most one item. The loop stops as soon as result is reset to
-                // ResultNotCheck, and the worker sets it again once that item finishes. This keeps
+                // ResultNotCheck, and the completion callback sets it again once that item finishes. This keeps
                 // the checks strictly one at a time, across the 100 ms ticks.
                 while (ItemNow < wpNameLst.Children.Count && result != ResultNotCheck && !IsCancel)
                 {
@@ -325,9 +325,10 @@ namespace SellaTro.CBSControl.CBS6Control
                                sv_List.ScrollToVerticalOffset(Vp);
                            }
                        }));
-                        result = FMBaseDllBLL.getDetectionCheckByID(itemCheckItem.ItemID, out CheckNetResultRes, out CheckNetResultDetailRes);
+                        int checkResult = FMBaseDllBLL.getDetectionCheckByID(itemCheckItem.ItemID, out CheckNetResultRes, out CheckNetResultDetailRes);
                         this.Dispatcher.Invoke(new Action(() =>
                        {
+                           result = checkResult;
                            // The final row ignores the server result. It is judged from the cookie
                            // for strCidURL, which must be set before checking, or new Uri throws.
                            if (ItemNow == wpNameLst.Children.Count)
