@@ -11,11 +11,11 @@ namespace SellaTro.CBSControl.CBS6Control
     public partial class NetError : UserControl
     {
         /// <summary>
-        /// The timer is static, so all instances share one timer. Its Tick is bound to the first
-        /// instance only. Calling InitCheckTimer on another instance just restarts that timer. The
-        /// host argument is not used.
+        /// Each instance owns its own timer, bound to that instance's Tick handler. The host
+        /// argument is the host probed on each tick.
         /// </summary>
-        private static DispatcherTimer checkTimer;
+        private DispatcherTimer checkTimer;
+        private string checkHost;
 
         public NetError()
         {
@@ -29,6 +29,7 @@ namespace SellaTro.CBSControl.CBS6Control
 
         public void InitCheckTimer(string host)
         {
+            checkHost = host;
             if (checkTimer == null)
             {
                 checkTimer = new DispatcherTimer();
@@ -39,7 +40,7 @@ namespace SellaTro.CBSControl.CBS6Control
         }
         private void checkTimer_Tick(object sender, EventArgs e)
         {
-            netSpeed += CheckNetState.GetNetNew("netcheck.example");
+            netSpeed += CheckNetState.GetNetNew(checkHost);
             checkCnt++;
             // Readings are summed over three one-second ticks and reported as a total, then the
             // totals are reset.
