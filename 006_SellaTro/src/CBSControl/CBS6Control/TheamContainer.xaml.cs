@@ -77,9 +77,8 @@ namespace SellaTro.CBSControl.CBS6Control
             TheamListPanel.Children.Clear();
             if (theamList == null || theamList.Count < 1)
                 return;
-            // The three tables are indexed per child of TheamListPanel, not per theme; more than
-            // six children overruns them and throws IndexOutOfRangeException, which this method
-            // does not catch.
+            // The three tables are indexed per child of TheamListPanel, not per theme; children
+            // beyond the sixth reuse the last entry of each table.
             double[] btBegionTime = { 0, 42, 84 
                                    , 168, 210, 252 };
             double[] ImgBigDuraTime = { 672, 672, 672, 840, 840, 840 };
@@ -115,14 +114,15 @@ namespace SellaTro.CBSControl.CBS6Control
             {
                 // The button starts shifted down by its table offset so the animation below slides
                 // it up to 0; the fifth child starts 50 down and lands 210 ms late.
-                cti.splBtn.RenderTransform = new TranslateTransform(0, ImgBigTM[nownum]);
+                int idx = Math.Min(nownum, btBegionTime.Length - 1);
+                cti.splBtn.RenderTransform = new TranslateTransform(0, ImgBigTM[idx]);
                 Storyboard sdbBtnBig = new Storyboard();
                 DoubleAnimation dobBtnBig = new DoubleAnimation();
-                dobBtnBig.From = ImgBigTM[nownum];
+                dobBtnBig.From = ImgBigTM[idx];
                 dobBtnBig.To = 0;
                 dobBtnBig.EasingFunction = new ExponentialEase() { EasingMode = EasingMode.EaseInOut };
-                dobBtnBig.BeginTime = TimeSpan.FromMilliseconds(btBegionTime[nownum]);
-                dobBtnBig.Duration = TimeSpan.FromMilliseconds(ImgBigDuraTime[nownum]);
+                dobBtnBig.BeginTime = TimeSpan.FromMilliseconds(btBegionTime[idx]);
+                dobBtnBig.Duration = TimeSpan.FromMilliseconds(ImgBigDuraTime[idx]);
                 dobBtnBig.AutoReverse = false;
                 dobBtnBig.FillBehavior = FillBehavior.HoldEnd;
                 // Targeting by name resolves splBtn inside the item's own namescope, so the
