@@ -144,11 +144,11 @@ namespace SellaTro.CBSControl.CBS6Control
             else if (downloadState == 2 && isUpdate)
             {
                 btnDown.BtnText = LanguageStr.getLocalTrans("WSLG064");
-                if (downStall == null)
+                if (downStall == null || !downStall.IsAlive)
                 {
                     downStall = new Thread(new ThreadStart(downInstall));
+                    downStall.Start();
                 }
-                downStall.Start();
             }
             else
             {
@@ -249,7 +249,7 @@ namespace SellaTro.CBSControl.CBS6Control
                     {
                         this.UpdateBtnClickEvent("0");
                     }
-                    if (downStall == null)
+                    if (downStall == null || (downStall.ThreadState & ThreadState.Unstarted) == 0)
                     {
                         downStall = new Thread(new ThreadStart(downInstall));
                     }
@@ -364,6 +364,15 @@ namespace SellaTro.CBSControl.CBS6Control
                     btnDown.BtnText = LanguageStr.getLocalTrans("WSLG065");
                     (Window.GetWindow(this) as LoginCBS6).setUpdImgState(downloadState);
                     new InstallWarn(strCource) { Owner = Window.GetWindow(this) }.ShowDialog();
+                }));
+            }
+            else
+            {
+                this.Dispatcher.Invoke(new Action(() =>
+                {
+                    downloadState = 0;
+                    btnDown.BtnText = LanguageStr.getLocalTrans("WSLG029");
+                    (Window.GetWindow(this) as LoginCBS6).setUpdImgState(downloadState);
                 }));
             }
         }
