@@ -116,11 +116,11 @@ namespace SellaTro.CBSControl.CBS6Control
             else if (downloadState == 2 && isUpdate)
             {
                 btnDown.BtnText = LanguageStr.getLocalTrans("WSLG064");
-                if (downStall == null)
+                if (downStall == null || !downStall.IsAlive)
                 {
                     downStall = new Thread(new ThreadStart(downInstall));
+                    downStall.Start();
                 }
-                downStall.Start();
             }
             else
             {
@@ -229,7 +229,7 @@ namespace SellaTro.CBSControl.CBS6Control
                     {
                         this.UpdateBtnClickEvent("0");
                     }
-                    if (downStall == null)
+                    if (downStall == null || (downStall.ThreadState & ThreadState.Unstarted) == 0)
                     {
                         downStall = new Thread(new ThreadStart(downInstall));
                     }
@@ -344,6 +344,7 @@ namespace SellaTro.CBSControl.CBS6Control
                     if (!System.IO.File.Exists(localPath))
                     {
                         LogHelper.WriteExceptionLog($"[{localPath}]文件不存在");
+                        resetDownloadUI();
                         return;
                     }
                     string localPathMd5 = GetFileMd5(localPath);
@@ -361,16 +362,41 @@ namespace SellaTro.CBSControl.CBS6Control
                     else
                     {
                         LogHelper.WriteExceptionLog($"文件已损坏，服务器文件MD5={FileMd5}，本地下载文件MD5={localPathMd5}");
+                        resetDownloadUI();
                     }
                 }
                 else
                 {
                     LogHelper.WriteExceptionLog("FileDownLoad.DownLoadFile 下载CBS9客户端安装包失败");
+                    resetDownloadUI();
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.WriteExceptionLog("downInstall异常:" + ex.Message);
+                resetDownloadUI();
+            }
+        }
+
+        /// <summary>
+        /// 下载失败后恢复为待下载状态
+        /// </summary>
+        private void resetDownloadUI()
+        {
+            try
+            {
+                this.Dispatcher.Invoke(new Action(() =>
+                {
+                    downloadState = 0;
+                    downStall = null;
+                    btnDown.BtnText = LanguageStr.getLocalTrans("WSLG029");
+                    (Window.GetWindow(this) as LoginCBS6)?.setUpdImgState(downloadState);
+                    MessageBox.Show("Download failed !");
+                }));
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteExceptionLog("resetDownloadUI异常:" + ex.Message);
             }
         }
 
