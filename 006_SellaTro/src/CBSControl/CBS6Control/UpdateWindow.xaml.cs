@@ -51,6 +51,7 @@ namespace SellaTro.CBSControl.CBS6Control
         }
 
         bool bAgreeInstall = false;
+        bool bDownFailed = false;
 
         Thread downStall;
         int downloadState;
@@ -61,6 +62,14 @@ namespace SellaTro.CBSControl.CBS6Control
                 return;
             }
             bAgreeInstall = true;
+            if (bDownFailed)
+            {
+                bDownFailed = false;
+                lbMsg.Text = LanguageStr.getLocalTrans("YCUI204");
+                btnDown.Visibility = Visibility.Hidden;
+                this.getDownloadUrl();
+                return;
+            }
             downloadState = FileDownLoad.IsFileComplete(pkgDownloadUrl, Path.GetTempPath());
 
             if (downloadState == 1)
@@ -115,6 +124,7 @@ namespace SellaTro.CBSControl.CBS6Control
                 catch (Exception eee)
                 {
                     LogHelper.WriteExceptionLog(eee.Message + "\r\n" + eee.StackTrace);
+                    this.downloadFailed();
                 }
             }, null);
         }
@@ -164,6 +174,23 @@ namespace SellaTro.CBSControl.CBS6Control
                     }
                 });
             }
+            else
+            {
+                this.downloadFailed();
+            }
+        }
+
+        private void downloadFailed()
+        {
+            this.Dispatcher.Invoke(() =>
+            {
+                this.downStall = null;
+                this.bDownFailed = true;
+                this.bAgreeInstall = false;
+                lbMsg.Text = LanguageStr.getTranStr("YCUI202");
+                btnDown.Visibility = Visibility.Visible;
+                MessageBox.Show("Download error !");
+            });
         }
     }
 }
