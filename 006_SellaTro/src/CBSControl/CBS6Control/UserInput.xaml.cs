@@ -86,6 +86,7 @@ namespace SellaTro.CBSControl.CBS6Control
                 if (arrayname != null && arrayname.Length != 0)
                 {
                     int index = 0;
+                    this.itemIndex = 0;
                     foreach (string item in arrayname)
                     {
                         if (!string.IsNullOrEmpty(item))
@@ -289,7 +290,7 @@ namespace SellaTro.CBSControl.CBS6Control
                 }
                 return;
             }
-            if (this.itemIndex < StrNames.Length - 1)
+            if (StrNames != null && this.itemIndex < StrNames.Length - 1)
             {
                 this.itemIndex++;
                 this.txtUsrInput.Text = StrNames[this.itemIndex];
@@ -311,7 +312,7 @@ namespace SellaTro.CBSControl.CBS6Control
                 this.itemIndex--;
                 this.txtUsrInput.Text = StrNames[this.itemIndex];
             }
-            if (e.Key == System.Windows.Input.Key.Down && this.itemIndex < StrNames.Length - 1)
+            if (e.Key == System.Windows.Input.Key.Down && StrNames != null && this.itemIndex < StrNames.Length - 1)
             {
                 this.itemIndex++;
                 this.txtUsrInput.Text = StrNames[this.itemIndex];
