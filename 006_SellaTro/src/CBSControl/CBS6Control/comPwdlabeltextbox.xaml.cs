@@ -251,11 +251,16 @@ namespace SellaTro.CBSControl.CBS6Control
             {
                 e.Handled = false;
             }
-            // Raised for every text input, including rejected characters, and before the box's
-            // password has changed.
-            if (UsrTextChangeEvent != null)
+            // Raised for accepted text input only, once the box's password has changed.
+            if (UsrTextChangeEvent != null && !e.Handled)
             {
-                UsrTextChangeEvent();
+                this.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    if (UsrTextChangeEvent != null)
+                    {
+                        UsrTextChangeEvent();
+                    }
+                }));
             }
         }
 
