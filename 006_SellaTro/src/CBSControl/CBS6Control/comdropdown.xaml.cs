@@ -87,9 +87,9 @@ namespace SellaTro.CBSControl.CBS6Control
         public string[] ItemsSource
         {
             get { return itemsSource; }
-            // A null value clears the list but keeps the previous array in itemsSource, so wheel
-            // and highlight still use the old names. A non-null value resets the wheel position to
-            // the first name.
+            // A null value clears the list but keeps the previous array in itemsSource, so the
+            // wheel still uses the old names; the highlight is skipped while the list is empty. A
+            // non-null value resets the wheel position to the first name.
             set
             {
 
@@ -224,8 +224,8 @@ namespace SellaTro.CBSControl.CBS6Control
         /// <summary>
         /// When the list opens on a name that is in the source, it scrolls in proportion to that
         /// name's position. For example, the 5th of 20 names with ScrollableHeight 400 gives
-        /// 4*400/20 = 80. That name is then highlighted. It assumes the list children match
-        /// itemsSource one for one.
+        /// 4*400/20 = 80. That name is then highlighted. This is done only when the list children
+        /// match itemsSource one for one.
         /// </summary>
         private void tDa_Completed(object sender, EventArgs e)
         {
@@ -235,7 +235,7 @@ namespace SellaTro.CBSControl.CBS6Control
                 string loWord = this.txtUsrInput.Text;
                 if (itemsSource != null && loWord != null)
                 {
-                    if (itemsSource.Contains(loWord))
+                    if (itemsSource.Contains(loWord) && wpNameLst.Children.Count == itemsSource.Length)
                     {
 
                         // This local itemIndex hides the field, so the wheel position is not
