@@ -77,8 +77,8 @@ namespace SellaTro.CBSControl
 
         /// <summary>
         /// The chosen item goes into the header and the other two into popup columns 0 and 1. Any
-        /// code other than 437, 936 or 950, including 0, leaves lbt_ischosen null and the lines
-        /// after the switch throw.
+        /// code other than 437 or 950, including 0, shows Simplified Chinese, the language that
+        /// LanguageStr loads for it.
         /// </summary>
         public void initLgBox(int fp_language)
         {
@@ -101,6 +101,7 @@ namespace SellaTro.CBSControl
                     Grid.SetColumn(lbi_cn1, 1);
                     break;
                 case 936:
+                default:
                     lbt_ischosen = lbi_cn;
                     dp_lbiContainer.Children.Add(lbi_cn);
                     grid_languageBox.Children.Add(lbi_en);
