@@ -25,10 +25,10 @@ namespace SellaTro.CBSControl
             this.popupTitle.PlacementTarget = this.imgTitle;
 
 
-            // The key path is opened without a null check, so a missing key throws here rather
-            // than falling back to a default; only a missing Language value reaches the null
-            // branch.
-            object obj = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("Language");
+            // A missing key or a missing Language value both reach the null branch and fall back
+            // to the default.
+            Microsoft.Win32.RegistryKey appKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application");
+            object obj = appKey == null ? null : appKey.GetValue("Language");
             int code;
             // Maps the stored language name to a code page: 950 for an absent or unrecognised
             // value, 936 for Simplified Chinese, 437 for English.
