@@ -74,6 +74,8 @@ namespace SellaTro.CBSControl
             changePicTimer.Interval = TimeSpan.FromMilliseconds(100);
             changePicTimer.Tick += new EventHandler(loadingtimer_Tick);
             changePicTimer.Start();
+            this.Loaded += (s, e) => changePicTimer.Start();
+            this.Unloaded += (s, e) => changePicTimer.Stop();
         }
 
         public OnlineFriendInfoContainer(OnlineFriendManage fpOnlineManage) : this()
@@ -226,11 +228,11 @@ namespace SellaTro.CBSControl
                             onlineManage.upLoadFriendPic(tempFriend);
                             OnlineFriendInfoItem infoItem = new OnlineFriendInfoItem(tempFriend);
                             infoItem.DataContext = tempFriend;
+                            infoItem.StatuesChangedEvent += new OnlineFriendInfoItem.StatuesChnangedDLG(openedItem_StatuesChnagedEvnt);
                             if (tempFriend.OpenDetail)
                             {
                                 infoItem.SetStatues(true);
                             }
-                            infoItem.StatuesChangedEvent += new OnlineFriendInfoItem.StatuesChnangedDLG(openedItem_StatuesChnagedEvnt);
                             sp_itemContainer.Children.Add(infoItem);
                         }
                     }
@@ -273,7 +275,7 @@ namespace SellaTro.CBSControl
             }
             // The hint stays visible until the view is scrolled to the bottom and the last friend
             // is loaded.
-            if (sv_itemContainer.ScrollableHeight == sv_itemContainer.VerticalOffset && friendIndex == friendList.Count - 1)
+            if (sv_itemContainer.ScrollableHeight == sv_itemContainer.VerticalOffset && (friendList == null || friendIndex == friendList.Count - 1))
             {
                 image_scrollDown.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -292,7 +294,7 @@ namespace SellaTro.CBSControl
         public void UpFriendList(List<OnlineFriend> listData)
         {
             this.friendList = listData;
-            this.lblCount.Content = listData.Count.ToString();
+            this.lblCount.Content = listData == null ? "0" : listData.Count.ToString();
             // This must run before Dispose clears the panel, since it reads the current items.
             OnlineFriend firstDisplayFriend = this.GetFirstDisFriend();
             this.Dispose();
@@ -440,7 +442,7 @@ namespace SellaTro.CBSControl
         private void image_scrollDown_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // With an empty list there is nothing to page to.
-            if (friendList.Count < 1)
+            if (friendList == null || friendList.Count < 1)
             {
                 return;
             }
