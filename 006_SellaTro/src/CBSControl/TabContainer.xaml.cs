@@ -121,7 +121,7 @@ namespace SellaTro.CBSControl
         {
             try
             {
-                Border tabRight = this.MenuShowPan.Template.FindName("tabRightBorder", this.MenuShowPan) as Border;
+                Border tabRight = (Border)this.Dispatcher.Invoke(new Func<Border>(() => this.MenuShowPan.Template.FindName("tabRightBorder", this.MenuShowPan) as Border));
 
                 if (this.MenuShowPan == null || tabRight == null)
                 {
@@ -186,7 +186,6 @@ namespace SellaTro.CBSControl
 
         private void SetTabtimer_Tick(object param)
         {
-            this.SetTabThread.Abort();
             LogHelper.WriteInfoLog("SetTabtimer_Tick start:");
             Thread.Sleep(300);
             this.SetTabRightState(param.ToString());
@@ -243,6 +242,7 @@ namespace SellaTro.CBSControl
             {
                 this.MenuShowPan.SelectedItem = this.selItem;
             }
+            this.selItem = null;
         }
     }
 }
