@@ -58,8 +58,8 @@ namespace SellaTro.CBSDll
                     // device-independent units, so the value is multiplied by the DPI ratio.
                     panel.Width = (int)(width * dpixRatio);
                     panel.Height = (int)(tabItemHeight * dpixRatio);
-                    biHost.Width = width * dpixRatio;
-                    biHost.Height = tabItemHeight * dpixRatio;
+                    biHost.Width = width;
+                    biHost.Height = tabItemHeight;
 
                     biHost.Child = panel;
                     // One browser and one host are shared by every BI tab. Later calls reuse them
@@ -80,6 +80,11 @@ namespace SellaTro.CBSDll
                 tab.Name = menuid;
                 // This tab now hosts the shared browser. A WPF element can have only one parent,
                 // so changeBITab moves the host to another tab when needed.
+                var prevTab = biHost.Parent as ContentControl;
+                if (prevTab != null)
+                {
+                    prevTab.Content = null;
+                }
                 tab.Content = biHost;
                 tab.Tag = "BI";
                 mFrm.TabContainer.MenuShowPan.Items.Add(tab);
@@ -116,8 +121,9 @@ namespace SellaTro.CBSDll
                 //MenuShowPan后台已经显示了如果是已经切换了今日主页的页面，则需要再次显示
                 biWebBrowser.Focus();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogHelper.WriteExceptionLog("LoadBIWebPage exception:" + ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
