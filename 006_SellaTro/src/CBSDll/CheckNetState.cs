@@ -36,8 +36,8 @@ namespace SellaTro.CBSDll
                 options.DontFragment = true;
                 // The payload is 1024 bytes, and DontFragment keeps it in one packet.
                 byte[] data = Enumerable.Repeat((byte)0x08, 1024).ToArray();
-                // The Ping.Send timeout is in milliseconds, so this is 3 ms.
-                int timeout = 3;
+                // The Ping.Send timeout is in milliseconds, so this is 3 s.
+                int timeout = 3 * 1000;
                 PingReply reply = ping.Send(hostAddress, timeout, data, options);
                 int dataSize = reply.Buffer.Length;
                 long speedTime = reply.RoundtripTime;
