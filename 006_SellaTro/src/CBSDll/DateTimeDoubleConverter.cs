@@ -13,12 +13,12 @@ namespace SellaTro.CBSDll
                 if(value == null)
                 {
                     LogHelper.WriteInfoLog("value is null");
-                    return DateTime.Now.Ticks;
+                    return (double)DateTime.Now.Ticks;
                 }
                  
                 if (value == System.Windows.DependencyProperty.UnsetValue || value == Binding.DoNothing)
                 {
-                    return DateTime.Now.Ticks;
+                    return (double)DateTime.Now.Ticks;
                 }
 
                 string date = string.Format("{0:yyyy/MM/dd HH:mm:ss}", value);
@@ -26,12 +26,12 @@ namespace SellaTro.CBSDll
                 DateTime resTime = DateTime.Now;
                 DateTime.TryParse(date.ToString(), out resTime);
 
-                return resTime.Ticks;
+                return (double)resTime.Ticks;
             }
             catch(Exception ex)
             {
                 LogHelper.WriteExceptionLog("DateTimeDoubleConverter Convert()" + ex.Message + ex.StackTrace);
-                return DateTime.Now.Ticks;
+                return (double)DateTime.Now.Ticks;
             }
         }
 
