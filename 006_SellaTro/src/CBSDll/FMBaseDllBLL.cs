@@ -1852,9 +1852,9 @@ namespace SellaTro.CBSDll
                 // A value runs up to the next '[' after it. If there is none, it runs to the end
                 // of the string. A value must therefore never contain '['.
                 int end = bizInfo.IndexOf("[", start);
-                // The slice stops at the next '[' only when that bracket lies after start.
+                // The slice stops at the next '[' when that bracket lies at or after start.
                 // Otherwise the whole remainder of bizInfo is taken.
-                int length = (end - start) > 0 ? (end - start) : (bizInfo.Length - start);
+                int length = (end - start) >= 0 ? (end - start) : (bizInfo.Length - start);
                 return bizInfo.Substring(start, length);
             }
             return "";
