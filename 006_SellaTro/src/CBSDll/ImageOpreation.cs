@@ -60,11 +60,10 @@ namespace SellaTro.CBSDll
             pngEncoder = new PngBitmapEncoder();
             pngEncoder.Frames.Add(BitmapFrame.Create(fpBitMapSource));
             msSource = new MemoryStream();
-            // The whole PNG is encoded into memory before the file is opened. Because OpenWrite
-            // does not truncate, a shorter image written over a longer file leaves old bytes at
-            // the end.
+            // The whole PNG is encoded into memory before the file is opened. An existing file is
+            // truncated before the new image is written.
             pngEncoder.Save(msSource);
-            using (var fsSave = System.IO.File.OpenWrite(fpFileFullName))
+            using (var fsSave = System.IO.File.Create(fpFileFullName))
             {
                 msSource.WriteTo(fsSave);
                 fsSave.Flush();
@@ -95,7 +94,7 @@ namespace SellaTro.CBSDll
             FileInfo fInfo;
             // The file is fully read into a buffer and then closed, so the image does not keep the
             // file locked.
-            FileStream fstream = File.Open(fpFilePath, FileMode.Open);
+            FileStream fstream = File.Open(fpFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             BinaryReader binReader = new BinaryReader(fstream);
 
             fInfo = new FileInfo(fpFilePath);
@@ -138,10 +137,10 @@ namespace SellaTro.CBSDll
             {
                 _iResultBitmap = System.Drawing.Image.FromHbitmap(_iHbitmap);
             }
-            //删除创建的GDI对象
-            Win32API.DeleteObject(_iHbitmap);
             //删除创建的兼容DC
             Win32API.DeleteDC(_hdcDest);
+            //删除创建的GDI对象
+            Win32API.DeleteObject(_iHbitmap);
             //删除获取的窗口DC
             Win32API.ReleaseDC(fpWindowHandle, _hdcSrc);
             return _iResultBitmap;
