@@ -87,21 +87,25 @@ namespace SellaTro.CBSDll
                 List<Content> tContents = (List<Content>)XmlUtil.Deserialize(typeof(List<Content>), tstr);
 
                 // Later entries with the same Name overwrite earlier ones, and entries from an
-                // earlier language stay in place unless the new file redefines them.
+                // earlier language stay in place unless the new file redefines them. The entries are
+                // filled into a copy that is swapped in at the end, so readers on the UI thread
+                // never see the dictionary change under them.
+                Dictionary<string, string> newLocalTransSrc = new Dictionary<string, string>(LocalTransSrc);
                 if (tContents.Any())
                 {
                     foreach (var item in tContents)
                     {
-                        if (LocalTransSrc.Keys.Contains(item.Name))
+                        if (newLocalTransSrc.Keys.Contains(item.Name))
                         {
-                            LocalTransSrc[item.Name] = SysCom.changeEncode(item.ContentText);
+                            newLocalTransSrc[item.Name] = SysCom.changeEncode(item.ContentText);
                         }
                         else
                         {
-                            LocalTransSrc.Add(item.Name, SysCom.changeEncode(item.ContentText));
+                            newLocalTransSrc.Add(item.Name, SysCom.changeEncode(item.ContentText));
                         }
                     }
                 }
+                LocalTransSrc = newLocalTransSrc;
             }
             catch (Exception e)
             {
@@ -116,11 +120,13 @@ namespace SellaTro.CBSDll
         private static void GetLanguages(object[] ObjParams)
         {
             LogHelper.WriteDEBUGLog("获取翻译资源 start：" );
+            Dictionary<string, string> newTransSrc = new Dictionary<string, string>();
             try
             {
-                // transSrc is cleared before the refill, so lookups made during a refresh fall
+                // transSrc is replaced by an empty dictionary before the refill, which is built
+                // separately and swapped in at the end, so lookups made during a refresh fall
                 // back to LocalTransSrc or to the key.
-                transSrc.Clear();
+                transSrc = new Dictionary<string, string>();
                 Dictionary<string, int> fieldParmInfo = new Dictionary<string, int>();
                 // Upper bound on the index tried per prefix. In practice, scanning stops after
                 // repeated misses.
@@ -182,13 +188,13 @@ namespace SellaTro.CBSDll
                         // A result equal to its key means no translation was found, so it is
                         // counted and not stored.
                         if (tempErText == keyStr) { intErrNum++; continue; }
-                        if (transSrc.Keys.Contains(keyStr))
+                        if (newTransSrc.Keys.Contains(keyStr))
                         {
-                            transSrc[keyStr] = tempErText;
+                            newTransSrc[keyStr] = tempErText;
                         }
                         else
                         {
-                            transSrc.Add(keyStr, tempErText);
+                            newTransSrc.Add(keyStr, tempErText);
                         }
                     }
                 }
@@ -197,6 +203,7 @@ namespace SellaTro.CBSDll
             {
             }
 
+            transSrc = newTransSrc;
             LogHelper.WriteDEBUGLog("获取翻译资源 End：");
         }
 
@@ -215,9 +222,10 @@ namespace SellaTro.CBSDll
             }
             else
             {
-                if (transSrc.ContainsKey(fp_key))
+                string tText;
+                if (transSrc.TryGetValue(fp_key, out tText))
                 {
-                    fp_conControl.Text = transSrc[fp_key];
+                    fp_conControl.Text = tText;
                 }
                 else
                 {
@@ -242,11 +250,12 @@ namespace SellaTro.CBSDll
             }
             else
             {
-                if (transSrc.ContainsKey(fp_key))
+                string tText;
+                if (transSrc.TryGetValue(fp_key, out tText))
                 {
                     fp_windows.BeginInvoke(new Action(() =>
                     {
-                        fp_conControl.Content = transSrc[fp_key];
+                        fp_conControl.Content = tText;
                     }));
                 }
                 else
@@ -270,9 +279,10 @@ namespace SellaTro.CBSDll
             }
             else
             {
-                if (transSrc.ContainsKey(fp_key))
+                string tText;
+                if (transSrc.TryGetValue(fp_key, out tText))
                 {
-                    fp_conControl.Content = transSrc[fp_key];
+                    fp_conControl.Content = tText;
                 }
                 else
                 {
@@ -307,11 +317,12 @@ namespace SellaTro.CBSDll
             }
             else
             {
-                if (transSrc.ContainsKey(fp_key))
+                string tText;
+                if (transSrc.TryGetValue(fp_key, out tText))
                 {
                     fp_windows.BeginInvoke(new Action(() =>
                     {
-                        fp_conControl.Text = transSrc[fp_key];
+                        fp_conControl.Text = tText;
                     }));
                 }
                 else
@@ -335,9 +346,10 @@ namespace SellaTro.CBSDll
             }
             else
             {
-                if (transSrc.ContainsKey(fp_key))
+                string tText;
+                if (transSrc.TryGetValue(fp_key, out tText))
                 {
-                    fp_SystemMenu.MnuMnuDsp = (transSrc[fp_key]);
+                    fp_SystemMenu.MnuMnuDsp = (tText);
                 }
                 else
                 {
@@ -359,9 +371,10 @@ namespace SellaTro.CBSDll
             }
             else
             {
-                if (transSrc.ContainsKey(fp_key))
+                string tText;
+                if (transSrc.TryGetValue(fp_key, out tText))
                 {
-                    fp_conControl.Header = (transSrc[fp_key]);
+                    fp_conControl.Header = (tText);
                 }
                 else
                 {
@@ -379,9 +392,10 @@ namespace SellaTro.CBSDll
             }
             else
             {
-                if (transSrc.ContainsKey(fpKey))
+                string tText;
+                if (transSrc.TryGetValue(fpKey, out tText))
                 {
-                    return transSrc[fpKey];
+                    return tText;
                 }
                 return fpKey;
             }
@@ -406,9 +420,10 @@ namespace SellaTro.CBSDll
             {
                 return LocalTransSrc[fpKey];
             }
-            if (transSrc.ContainsKey(fpKey))
+            string tText;
+            if (transSrc.TryGetValue(fpKey, out tText))
             {
-                return transSrc[fpKey];
+                return tText;
             }
             return FMBaseDllBLL.TranslateMsgCode(fpKey);
         }
