@@ -305,9 +305,9 @@ namespace SellaTro.CBSDll
             string tLogLevel = "";
             try
             {
-                // The key is opened writable, which needs write access to HKLM. If the open fails,
+                // The key is opened read-only. If the open fails,
                 // the catch returns "", which turns every levelled log off.
-                Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application", true);
+                Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application", false);
                 object tLogLevelObj = regKey.GetValue("LogLev");
                 if (tLogLevelObj != null)
                 {
