@@ -103,8 +103,8 @@ namespace SellaTro.CBSDll
             try
             {
                 tFriendInfoList = getOnlineFriendInfo();
-                // An empty or null result keeps the old list and leaves isDoWork set, so later
-                // ticks do not start another fetch. A thrown error leaves it set as well.
+                // An empty or null result keeps the old list and clears isDoWork, so later
+                // ticks can start another fetch. A thrown error clears it as well.
                 if (tFriendInfoList != null && tFriendInfoList.Count > 0)
                 {
                     //使用UI线程推送消息
@@ -120,9 +120,14 @@ namespace SellaTro.CBSDll
                         isDoWork = false;
                     }));
                 }
+                else
+                {
+                    isDoWork = false;
+                }
             }
             catch (Exception ex)
             {
+                isDoWork = false;
                 LogHelper.WriteExceptionLog(ex, "OnlineFriendManageCs/backWork_getOnlineFriendInfo");
             }
         }
