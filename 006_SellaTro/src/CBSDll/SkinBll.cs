@@ -205,13 +205,16 @@ namespace SellaTro.CBSDll
                 string xmlAnalysis = XmlUtil.XmlAnalysis(nodePath, xmlDoc.InnerXml.ToString());
                 List<Entity.Content> ContentList = new List<Content>();
                 ContentList = (List<SellaTro.Entity.Content>)XmlUtil.Deserialize(typeof(List<Content>), xmlAnalysis);
+                if (loginContentDic == null)
+                {
+                    loginContentDic = new Dictionary<string, string>();
+                }
                 if (ContentList.Any())
                 {
                     foreach (var item in ContentList)
                     {
-                        // loginContentDic is never created in the shown code, so Add throws unless
-                        // it is set first. A duplicate Name also throws. Either way the catch
-                        // returns the dictionary as it stands, possibly partly filled.
+                        // A duplicate Name throws, and the catch then returns the dictionary as
+                        // it stands, possibly partly filled.
                         loginContentDic.Add(item.Name, item.ContentText);
                     }
                 }
