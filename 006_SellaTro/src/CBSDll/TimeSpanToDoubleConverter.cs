@@ -8,17 +8,17 @@ namespace SellaTro.CBSDll
     public class TimeSpanToDoubleConverter : IValueConverter
     {
         /// <summary>
-        /// Returns Ticks as a boxed long. ConvertBack unboxes with (long), so the value coming back
-        /// must be a boxed long; a boxed double throws InvalidCastException.
+        /// Returns Ticks as a boxed double. ConvertBack converts the numeric value coming back
+        /// (double, long or other convertible) to long ticks.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return ((TimeSpan)value).Ticks;
+            return (double)((TimeSpan)value).Ticks;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return new TimeSpan((long)value);
+            return new TimeSpan(System.Convert.ToInt64(value, culture));
         }
     }
 }
