@@ -197,7 +197,7 @@ namespace SellaTro.CBSDll
                     }
 
 
-                    System.IO.FileStream fs = new System.IO.FileStream(path + @"\headPhoto.png", System.IO.FileMode.OpenOrCreate);
+                    System.IO.FileStream fs = new System.IO.FileStream(path + @"\headPhoto.png", System.IO.FileMode.Create);
                     System.IO.BinaryWriter w = new System.IO.BinaryWriter(fs);
                     w.Write(b);
                     w.Close();
@@ -213,7 +213,7 @@ namespace SellaTro.CBSDll
                     }
 
 
-                    System.IO.FileStream fs = new System.IO.FileStream(path + @"\ImgTmp\headPhoto.png", System.IO.FileMode.OpenOrCreate);
+                    System.IO.FileStream fs = new System.IO.FileStream(path + @"\ImgTmp\headPhoto.png", System.IO.FileMode.Create);
                     System.IO.BinaryWriter w = new System.IO.BinaryWriter(fs);
                     w.Write(b);
                     w.Close();
