@@ -259,6 +259,7 @@ namespace SellaTro.CBSDll
                             else
                             {
                                 LogHelper.WriteExceptionLog("Open menu web page , cannt set ObjectForScripting");
+                                webBrowser_ieWeb.ObjectForScripting = null;
                             }
 
                             // Tag = false keeps later calls on this reuse path without clearing
@@ -570,6 +571,11 @@ namespace SellaTro.CBSDll
                                         homeCwb.JavascriptObjectRepository.Register("callCSharpMethod", mFrm.comBasic, false, new BindingOptions { CamelCaseJavascriptNames = false });
                                         PrintChromiumState(homeCwb);
                                     }
+                                    else if (!SysCom.CheckUrlVailed(mFrm.strUrlRules, mFrm.homeCwb.GetBrowser().MainFrame.Url.ToString()))
+                                    {
+                                        // The object registered at login is taken back from a page the rules refuse.
+                                        homeCwb.JavascriptObjectRepository.UnRegisterAll();
+                                    }
                                 }
                             }
 
@@ -590,6 +596,10 @@ namespace SellaTro.CBSDll
                             if (SysCom.CheckUrlVailed(mFrm.strUrlRules, mFrm.homeWebBrowser_ie.Url.ToString()))
                             {
                                 homeWebBrowser_ie.ObjectForScripting = mFrm.comBasic;
+                            }
+                            else
+                            {
+                                homeWebBrowser_ie.ObjectForScripting = null;
                             }
 
                             mFrm.hostBrowser.Child = homeWebBrowser_ie;
