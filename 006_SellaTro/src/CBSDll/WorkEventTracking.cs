@@ -120,8 +120,7 @@ namespace SellaTro.CBSDll
                 // Final flush after stop, so events queued before stop are still handed to
                 // SendEventTracking.
                 sendData();
-                sendThread.Abort();
-                sendThread = null;
+                Interlocked.CompareExchange(ref sendThread, null, Thread.CurrentThread);
             }
             catch (Exception Ex)
             {
