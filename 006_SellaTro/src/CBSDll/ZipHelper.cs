@@ -396,7 +396,7 @@ namespace SellaTro.CBSDll
                         Directory.CreateDirectory(zipedFolder + directoryName);
                     }
 
-                    if (!string.IsNullOrEmpty(cstz))
+                    if (!string.IsNullOrEmpty(fileName))
                     {
                         using (FileStream streamWriter = File.Create(zipedFolder + theEntry.Name))
                         {
