@@ -185,11 +185,12 @@ namespace SellaTro.Entity
 
         public UserNotices(string strNotice)
         {
-            // This splits on a plain ";" without the space used by the other entities, so tokens
-            // after the first may keep a leading space, for example " C_MSGCAT=1".
+            // This splits on a plain ";" without the space used by the other entities, so each
+            // token is trimmed of the leading space, for example " C_MSGCAT=1".
             string[] temptokens = strNotice.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < temptokens.Length; i++)
             {
+                temptokens[i] = temptokens[i].Trim();
                 if (temptokens[i].Contains("ATHNBR="))
                 {
                     UN_ATHNBR = temptokens[i].Substring("ATHNBR=".Length).Trim();
@@ -212,13 +213,11 @@ namespace SellaTro.Entity
                 }
                 else if (temptokens[i].Contains("MSGCAT=") && !temptokens[i].Contains("C_MSGCAT="))
                 {
-                    // The value is taken at a fixed offset, so it is correct only when MSGCAT=
-                    // starts the token, with no leading space.
                     UN_MSGCAT = temptokens[i].Substring("MSGCAT=".Length).Trim();
                 }
-                else if (temptokens[i].Contains(" C_MSGCAT="))
+                else if (temptokens[i].Contains("C_MSGCAT="))
                 {
-                    UN_C_MSGCAT = temptokens[i].Substring(" C_MSGCAT=".Length).Trim();
+                    UN_C_MSGCAT = temptokens[i].Substring(temptokens[i].IndexOf("C_MSGCAT=") + "C_MSGCAT=".Length).Trim();
                 }
                 else if (temptokens[i].Contains("MSGCNT="))
                 {
