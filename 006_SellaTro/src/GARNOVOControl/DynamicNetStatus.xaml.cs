@@ -239,19 +239,19 @@ namespace SellaTro.CBSControl
                             //将传过来的数据速度+切换背景后返回的背景倍数=新的数据速度
                             double cb = 1;
                             cb = ChangeNetBackground(0);
-                            // When the range changed since the last drawing, Y values are rescaled
-                            // by the ratio cb. They are capped at 173 so no point sinks below the
-                            // baseline.
+                            // When the range changed since the last drawing, each point's height above
+                            // the baseline 173 is divided by the ratio cb. Points are capped at 173 so
+                            // none sinks below the baseline.
                             if (dlLastNetBack != cb)
                             {
                                 for (int i = 0; i < list2.Count; i++)
                                 {
                                     if (list2[i].Y >= 173)
                                         list2[i] = new Point(list2[i].X, 173);
-                                    else if (list2[i].Y * cb >= 173)
+                                    else if (173 - (173 - list2[i].Y) / cb >= 173)
                                         list2[i] = new Point(list2[i].X, 173);
                                     else
-                                        list2[i] = new Point(list2[i].X, list2[i].Y * cb);
+                                        list2[i] = new Point(list2[i].X, 173 - (173 - list2[i].Y) / cb);
                                 }
                             }
                             dlLastNetBack = cb;
@@ -407,10 +407,10 @@ namespace SellaTro.CBSControl
                         {
                             if (list2[j].Y >= 173)
                                 list2[j] = new Point(list2[j].X, 173);
-                            else if (list2[j].Y * cb >= 173)
+                            else if (173 - (173 - list2[j].Y) / cb >= 173)
                                 list2[j] = new Point(list2[j].X, 173);
                             else
-                                list2[j] = new Point(list2[j].X, list2[j].Y * cb);
+                                list2[j] = new Point(list2[j].X, 173 - (173 - list2[j].Y) / cb);
                         }
                     }
 
@@ -717,17 +717,17 @@ namespace SellaTro.CBSControl
                     }
                     else if (list2.Count >= 1)//当区域没有满之前左移动，当超出动态区域时停止移动，开始累加
                     {
-                        // Every existing point shifts left by one step. Y values scaled by cb are
-                        // capped at the baseline 173.
+                        // Every existing point shifts left by one step. Heights above the baseline 173
+                        // are divided by cb, and points are capped at the baseline.
                         for (int i = 0; i < list2.Count; i++)
                         {
                             //坐标点要发生偏移足够的幅度后才移动
                             if (list2[i].Y >= 173)
                                 list2[i] = new Point(list2[i].X - averageWidth, 173);
-                            else if (list2[i].Y * cb >= 173)
+                            else if (173 - (173 - list2[i].Y) / cb >= 173)
                                 list2[i] = new Point(list2[i].X - averageWidth, 173);
                             else
-                                list2[i] = new Point(list2[i].X - averageWidth, list2[i].Y * cb);
+                                list2[i] = new Point(list2[i].X - averageWidth, 173 - (173 - list2[i].Y) / cb);
                         }
 
                         // Once the slots are full the oldest point is dropped, along with its
@@ -738,7 +738,7 @@ namespace SellaTro.CBSControl
                             list2.RemoveAt(list2.Count - 1);
                             if (listSpeed.Count >= list2.Count)
                             {
-                                listSpeed.RemoveAt(list2.Count - 1);
+                                listSpeed.RemoveAt(0);
                             }
                         }
                         else if (list2[list2.Count - 1].X < 46)
