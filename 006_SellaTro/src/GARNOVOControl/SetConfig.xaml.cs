@@ -115,15 +115,19 @@ namespace SellaTro.CBSControl
                     this.cmbLanguage.SelectedValue = FMBaseDllBLL.GetCurrentLanguage();
                     //显示通讯配置
                     this.CommConfig = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(tCommConfigItp);
+                    lb_ok.IsEnabled = true;
                 }));
 
             }
             catch (Exception ex1)
             {
-                // This catch runs on the work thread, so touching lb_ok here happens off the UI
-                // thread.
-                MsgBox.Show(2, "", true,ex1.Message+ex1.Source);
-                lb_ok.IsEnabled = true;
+                // This catch runs on the work thread, so the message and lb_ok are handled on the
+                // UI thread through the dispatcher.
+                this.Dispatcher.Invoke(new Action(() =>
+                {
+                    MsgBox.Show(2, "", true,ex1.Message+ex1.Source);
+                    lb_ok.IsEnabled = true;
+                }));
                 return;
             }
 
@@ -190,8 +194,7 @@ namespace SellaTro.CBSControl
         {
             if (SaveConfigEvent != null && CheckCfg())
             {
-                // IsSealed is a WPF property of the element, not its checked state.
-                SaveConfigEvent(cmbServer.SelectedValue.ToString(), this.cbAgtServer.IsSealed ? lblAgentAddress.Value + ":" + lblAgentPort.Value + ";" : "", this.cbAgtServer.IsSealed ? lblAgentUsrNam.Value : "", this.cbAgtServer.IsSealed ? lblAgentPwd.Value : "", cmbLanguage.SelectedValue.ToString());
+                SaveConfigEvent(cmbServer.SelectedValue.ToString(), this.cbAgtServer.IsChecked.Value ? lblAgentAddress.Value + ":" + lblAgentPort.Value + ";" : "PROXYAUTO", this.cbAgtServer.IsChecked.Value && this.cbUsrCef.IsChecked.Value ? lblAgentUsrNam.Value : "", this.cbAgtServer.IsChecked.Value && this.cbUsrCef.IsChecked.Value ? lblAgentPwd.Value : "", cmbLanguage.SelectedValue.ToString());
                 WorkThread.SendWorkMessage(SetListlabelValue, null);
             }
         }
@@ -434,17 +437,17 @@ namespace SellaTro.CBSControl
         private void lb_ok_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             // The button is disabled first to block a second save while this one runs. It is
-            // enabled again only when validation fails. When the event has no subscriber, the
-            // button stays disabled.
+            // enabled again when validation fails, when nothing handles the save, or once the
+            // panel has reloaded its values after the save (SetListlabelValue).
             lb_ok.IsEnabled = false;
             if (this.SaveConfigEvent != null)
             {
                 if (CheckCfg())
                 {
                     // With the proxy box unchecked, "PROXYAUTO" is sent in place of
-                    // "address:port;". The user name and password are tied to the proxy box, not
-                    // to the login box.
-                    SaveConfigEvent(cmbServer.SelectedValue.ToString(), this.cbAgtServer.IsChecked.Value ? lblAgentAddress.Value + ":" + lblAgentPort.Value + ";" : "PROXYAUTO", this.cbAgtServer.IsChecked.Value ? lblAgentUsrNam.Value : "", this.cbAgtServer.IsChecked.Value ? lblAgentPwd.Value : "", cmbLanguage.SelectedValue.ToString());
+                    // "address:port;". The user name and password are sent only when both the
+                    // proxy box and the login box are checked.
+                    SaveConfigEvent(cmbServer.SelectedValue.ToString(), this.cbAgtServer.IsChecked.Value ? lblAgentAddress.Value + ":" + lblAgentPort.Value + ";" : "PROXYAUTO", this.cbAgtServer.IsChecked.Value && this.cbUsrCef.IsChecked.Value ? lblAgentUsrNam.Value : "", this.cbAgtServer.IsChecked.Value && this.cbUsrCef.IsChecked.Value ? lblAgentPwd.Value : "", cmbLanguage.SelectedValue.ToString());
                     // After saving, the panel reloads its values from the core library, so the
                     // fields show what was actually stored.
                     WorkThread.SendWorkMessage(SetListlabelValue, null);
@@ -453,6 +456,10 @@ namespace SellaTro.CBSControl
                 {
                     lb_ok.IsEnabled = true;
                 }
+            }
+            else
+            {
+                lb_ok.IsEnabled = true;
             }
         }
 
