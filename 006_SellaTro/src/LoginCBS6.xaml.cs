@@ -1160,10 +1160,10 @@ namespace SellaTro
                 ret = FMBaseDllBLL.getPamInf("USMENUDH", "USMENUDH", "HIDMNU", out pamInfo);
                 if (1 == ret && null != pamInfo.PamNam && null != pamInfo.PamExt)
                 {
-                    // Unlike the module list parsing, full-width commas are removed here rather
-                    // than turned into separators, so "A，B" becomes "AB".
-                    string sTmp1 = pamInfo.PamNam.Replace(" ", "").Replace("，", "").Trim(',').TrimEnd(','); // 一级菜单														 
-                    string sTmp2 = pamInfo.PamExt.Replace(" ", "").Replace("，", "").Trim(',').TrimEnd(',');  // 二级菜单
+                    // As in the module list parsing, full-width commas are turned into
+                    // separators, so "A，B" becomes "A,B".
+                    string sTmp1 = pamInfo.PamNam.Replace(" ", "").Replace("，", ",").Trim(',').TrimEnd(','); // 一级菜单														 
+                    string sTmp2 = pamInfo.PamExt.Replace(" ", "").Replace("，", ",").Trim(',').TrimEnd(',');  // 二级菜单
 
                     SysCom.m_sHideFirstMenuList = sTmp1;
                     // First-level and second-level entries end up in one comma-joined list. For
@@ -1957,7 +1957,7 @@ namespace SellaTro
                     // Spaces are removed and full-width commas become ASCII commas before
                     // splitting, so "A， B" and "A,B" give the same set.
                     string sTmp1 = pamInfo.PamNam.Replace(" ", "").Replace("，", ",").Trim(',');														 
-                    string sTmp2 = pamInfo.PamExt.Replace(" ", "").Replace("，", ",").Trim(',');
+                    string sTmp2 = (pamInfo.PamExt ?? string.Empty).Replace(" ", "").Replace("，", ",").Trim(',');
                     inMigODL = sTmp1;
 					if (!string.IsNullOrEmpty(sTmp2))
                         inMigODL = inMigODL + "," + sTmp2;
