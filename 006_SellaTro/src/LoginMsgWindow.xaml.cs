@@ -35,6 +35,8 @@ namespace SellaTro
         static extern long SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
         [DllImport("user32.dll", EntryPoint = "SetWindowLongA", CharSet = System.Runtime.InteropServices.CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         static extern long SetWindowLong(IntPtr hwnd, int nIndex, long dwNewLong);
+        [DllImport("user32.dll", EntryPoint = "SetWindowLongA", CharSet = System.Runtime.InteropServices.CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern int SetWindowLong(IntPtr hwnd, int nIndex, int dwNewLong);
         [DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Ansi, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
         static extern bool MoveWindow(IntPtr hwnd, int x, int y, int cx, int cy, bool repaint);
         [DllImport("user32.dll", EntryPoint = "SendMessageA", CharSet = System.Runtime.InteropServices.CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
@@ -174,7 +176,7 @@ namespace SellaTro
                 // The style change and z-order call must come before SetParent, so the native
                 // window is a child when it is adopted by the panel.
                 long currStyle = Win32API.GetWindowLong(frmHand, GWL_EXSTYLE);
-                SetWindowLong(frmHand, GWL_EXSTYLE, currStyle | 0x40000000L);
+                SetWindowLong(frmHand, GWL_EXSTYLE, unchecked((int)(currStyle | 0x40000000L)));
                 // The flag pair keeps the current position and size and only changes z-order
                 // relative to the panel.
                 SetWindowPos(frmHand, pnl.Handle, 0, 0, 0, 0, 0x1 | 0x2);
