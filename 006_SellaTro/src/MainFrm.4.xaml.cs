@@ -285,7 +285,7 @@ namespace SellaTro
 
                         if (sysMenu != null && !string.IsNullOrEmpty(sysMenu.WebParam))
                         {
-                            SysCom.ClientShowPage(curentWebId, sysMenu.PAGURL, sysMenu.MNUURL, sysMenu.WebParam, TabContainer, cwbInternal);
+                            SysCom.ClientShowPage(sysMenu.MnuMnuSub.Trim(), sysMenu.PAGURL, sysMenu.MNUURL, sysMenu.WebParam, TabContainer, cwbInternal);
                             sysMenu.WebParam = string.Empty;
                         }
                     }
