@@ -329,13 +329,14 @@ namespace SellaTro
                     if (LParam.ToInt32().Equals(0))
                     {
                         // When mnuId is already a key, a number is appended to make the tab name
-                        // unique. The Select(...).Count() counts every entry, not only the
-                        // matching ones. For example, with three open tabs the id "M1" becomes
-                        // "M14".
+                        // unique. The number starts one above the count of keys beginning with
+                        // mnuId and is raised until the key is free. For example, with only "M1"
+                        // open the id "M1" becomes "M12".
                         if (dicFrm.ContainsKey(mnuId))
                         {
                             Control temp = dicFrm[mnuId];
-                            var result = dicFrm.Select(r => r.Key.StartsWith(mnuId)).Count() + 1;
+                            var result = dicFrm.Count(r => r.Key.StartsWith(mnuId)) + 1;
+                            while (dicFrm.ContainsKey(mnuId + result.ToString())) result++;
                             mnuId += result.ToString();
                         }
                         ShowMenuShowLoadPan();
