@@ -322,7 +322,10 @@ namespace SellaTro
             }
             catch (Exception ex)
             {
-                MsgBox.Show((int)3, "WSMB001", false, ex.Message + ex.Source, this, true);
+                this.Dispatcher.Invoke((Action)(() =>
+                {
+                    MsgBox.Show((int)3, "WSMB001", false, ex.Message + ex.Source, this, true);
+                }));
             }
         }
         /// <summary>
@@ -746,6 +749,19 @@ namespace SellaTro
                     if (item.Name == pageCode)
                     {
                         dicFrmState.Remove(item.Name);
+                        // BI and internal page tabs are closed as TabItemCloseClickFunc closes them.
+                        if (item.Tag != null && item.Tag.ToString() == "BI")
+                        {
+                            BIWebDispose(item);
+                            continue;
+                        }
+                        if (item.Tag != null && item.Tag.ToString().Contains(SysCom.INTERNAL_CHROME_WEB_PAGE))
+                        {
+                            m_lstCwbInternal.Find(x => x.Name.ToString().Equals(item.Name))?.Load("about:blank");
+                            dicFrm.Remove(item.Name);
+                            this.TabContainer.MenuShowPan.Items.Remove(item);
+                            continue;
+                        }
                         if (item.Tag != null && item.Tag.ToString() != "")
                         {
                             List<int> sendPtrStr = new List<int>();
@@ -814,6 +830,19 @@ namespace SellaTro
                     if (item.Name == pageCode)
                     {
                         dicFrmState.Remove(item.Name);
+                        // BI and internal page tabs are closed as TabItemCloseClickFunc closes them.
+                        if (item.Tag != null && item.Tag.ToString() == "BI")
+                        {
+                            BIWebDispose(item);
+                            continue;
+                        }
+                        if (item.Tag != null && item.Tag.ToString().Contains(SysCom.INTERNAL_CHROME_WEB_PAGE))
+                        {
+                            m_lstCwbInternal.Find(x => x.Name.ToString().Equals(item.Name))?.Load("about:blank");
+                            dicFrm.Remove(item.Name);
+                            this.TabContainer.MenuShowPan.Items.Remove(item);
+                            continue;
+                        }
                         if (item.Tag != null && item.Tag.ToString() != "")
                         {
                             List<int> sendPtrStr = new List<int>();
