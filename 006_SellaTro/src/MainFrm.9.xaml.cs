@@ -599,8 +599,11 @@ namespace SellaTro
                 pop.PlacementTarget = this.bd_bd1;
                 if (friendContainer != null)
                 {
-                    friendContainer.Dispose();
-                    friendContainer = null;
+                    Popup oldPop = LogicalTreeHelper.GetParent(friendContainer) as Popup;
+                    if (oldPop != null)
+                    {
+                        oldPop.Child = null;
+                    }
                 }
                 pop.Child = friendContainer;
                 pop.IsOpen = true;
