@@ -158,7 +158,7 @@ namespace SellaTro
 						return;
 					}
 					this.selectedFilePath = this.dialog.FileName;
-					Stream stream = File.Open(this.selectedFilePath, FileMode.Open);
+					Stream stream = File.Open(this.selectedFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 					BitmapImage bitmapImage = new BitmapImage();
 					bitmapImage.BeginInit();
 					bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
