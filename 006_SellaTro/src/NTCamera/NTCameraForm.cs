@@ -141,9 +141,9 @@ namespace SellaTro.NTCamera
         {
             int selectedIndex = comboSelectCamera.SelectedIndex;
             LogHelper.WriteInfoLog("SelectedIndexChanged selectedIndex=" + selectedIndex);
-            // m_iSelectedCamera starts at 0, so picking device 0 first only shows the preview area
-            // and starts no preview.
-            if (selectedIndex != m_iSelectedCamera)
+            // Reselecting the current camera while its preview runs only shows the preview area
+            // and starts no new preview.
+            if (selectedIndex != m_iSelectedCamera || !m_bPreview)
             {
                 StartPreview(selectedIndex);
             }
