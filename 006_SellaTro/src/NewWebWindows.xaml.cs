@@ -29,7 +29,7 @@ namespace SellaTro
             thisComBasic = comBasic;
             SetCachePath();
             serverUrl = _serverUrl;
-            object tRegValue = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application",true).GetValue("openWinUseIE");
+            object tRegValue = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application", false)?.GetValue("openWinUseIE");
             //是否弹框用IE打开
             bool isContainDomain = SysCom.checkDomain(fp_url, serverUrl);
             if ((SysCom.GetIeVersion().Major > 8 && tRegValue != null && tRegValue.ToString() == "Y") ||(SysCom.GetIeVersion().Major > 8 && isContainDomain))//IE版本大于8
@@ -274,8 +274,8 @@ namespace SellaTro
             //添加右键菜单
             CefSettings p = new CefSettings();
             cwb.MenuHandler = new MenuHandler();
-            isHasCacheFile();
             p.CachePath = SetCachePath();
+            isHasCacheFile();
             cwb.FrameLoadStart += Cwb_FrameLoadStart;
             cwb.AddressChanged += Cwb_AddressChanged;
             windowsFormsHost1.Child = cwb;
