@@ -24,8 +24,8 @@ namespace SellaTro
             InitializeComponent();
             _pdfFilePath = pdfFilePath;
             LoadLanguageText();
-            // Runs in the constructor. On a missing file or load error, Close() is called before
-            // ShowDialog.
+            // Runs in the constructor. On a missing file or load error, the window closes once it
+            // has loaded.
             LoadPDFWithPdfiumViewer();
         }
 
@@ -44,7 +44,7 @@ namespace SellaTro
                 if (!File.Exists(_pdfFilePath))
                 {
                     MessageBox.Show(CBSDll.LanguageStr.getLocalTrans("YCEC022"), "错误", MessageBoxButton.OK, MessageBoxImage.Error);
-                    Close();
+                    Loaded += (s, args) => Close();
                     return;
                 }
 
@@ -90,7 +90,7 @@ namespace SellaTro
                 // The exception message is added under the localized text, then the window closes.
                 // OnClosed releases whatever was created before the failure.
                 MessageBox.Show(CBSDll.LanguageStr.getLocalTrans("YCEC023") + "\n" + ex.Message, "错误", MessageBoxButton.OK, MessageBoxImage.Error);
-                Close();
+                Loaded += (s, args) => Close();
             }
         }
 
