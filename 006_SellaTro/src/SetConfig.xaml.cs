@@ -106,9 +106,9 @@ namespace SellaTro
 			InitializeComponent();
 			isUseIE = fp_isUserIE;
 			sessionId = sId;
-			// A missing "Theam" value falls back to "Default". If the registry key itself is
-			// missing, OpenSubKey returns null and the GetValue call throws.
-			object objLocalTheam = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application").GetValue("Theam");
+			// A missing "Theam" value or a missing registry key falls back to "Default".
+			Microsoft.Win32.RegistryKey appKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application");
+			object objLocalTheam = appKey == null ? null : appKey.GetValue("Theam");
 			string localTheam = objLocalTheam == null ? "Default" : objLocalTheam.ToString();
 			// The URL is built off the UI thread. The values travel in obj in this order: engine
 			// flag, session id, theme.
@@ -171,6 +171,17 @@ namespace SellaTro
 		private void Cwb_AddressChanged(object sender, AddressChangedEventArgs e)
 		{
             LogHelper.WriteInfoLog("Cwb_AddressChanged Start");
+			if (e.Address != null && e.Address.IndexOf("client.close") > -1)
+			{
+				this.Dispatcher.BeginInvoke(new Action(() =>
+				{
+					if(ReloadHomePageEvent!=null)
+					{
+						ReloadHomePageEvent();
+					}
+					this.Close();
+				}));
+			}
 		}
 		//导航
 		void cwb_BrowserUrlChange(object sender, UrlChangeEventArgs e)

@@ -18,6 +18,12 @@ namespace CefSharp
 
     public class AddressChangedEventArgs : EventArgs
     {
+        public AddressChangedEventArgs(string address)
+        {
+            Address = address;
+        }
+
+        public string Address { get; private set; }
     }
 
     public class LoadingStateChangedEventArgs : EventArgs

@@ -130,7 +130,7 @@ namespace CefSharp.WinForms
             if (loadedUrl != url)
             {
                 loadedUrl = url;
-                AddressChanged?.Invoke(this, new AddressChangedEventArgs());
+                AddressChanged?.Invoke(this, new AddressChangedEventArgs(url));
             }
 
             IsLoading = true;
