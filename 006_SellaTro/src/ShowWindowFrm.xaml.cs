@@ -153,7 +153,7 @@ namespace SellaTro
                 Int64 style = Win32API.GetWindowLong(frmHand, GWL_EXSTYLE);
                 // Masks off bit 31 of the extended style value read at GWL_EXSTYLE.
                 style = style & 0x7fffffff;
-                SetWindowLong((IntPtr)frmHand, GWL_EXSTYLE, style);
+                SetWindowLong((IntPtr)frmHand, GWL_EXSTYLE, (int)style);
                 // Flags 0x0002 and 0x0001 are SWP_NOMOVE and SWP_NOSIZE, so only the z-order
                 // relative to the panel changes.
                 SetWindowPos(frmHand, pnl.Handle, 0, 0, 0, 0, 0x0002 | 0x0001);
@@ -170,7 +170,7 @@ namespace SellaTro
         private static extern long SetParent(IntPtr hWndChild, IntPtr hWndNewParent);    //设置父窗口的，这个不详细说明了
 
         [DllImport("user32.dll", EntryPoint = "SetWindowLongA", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern long SetWindowLong(IntPtr hwnd, int nIndex, Int64 dwNewLong);
+        private static extern int SetWindowLong(IntPtr hwnd, int nIndex, int dwNewLong);
 
         [DllImport("user32.dll", EntryPoint = "MoveWindow", CharSet = CharSet.Ansi, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
         private static extern bool MoveWindow(IntPtr hwnd, int x, int y, int cx, int cy, bool repaint);  //移动窗口可见区域
