@@ -157,11 +157,21 @@ namespace SellaTro
         {
             this.Dispatcher.Invoke(new Action(() => this.btnDown.BtnText = LanguageStr.getLocalTrans("WSLG064")));
             if (!FileDownLoad.DownLoadFile(this.strCource, Path.GetTempPath()))
+            {
+              this.Dispatcher.Invoke(new Action(() =>
+              {
+                this.downStall = null;
+                this.downloadState = 0;
+                this.btnDown.BtnText = LanguageStr.getLocalTrans("WSLG029");
+              }));
               return;
+            }
             this.Dispatcher.Invoke(new Action(() =>
             {
               this.downloadState = 1;
               this.btnDown.BtnText = LanguageStr.getLocalTrans("WSLG065");
+              if (PresentationSource.FromVisual((Visual) this) == null)
+                return;
               new InstallWarn(this.strCource)
               {
                 Owner = Window.GetWindow((DependencyObject) this)
