@@ -30,6 +30,11 @@ namespace SellaTro
         private System.Windows.Threading.DispatcherTimer getRdmCodStsTimer;
 
         /// <summary>
+        /// Set once the window starts closing.
+        /// </summary>
+        private bool isClosing;
+
+        /// <summary>
         /// 构造函数.
         /// </summary>
         public RandomCodeWin(string sRdmCod)
@@ -98,7 +103,10 @@ namespace SellaTro
                     this.Dispatcher.Invoke(new Action(() =>
                     {
                         this.tbRdmCod.Text = sRdmCod;
-                        StartRdmCodStsTimer();
+                        if (!this.isClosing)
+                        {
+                            StartRdmCodStsTimer();
+                        }
                     }));
                 }
             }), null);
@@ -205,6 +213,7 @@ namespace SellaTro
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             LogHelper.WriteInfoLog("RandomCodeWin Window_Closing");
+            this.isClosing = true;
 
             if (this.getRdmCodStsTimer != null)
             {
