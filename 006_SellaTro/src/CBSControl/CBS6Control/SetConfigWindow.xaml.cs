@@ -692,8 +692,8 @@ namespace SellaTro.CBSControl.CBS6Control
 
                 setConfig1_SaveConfigEvent(serverAddress,
                      cbAgtServer.BLCheck ? lblAgentAddress.Value + ":" + lblAgentPort.Value + ";" : "PROXYAUTO",
-                        cbAgtServer.BLCheck ? lblAgentUsrNam.Value : "",
-                        cbAgtServer.BLCheck ? lblAgentPwd.Value : "", serviceUrl);
+                        cbAgtServer.BLCheck && cbUsrCef.BLCheck ? lblAgentUsrNam.Value : "",
+                        cbAgtServer.BLCheck && cbUsrCef.BLCheck ? lblAgentPwd.Value : "", serviceUrl);
                  //当前选择的环境变更
               string OldIP = FMBaseDllBLL.GetSelectHost();
                if ((!string.IsNullOrEmpty(serverAddress))&& (!serverAddress.Equals(OldIP)))
