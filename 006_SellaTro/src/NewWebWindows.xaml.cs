@@ -79,7 +79,14 @@ namespace SellaTro
         private void Cwb_AddressChanged(object sender, AddressChangedEventArgs e)
         {
             LogHelper.WriteInfoLog("Cwb_AddressChanged Start");
-            return;
+            if (e.Address != null && e.Address.IndexOf(@"client.close") > -1)
+            {
+                this.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    FreeBrowser();
+                    Close();
+                }));
+            }
         }
 
         private void Cwb_FrameLoadStart(object sender, FrameLoadStartEventArgs e)

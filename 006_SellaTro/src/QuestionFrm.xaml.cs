@@ -304,6 +304,11 @@ namespace SellaTro
 		private void Cwb_AddressChanged(object sender, AddressChangedEventArgs e)
 		{
             LogHelper.WriteInfoLog("Cwb_AddressChanged Start");
+			if (e.Address != null && e.Address.IndexOf("client.close") > -1)
+			{
+				// Window_Closing frees the browser.
+				this.Dispatcher.BeginInvoke(new Action(() => this.Close()));
+			}
 		}
 
 		private void Cwb_FrameLoadStart(object sender, FrameLoadStartEventArgs e)
