@@ -435,7 +435,7 @@ namespace SellaTro.CBSControl
                 options.DontFragment = true;
 
                 byte[] buffer = Enumerable.Repeat((byte)8, 1024).ToArray();
-                int timeout = 3;
+                int timeout = 3 * 1000;
 
                 PingReply reply = pingSender.Send(hostAddress, timeout, buffer, options);
 
