@@ -16,6 +16,8 @@ namespace Program.Tests
         {
             using (var control = new CefWebBrowserTabelControls())
             {
+                object started = null;
+                control.BrowserFrameLoadStartEvent += (s, e) => started = s;
                 control.OpenUrl("http://localhost/a");
                 control.OpenUrl("http://localhost/b");
 
@@ -25,6 +27,7 @@ namespace Program.Tests
                 var browser = (ChromeWebBrowser)tabs.TabPages[1].Controls[0];
                 Assert.Equal("http://localhost/b", browser.Address);
                 Assert.Equal(DockStyle.Fill, browser.Dock);
+                Assert.Same(browser, started);
             }
         }
 
@@ -39,7 +42,9 @@ namespace Program.Tests
 
                 Assert.False(control.ClosePage(2));
                 Assert.False(control.ClosePage(-1));
+                var closed = Tabs(control).TabPages[0];
                 Assert.True(control.ClosePage(0));
+                Assert.True(closed.IsDisposed);
                 Assert.Single(Tabs(control).TabPages);
                 Assert.Equal("http://localhost/b", ((ChromeWebBrowser)Tabs(control).TabPages[0].Controls[0]).Address);
             }
