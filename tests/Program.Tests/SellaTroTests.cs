@@ -74,6 +74,35 @@ namespace Program.Tests
             Assert.Null(JSONHelper.JSONToObject<List<RealPay>>(json));
         }
 
+        // ---- replies of the core library, and tracking data sent to the server ----
+
+        [Fact]
+        public void LoginReplySectionsAndNoticesSplitIntoTheirOwnValues()
+        {
+            // getBizInf cuts each section out of one reply; an empty section stays empty.
+            MethodInfo section = typeof(FMBaseDllBLL).GetMethod("BizInfoSubStr", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(string), typeof(string) }, null);
+            Assert.Equal("", section.Invoke(null, new object[] { "[USHASAUTY]", "[USHASAUTY][USRESATTY]A=1" }));
+            Assert.Equal("A=1", section.Invoke(null, new object[] { "[USRESATTY]", "[USHASAUTY][USRESATTY]A=1" }));
+
+            // GetNotices builds one UserNotices per line; fields are split on ";" with or without a space.
+            UserNotices notice = new UserNotices("MSGNBR=1; MSGNAM=Notice;C_MSGCAT=Bank");
+            Assert.Equal("Notice", notice.UN_MSGNAM);
+            Assert.Equal("Bank", notice.UN_C_MSGCAT);
+        }
+
+        [Fact]
+        public void TrackedEventWithQuotesAndLineBreaksIsSentAsValidJson()
+        {
+            // OTHINF carries exception texts; the batch must stay valid JSON for the server.
+            string text = "failed: \"C:\\x\"\r\nat y";
+            MethodInfo toJson = typeof(SendEventTracking).GetMethod("eventTrackingToAPIString", BindingFlags.NonPublic | BindingFlags.Static);
+            string json = (string)toJson.Invoke(null, new object[] { new EventTracking[] { new BuriedInfo { OTHINF = text } } });
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(System.Runtime.Serialization.Json.JsonReaderWriterFactory.CreateJsonReader(System.Text.Encoding.UTF8.GetBytes(json), XmlDictionaryReaderQuotas.Max));
+            Assert.Equal(text, doc.SelectSingleNode("//OTHINF").InnerText);
+        }
+
         // ---- ZipHelper ----
 
         [Fact]
