@@ -21,7 +21,7 @@ namespace SellaTro
             InitializeComponent();
             // A missing SimpleName value yields "N", which matches none of the title branches in
             // InitLanguage, so the default title key is used.
-            this.strIsMini = ((Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("SimpleName")) == null ? "N" : (Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("SimpleName")).ToString());
+            this.strIsMini = ((Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("SimpleName")) == null ? "N" : (Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("SimpleName")).ToString());
             string filepath = System.AppDomain.CurrentDomain.BaseDirectory;
             int flag = filepath.LastIndexOf("\\");
             // Cuts the last path segment plus four more characters off the base directory; assumes
@@ -73,11 +73,10 @@ namespace SellaTro
             LanguageStr.ChangeLanguage_ContentControl1("WSAB010", lbHot, this.Dispatcher);
             LanguageStr.ChangeLanguage_ContentControl1("WSAB011", lbAddress, this.Dispatcher);
             LanguageStr.ChangeLanguage_ContentControl1("WSAB015", lbMobileQRCode, this.Dispatcher);
-            // The Application key must exist; OpenSubKey returns null otherwise and GetValue
-            // throws.
-            object t = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("AppInfo");
+            // A missing Application key reads as a missing value.
+            object t = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("AppInfo");
             this.lbSysName.Content = ((t == null) ? "" : t.ToString());
-            object z = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("Version");
+            object z = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Version");
             this.lbVersionVal.Content = ((z == null) ? "" : z.ToString());
         }
         #endregion

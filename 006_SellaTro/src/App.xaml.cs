@@ -80,7 +80,7 @@ namespace SellaTro
                 try
                 {
                     LogHelper.WriteExceptionLog("ApplySkin exception:" + ex.Message + "\r\n" + ex.StackTrace);
-                    object obj = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("Language");
+                    object obj = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Language");
                     int num = obj == null ? 0 : (obj.ToString() == "Simplified Chinese" ? 936 : (obj.ToString() == "English" ? 437 : 950));
                     SkinBll skinBll = new SkinBll();
                     Theam theam1 = skinBll.GetSkins(num).SingleOrDefault(r => r.Name == selectTheamName);

@@ -30,7 +30,7 @@ namespace SellaTro
 
         public void setTitle()
         {
-            var obj = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("SimpleName");
+            var obj = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("SimpleName");
             // Without a SimpleName the title is "CBS5" and no icon is set, as with any unmatched
             // name.
             var _title = obj == null ? "CBS5" : obj.ToString();

@@ -258,7 +258,7 @@ namespace SellaTro
 
             //转账通程序获取本程序版本显示登录页面不同背景特殊处理
             object appName = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")
-                        .GetValue("SimpleName");
+                        ?.GetValue("SimpleName");
             strCBSVersion = appName != null ? appName.ToString() : "N";
             IsMini = strCBSVersion.Equals("CBSMINI") ? true : false;
             IsTT = strCBSVersion.Equals("CBSTT") ? true : false;
@@ -987,7 +987,7 @@ namespace SellaTro
                 try
                 {
                     object appName = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")
-                                .GetValue("SimpleName");
+                                ?.GetValue("SimpleName");
                     string sApp = appName != null ? appName.ToString() : "CBS6";
                     // CBSMINI installs report themselves to the web as CBS6.
                     if (sApp.Equals("CBSMINI"))
@@ -997,7 +997,7 @@ namespace SellaTro
 
 
                     object theamName = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")
-                    .GetValue("Theam");
+                    ?.GetValue("Theam");
                     string curTheam = theamName != null ? theamName.ToString() : "Default";
                     strHomeWebUrl = strHomeWebUrl + "&sys=" + sApp + "&currentTheam=" + curTheam; 
                 }
@@ -1384,7 +1384,7 @@ namespace SellaTro
                 SkinBll skinBll = new SkinBll();
 
                 object getlanguage = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")
-                        .GetValue("Language");
+                        ?.GetValue("Language");
                 // The registry language name maps to a code page: "Simplified Chinese" gives 936,
                 // "English" gives 437, any other value gives 950, and a missing value gives 0.
                 languageCode = getlanguage == null ? 0 : getlanguage.ToString() == "Simplified Chinese" ? 936 : getlanguage.ToString() == "English" ? 437 : 950;
@@ -1396,7 +1396,7 @@ namespace SellaTro
                     this.theamcontainer.TheamItemClickEvent += new TheamContainer.TheamItemClick(myTheam_TheamItemClickEvent);
                 }
                 object getTheamName = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")
-                        .GetValue("Theam");
+                        ?.GetValue("Theam");
                 string theamName = getTheamName == null ? "Default" : getTheamName.ToString();
                 Theam selectTheam;
                 // A missing registry value has already become "Default". This branch covers a
@@ -1440,7 +1440,7 @@ namespace SellaTro
             {
                 object getTheamName =
                 Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")
-                        .GetValue("Theam");
+                        ?.GetValue("Theam");
                 string curTheam = getTheamName == null ? "" : getTheamName.ToString();
                 // The skin is reapplied only when the chosen theme differs from the one stored in
                 // the registry.
@@ -4285,7 +4285,7 @@ namespace SellaTro
         {
             try
             {
-                object isLogMonitor = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("IsLogMonitor");
+                object isLogMonitor = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("IsLogMonitor");
                 string sIsLogMonitor = isLogMonitor == null ? "" : isLogMonitor.ToString();
                 if (sIsLogMonitor.Equals("Y"))
                 {

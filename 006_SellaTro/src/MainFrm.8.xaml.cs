@@ -32,9 +32,8 @@ namespace SellaTro
             // Without themes the menu stays empty.
             if (theamList == null || theamList.Count < 1) { return; }
             // The chosen theme name is read from HKLM under the application's key; a missing value
-            // leaves no item checked. OpenSubKey returns null if the key itself is missing, and
-            // the exception from GetValue then leaves this method.
-            object obj = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("Theam");
+            // leaves no item checked. A missing key reads as a missing value.
+            object obj = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Theam");
 
             string skinName = obj == null ? "" : obj.ToString();
 
@@ -69,7 +68,7 @@ namespace SellaTro
                 ComTheamMainItem obj = sender as ComTheamMainItem;
                 // The skin is applied only when the picked theme differs from the stored one, so
                 // choosing the current theme just refreshes the check marks.
-                object respath = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("Theam");
+                object respath = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Theam");
                 string skinName = respath == null ? "" : respath.ToString();
                 if (skinName != obj.TheamData.Name)
                 {

@@ -64,10 +64,9 @@ namespace SellaTro
         private void bigItem_MouseDown(object sender, MouseButtonEventArgs e)
         {
             CBSControl.BigTheamItem obj = sender as CBSControl.BigTheamItem;
-            // Reads the current theme name from HKLM. If the key is missing, OpenSubKey returns
-            // null and GetValue throws.
+            // Reads the current theme name from HKLM. A missing key reads as a missing value.
             RegistryKey recoder = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application", false);
-            object objThemName = recoder.GetValue("Theam");
+            object objThemName = recoder?.GetValue("Theam");
             string currThemName = objThemName == null ? "" : objThemName.ToString();
             // Reapplies the skin only when a different theme is clicked, so clicking the active
             // one does nothing.

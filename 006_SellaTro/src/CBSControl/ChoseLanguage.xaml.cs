@@ -64,9 +64,9 @@ namespace SellaTro.CBSControl
         public void GetCurrentLanguageCode()
         {
             int t_lanhuge = 0;
-            // Throws if the registry key is missing, since OpenSubKey then returns null. Any value
-            // other than the two names below maps to 950.
-            object objSet = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application").GetValue("Language");
+            // A missing registry key reads as a missing value. Any value other than the two
+            // names below maps to 950.
+            object objSet = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application")?.GetValue("Language");
             t_lanhuge = objSet == null ? 0 : (objSet.ToString() == "Simplified Chinese" ? 936 : (objSet.ToString() == "English" ? 437 : 950));
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -188,7 +188,7 @@ namespace SellaTro.CBSControl
         private void GetCurrentLanguageCode(object[] objArray)
         {
             int t_lanhuge = 0;
-            object objSet = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application").GetValue("Language");
+            object objSet = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application")?.GetValue("Language");
             t_lanhuge = objSet == null ? 0 : (objSet.ToString() == "Simplified Chinese" ? 936 : (objSet.ToString() == "English" ? 437 : 950));
             this.Dispatcher.BeginInvoke(new Action(() =>
             {

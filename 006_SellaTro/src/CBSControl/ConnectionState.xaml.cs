@@ -25,7 +25,7 @@ namespace SellaTro.CBSControl
         {
             InitializeComponent();
             this.popupTitle.PlacementTarget = this.imgTitle;
-            var currentLanguage = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("Language");
+            var currentLanguage = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Language");
             int codepage = 0;
             if (currentLanguage != null)
             {

@@ -79,9 +79,8 @@ namespace SellaTro.CBSControl
             try
             {
                 TheamItem t = sender as TheamItem;
-                // If the key is missing, OpenSubKey returns null and the next call throws. The
-                // catch logs it and the popup stays open.
-                object objTheam = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("Theam");
+                // A missing key reads as a missing value.
+                object objTheam = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Theam");
                 // A missing value counts as an empty string, so any theme with a non-empty Name is
                 // then treated as a change.
                 string objTheamStr = objTheam == null ? "" : objTheam.ToString();

@@ -44,10 +44,9 @@ namespace SellaTro.CBSDll
         {
             try
             {
-                // If the key is absent, OpenSubKey returns null and the GetValue call throws. The
-                // catch below then logs it and no local text is loaded.
+                // A missing key reads as a missing value.
                 RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application");
-                object tLanguage = key.GetValue("Language");
+                object tLanguage = key?.GetValue("Language");
                 // Language name to code page: no value gives 0 (read as CHS further on),
                 // "Simplified Chinese" gives 936, "English" gives 437, and any other name gives
                 // 950.

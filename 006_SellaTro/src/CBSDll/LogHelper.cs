@@ -308,7 +308,7 @@ namespace SellaTro.CBSDll
                 // The key is opened read-only. If the open fails,
                 // the catch returns "", which turns every levelled log off.
                 Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application", false);
-                object tLogLevelObj = regKey.GetValue("LogLev");
+                object tLogLevelObj = regKey?.GetValue("LogLev");
                 if (tLogLevelObj != null)
                 {
                     tLogLevel = tLogLevelObj.ToString().Trim().ToLower();

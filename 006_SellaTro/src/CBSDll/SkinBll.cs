@@ -33,10 +33,8 @@ namespace SellaTro.CBSDll
                 // the folder path before the settings subfolders are appended. A base path shorter
                 // than that throws and is only logged.
                 int i = settingPath.LastIndexOf("\\");
-                // If the registry key is missing, OpenSubKey returns null and GetValue throws. The
-                // catch then leaves settingPath as the bare base directory and loginContentXmlPath
-                // null, so later Load calls fail.
-                object SimpleName = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application").GetValue("SimpleName");
+                // A missing registry key reads as a missing value.
+                object SimpleName = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application")?.GetValue("SimpleName");
                 // A missing value counts as "N", which selects the default skin file.
                 string typeStr = SimpleName == null ? "N" : SimpleName.ToString();
                 if (typeStr.Equals("CBSTT"))

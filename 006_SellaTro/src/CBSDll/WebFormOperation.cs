@@ -620,7 +620,7 @@ namespace SellaTro.CBSDll
                 {
                     LogHelper.WriteInfoLog(" 调用原代码初始化主页面 Start:");
 
-                    var theam = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("Theam");
+                    var theam = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Theam");
                     currTheam = theam == null ? "Default" : theam.ToString();
                     string strUrl = "";
 
@@ -665,7 +665,7 @@ namespace SellaTro.CBSDll
                             {
                                 strUrl = mFrm.lgObj.WebPageInfo.SvrURL + "?token=" + mFrm.lgObj.WebPageInfo.Token + "&lang=" + mFrm.lgObj.WebPageInfo.Language + "&page=sypchome";
                                 strUrl = strUrl.Replace("common!topage.do", "pcweb/home.html");
-                                var simpleName = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("SimpleName");
+                                var simpleName = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("SimpleName");
                                 // A missing SimpleName value defaults to "CBS5". "CBSMINI" is sent
                                 // as "CBS6".
                                 string sys = simpleName == null ? "CBS5" : simpleName.ToString();

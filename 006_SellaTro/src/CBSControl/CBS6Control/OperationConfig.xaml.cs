@@ -59,9 +59,8 @@ namespace SellaTro.CBSControl.CBS6Control
         /// </summary>
         public void LoadingReg()
         {
-            // Each option opens the key again; a missing key makes OpenSubKey return null and
-            // GetValue throw, so the key must exist before the dialog is built.
-            object IsChromeVal = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("IsChrome");
+            // Each option opens the key again; a missing key reads as a missing value.
+            object IsChromeVal = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("IsChrome");
             // Only the exact text "Y" checks the box; "N", a missing value or any other text
             // leaves it unchecked.
             if (((IsChromeVal == null) ? "" : IsChromeVal.ToString()) == "Y")
@@ -70,19 +69,19 @@ namespace SellaTro.CBSControl.CBS6Control
             }
 
 
-            object IsReConnOptzVal = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("IsReConnOptz");
+            object IsReConnOptzVal = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("IsReConnOptz");
             if (((IsReConnOptzVal == null) ? "" : IsReConnOptzVal.ToString()) == "Y")
             {
                 chbIsReConnection.IsChecked = true;
             }
 
-            object  LogLevVal= Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("LogLev");
+            object  LogLevVal= Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("LogLev");
             if (((LogLevVal == null) ? "" : LogLevVal.ToString()) == "debug")
             {
                 chbLogLev.IsChecked = true;
             }
 
-            object  IsLogMonitorVal= Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application").GetValue("IsLogMonitor");
+            object  IsLogMonitorVal= Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("IsLogMonitor");
             if (((IsLogMonitorVal == null) ? "" : IsLogMonitorVal.ToString()) == "Y")
             {
                 chbIsLogMonitor.IsChecked = true;

@@ -195,9 +195,8 @@ namespace SellaTro.CBSControl.CBS6Control
                 #region 静态资源主题列表与xml文件关联
                 if (theamList == null || theamList.Count < 1)
                     return strtheam;
-                // If the key is absent OpenSubKey returns null and GetValue throws; the catch
-                // below then returns an empty name.
-                object appinterface = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application").GetValue("Theam");
+                // A missing key reads as a missing value.
+                object appinterface = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application")?.GetValue("Theam");
                 theamName = appinterface == null ? "" : appinterface.ToString();
                 Theam ctheam = new Theam();
                 #region

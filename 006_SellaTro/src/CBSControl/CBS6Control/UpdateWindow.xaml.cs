@@ -27,7 +27,7 @@ namespace SellaTro.CBSControl.CBS6Control
         public UpdateWindow(string _updateUrl) : this()
         {
             RegistryKey installKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application");
-            object oSimpleName = installKey.GetValue("SimpleName");
+            object oSimpleName = installKey?.GetValue("SimpleName");
 
             this.strCBSVersion = oSimpleName == null ? "N" : oSimpleName.ToString();
             imgLogo.Source = this.strCBSVersion.Equals("CBSTT") ? new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/SellaTro;component/Images/CBSTT/ic_logo_ball.png")) : new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/SellaTro;component/Images/CBS6Images/ic_logo_ball.png"));
