@@ -110,8 +110,8 @@ namespace SellaTro.CBSControl
                 lbTheamName.ToolTip = tItem.Desc;             
                 string s= AppDomain.CurrentDomain.BaseDirectory;
                 // BaseDirectory ends with a backslash, so i is its last character; cutting four
-                // more characters drops the last folder, e.g. "C:\App\x64\" becomes "C:\App\"
-                // before ImgPath is appended.
+                // more characters drops the last folder and its separator, e.g. "C:\App\Bin\"
+                // becomes "C:\App", and ImgPath, which begins with a separator, is appended.
                 int i = s.LastIndexOf("\\");
                 s = s.Substring(0, i-4)+tItem.ImgPath;
                 imgTheam.ImageSource = new BitmapImage(new Uri(s));
