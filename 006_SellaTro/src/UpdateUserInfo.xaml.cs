@@ -84,14 +84,14 @@ namespace SellaTro
 		{
 			try
 			{
-				string text = AppDomain.CurrentDomain.BaseDirectory;
-				int num = text.LastIndexOf("\\");
+				string imageDir = AppDomain.CurrentDomain.BaseDirectory;
+				int slashIndex = imageDir.LastIndexOf("\\");
 				// BaseDirectory ends in a separator, so this cuts that separator and the four
 				// characters before it. The last folder name must be four characters long, e.g.
 				// "C:\App\Bin1\" is cut to "C:\App".
-				text = text.Substring(0, num - 4) + "\\SysData\\" + this.lgObj.LoginUser.USRNBR + "\\Image\\";
-				string fileName = SysCom.IsFileExistsInPath(headImgId, text);
-				Stream stream = File.Open(text + fileName, FileMode.Open);
+				imageDir = imageDir.Substring(0, slashIndex - 4) + "\\SysData\\" + this.lgObj.LoginUser.USRNBR + "\\Image\\";
+				string fileName = SysCom.IsFileExistsInPath(headImgId, imageDir);
+				Stream stream = File.Open(imageDir + fileName, FileMode.Open);
 				BitmapImage bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				// OnLoad decodes the whole image during EndInit, which is why the stream can be
@@ -140,8 +140,8 @@ namespace SellaTro
 			try
 			{
 				this.dialog = new OpenFileDialog();
-				string text = "*.bmp;*.png;*.gif;*.jpg|*.bmp;*.png;*.gif;*.jpg";
-				this.dialog.Filter = text;
+				string filter = "*.bmp;*.png;*.gif;*.jpg|*.bmp;*.png;*.gif;*.jpg";
+				this.dialog.Filter = filter;
 				this.dialog.Multiselect = false;
 				this.dialog.DereferenceLinks = false;
 				// ShowDialog returns a nullable bool. Only an explicit true with a non-empty file
@@ -150,10 +150,10 @@ namespace SellaTro
 				bool flag2 = true;
 				if (flag.GetValueOrDefault() == flag2 && flag.HasValue && this.dialog.FileName != null && this.dialog.FileName != "")
 				{
-					string text2 = Path.GetExtension(this.dialog.FileName).ToLower();
+					string extension = Path.GetExtension(this.dialog.FileName).ToLower();
 					// The extension is looked up inside the filter text, so only the listed image
 					// types are loaded into the preview.
-					if (text.IndexOf(text2) < 0)
+					if (filter.IndexOf(extension) < 0)
 					{
 						return;
 					}
@@ -188,22 +188,22 @@ namespace SellaTro
 				{
 					return;
 				}
-				string text = this.txtName.Text;
-				string text2 = this.txtEMail.Text;
-				string text3 = this.txtTel.Text;
-				string text4 = this.txtUsrNam.Text;
-				string text5 = this.txtMobilePhone.Text;
-				if (string.IsNullOrEmpty(text))
+				string name = this.txtName.Text;
+				string email = this.txtEMail.Text;
+				string tel = this.txtTel.Text;
+				string userName = this.txtUsrNam.Text;
+				string mobilePhone = this.txtMobilePhone.Text;
+				if (string.IsNullOrEmpty(name))
 				{
 					MsgBox.Show(2, "WSMB001", true, "WSMB055", this, true);
 					this.txtName.Focus();
 				}
-				else if (!string.IsNullOrEmpty(text3) && !Regex.IsMatch(text3, "^(\\d{3,4}-)?\\d{6,8}$"))
+				else if (!string.IsNullOrEmpty(tel) && !Regex.IsMatch(tel, "^(\\d{3,4}-)?\\d{6,8}$"))
 				{
 					MsgBox.Show(2, "WSMB001", true, "WSMB062", this, true);
 					this.txtTel.Focus();
 				}
-				else if (!string.IsNullOrEmpty(text5) && !Regex.IsMatch(text5, "^1[3456789]\\d{9}$"))
+				else if (!string.IsNullOrEmpty(mobilePhone) && !Regex.IsMatch(mobilePhone, "^1[3456789]\\d{9}$"))
 				{
 					MsgBox.Show(2, "WSMB001", true, "WSMB063", this, true);
 					this.txtMobilePhone.Focus();
@@ -211,7 +211,7 @@ namespace SellaTro
 				else
 				{
 					Regex regex = new Regex("^[a-z0-9A-Z]+[-|a-z0-9A-Z._]+@([a-z0-9A-Z]+(-[a-z0-9A-Z]+)?\\.)+[a-z]{2,}$");
-					if (!string.IsNullOrEmpty(text2) && !regex.IsMatch(text2))
+					if (!string.IsNullOrEmpty(email) && !regex.IsMatch(email))
 					{
 						MsgBox.Show(2, "WSMB001", true, "WSMB051", this, true);
 						this.txtEMail.Focus();
@@ -232,11 +232,11 @@ namespace SellaTro
 							WorkThread.SendWorkMessage(this.UploadPhoto, new object[6]
 							{
 								this.selectedFilePath,
-								text3,
-								text2,
-								text,
-								text4,
-								text5
+								tel,
+								email,
+								name,
+								userName,
+								mobilePhone
 							});
 						}
 						// This is stamped on every click that passes validation, including those
@@ -255,10 +255,10 @@ namespace SellaTro
 		{
 			try
 			{
-				string text = "";
-				// On success, text receives the server's file-number string, which GetFileNo
+				string fileNoStr = "";
+				// On success, fileNoStr receives the server's file-number string, which GetFileNo
 				// parses into IMGORG and IMGLOG.
-				if (FMBaseDllBLL.UpIMGAndSetUIF(parms[0].ToString(), parms[1].ToString(), parms[2].ToString(), parms[3].ToString(), parms[4].ToString(), parms[5].ToString(), out text))
+				if (FMBaseDllBLL.UpIMGAndSetUIF(parms[0].ToString(), parms[1].ToString(), parms[2].ToString(), parms[3].ToString(), parms[4].ToString(), parms[5].ToString(), out fileNoStr))
 				{
 					// The old number is captured before the overwrite below, so the dispatcher
 					// callback can detect that the mobile number changed.
@@ -272,29 +272,29 @@ namespace SellaTro
 					// Otherwise the existing IMGLOG stays in place.
 					if (!string.IsNullOrEmpty(parms[0].ToString()))
 					{
-						this.GetFileNo(text);
+						this.GetFileNo(fileNoStr);
 						if (!string.IsNullOrEmpty(this.lgObj.LoginUser.IMGORG) && !string.IsNullOrEmpty(this.lgObj.LoginUser.IMGLOG))
 						{
-							string text2 = AppDomain.CurrentDomain.BaseDirectory;
-							int num = text2.LastIndexOf("\\");
-							text2 = text2.Substring(0, num - 4) + "\\SysData\\" + this.lgObj.LoginUser.USRNBR + "\\Image\\";
-							if (!Directory.Exists(text2))
+							string imageDir = AppDomain.CurrentDomain.BaseDirectory;
+							int slashIndex = imageDir.LastIndexOf("\\");
+							imageDir = imageDir.Substring(0, slashIndex - 4) + "\\SysData\\" + this.lgObj.LoginUser.USRNBR + "\\Image\\";
+							if (!Directory.Exists(imageDir))
 							{
-								Directory.CreateDirectory(text2);
+								Directory.CreateDirectory(imageDir);
 							}
 							// The local copy of the original is named after IMGORG but keeps the
 							// extension of the file the user picked.
-							string text3 = this.lgObj.LoginUser.IMGORG + Path.GetExtension(this.dialog.SafeFileName);
+							string localFileName = this.lgObj.LoginUser.IMGORG + Path.GetExtension(this.dialog.SafeFileName);
 							string strFileName = "";
 							// The thumbnail is written twice: once under the user's Image folder,
 							// and once in the shared picture path, prefixed with the user number.
 							byte[] array = FMBaseDllBLL.DownloadAttachFile(this.lgObj.LoginUser.IMGLOG, out strFileName);
 							string extension = Path.GetExtension(strFileName);
-							LogHelper.WriteInfoLog("上传成功，调用接口下载缩略图，缩略图ID为:" + this.lgObj.LoginUser.IMGLOG + "，保存地址为:" + text2 + this.lgObj.LoginUser.IMGLOG + extension);
-							File.WriteAllBytes(text2 + this.lgObj.LoginUser.IMGLOG + extension, array);
+							LogHelper.WriteInfoLog("上传成功，调用接口下载缩略图，缩略图ID为:" + this.lgObj.LoginUser.IMGLOG + "，保存地址为:" + imageDir + this.lgObj.LoginUser.IMGLOG + extension);
+							File.WriteAllBytes(imageDir + this.lgObj.LoginUser.IMGLOG + extension, array);
 							LogHelper.WriteInfoLog("上传成功，复制到在线列表:" + this.lgObj.LoginUser.IMGLOG + "，保存地址为:" + SysConfig.FriendPicFilePath + this.lgObj.LoginUser.USRNBR + "_" + this.lgObj.LoginUser.IMGLOG + extension);
 							File.WriteAllBytes(SysConfig.FriendPicFilePath + this.lgObj.LoginUser.USRNBR + "_" + this.lgObj.LoginUser.IMGLOG + extension, array);
-							File.Copy(this.selectedFilePath, text2 + text3, true);
+							File.Copy(this.selectedFilePath, imageDir + localFileName, true);
 						}
 					}
 					// This runs on the worker thread, so all window and owner updates go back
@@ -326,9 +326,9 @@ namespace SellaTro
 							{
 								// The window closes before the verification dialog opens. That
 								// dialog is started only when the prompt returns 2.
-								int num2 = MsgBox.Show(5, "WSMB001", false, "YCUI168", this, true);
+								int choice = MsgBox.Show(5, "WSMB001", false, "YCUI168", this, true);
 								this.Close();
-								if (2 == num2)
+								if (2 == choice)
 								{
 									MainFromSize mainFromSize = mainFrm.GetMainFrmParam();
 									ShowUnifiedUserLock showUnifiedUserLock = new ShowUnifiedUserLock(this.lgObj.LoginUser.MBLNBR, mainFrm.m_strMblFlg, mainFrm, mainFromSize, isUpdate: true);
