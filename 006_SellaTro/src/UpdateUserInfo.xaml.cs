@@ -147,8 +147,7 @@ namespace SellaTro
 				// ShowDialog returns a nullable bool. Only an explicit true with a non-empty file
 				// name goes on to load the picture.
 				bool? flag = dialog.ShowDialog();
-				bool flag2 = true;
-				if (flag.GetValueOrDefault() == flag2 && flag.HasValue && this.dialog.FileName != null && this.dialog.FileName != "")
+				if (flag == true && this.dialog.FileName != null && this.dialog.FileName != "")
 				{
 					string extension = Path.GetExtension(this.dialog.FileName).ToLower();
 					// The extension is looked up inside the filter text, so only the listed image
