@@ -23,11 +23,11 @@ namespace SellaTro
             // InitLanguage, so the default title key is used.
             this.strIsMini = ((Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("SimpleName")) == null ? "N" : (Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("SimpleName")).ToString());
             string filepath = System.AppDomain.CurrentDomain.BaseDirectory;
-            int flag = filepath.LastIndexOf("\\");
+            int slashIndex = filepath.LastIndexOf("\\");
             // Cuts the last path segment plus four more characters off the base directory; assumes
             // BaseDirectory ends in a backslash and the folder above has a four-letter name before
             // it.
-            filepath = filepath.Substring(0, flag - 4) + "\\Images\\About.jpg";
+            filepath = filepath.Substring(0, slashIndex - 4) + "\\Images\\About.jpg";
             if (File.Exists(filepath))
             {
                 imgLogo.Source = new BitmapImage(new Uri(filepath, UriKind.Absolute));

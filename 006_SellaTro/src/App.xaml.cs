@@ -81,14 +81,14 @@ namespace SellaTro
                 {
                     LogHelper.WriteExceptionLog("ApplySkin exception:" + ex.Message + "\r\n" + ex.StackTrace);
                     object obj = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Language");
-                    int num = obj == null ? 0 : (obj.ToString() == "Simplified Chinese" ? 936 : (obj.ToString() == "English" ? 437 : 950));
+                    int languageCode = obj == null ? 0 : (obj.ToString() == "Simplified Chinese" ? 936 : (obj.ToString() == "English" ? 437 : 950));
                     SkinBll skinBll = new SkinBll();
-                    Theam theam1 = skinBll.GetSkins(num).SingleOrDefault(r => r.Name == selectTheamName);
+                    Theam theam1 = skinBll.GetSkins(languageCode).SingleOrDefault(r => r.Name == selectTheamName);
                     if (theam1 == null)
                         return;
                     string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                    int num1 = baseDirectory.LastIndexOf("\\");
-                    string skinPath = baseDirectory.Substring(0, num1 - 4) + "\\\\" + theam1.Path;
+                    int slashIndex = baseDirectory.LastIndexOf("\\");
+                    string skinPath = baseDirectory.Substring(0, slashIndex - 4) + "\\\\" + theam1.Path;
                     if (string.Equals(skinPath, skinDirPath, StringComparison.OrdinalIgnoreCase))
                         return;
                     this.ApplySkin(skinPath, theam1.Name);

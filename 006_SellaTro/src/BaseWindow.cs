@@ -68,10 +68,10 @@ namespace SellaTro
             try
             {
                 string filepath = System.AppDomain.CurrentDomain.BaseDirectory;
-                int flag = filepath.LastIndexOf("\\");
+                int slashIndex = filepath.LastIndexOf("\\");
                 // Uses the same four-character trim as the About logo path, then joins the theme's
                 // relative Path.
-                filepath = filepath.Substring(0, flag - 4) + "\\\\" + SelectTheam.Path;
+                filepath = filepath.Substring(0, slashIndex - 4) + "\\\\" + SelectTheam.Path;
                 var app = System.Windows.Application.Current as App;
                 app.ApplySkin(filepath, SelectTheam.Name);
                 // Writing under HKLM needs write access; a failure there is caught and only

@@ -49,10 +49,10 @@ namespace SellaTro.CBSControl
                 // BaseDirectory ends in a backslash, so the cut drops it and the four characters
                 // before it. For example, "C:\App\bin\" gives "C:\App", and ImgPath must begin
                 // with a separator.
-                string text = AppDomain.CurrentDomain.BaseDirectory;
-                int num = text.LastIndexOf("\\");
-                text = text.Substring(0, num - 4) + tItem.ImgPath;
-                this.imgTheam.Source = new BitmapImage(new Uri(text));
+                string imagePath = AppDomain.CurrentDomain.BaseDirectory;
+                int slashIndex = imagePath.LastIndexOf("\\");
+                imagePath = imagePath.Substring(0, slashIndex - 4) + tItem.ImgPath;
+                this.imgTheam.Source = new BitmapImage(new Uri(imagePath));
             }
             catch (Exception)
             {
