@@ -324,8 +324,8 @@ namespace SellaTro
             object objgetLanguage = appKey == null ? null : appKey.GetValue("Language");
             // The language name maps to a code page: Simplified Chinese → 936, English → 437, any
             // other value → 950, and a missing value → 0.
-            int Linpid = objgetLanguage == null ? 0 : (objgetLanguage.ToString() == "Simplified Chinese" ? 936 : (objgetLanguage.ToString() == "English" ? 437 : 950));
-            if (Linpid == 437)
+            int languageCode = objgetLanguage == null ? 0 : (objgetLanguage.ToString() == "Simplified Chinese" ? 936 : (objgetLanguage.ToString() == "English" ? 437 : 950));
+            if (languageCode == 437)
             {
                 //英文状态下留出更宽的区域给在线客户。
                 imgHelp.Width = 136;
