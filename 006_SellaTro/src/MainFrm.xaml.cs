@@ -325,7 +325,7 @@ namespace SellaTro
             // The language name maps to a code page: Simplified Chinese → 936, English → 437, any
             // other value → 950, and a missing value → 0.
             int languageCode = objgetLanguage == null ? 0 : (objgetLanguage.ToString() == "Simplified Chinese" ? 936 : (objgetLanguage.ToString() == "English" ? 437 : 950));
-            if (languageCode == 437)
+            if (languageCode == SysCom.LANG_CODE_EN)
             {
                 //英文状态下留出更宽的区域给在线客户。
                 imgHelp.Width = 136;

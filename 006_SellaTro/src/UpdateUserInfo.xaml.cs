@@ -382,7 +382,7 @@ namespace SellaTro
 				this.tbAuthState.Text = LanguageStr.getLocalTrans("YCUI161");
 				this.tbAuth.Visibility = Visibility.Visible;
 				// The gap before the link depends on the client's language code.
-				if (this.lgObj.LanguageCode.Equals(437))
+				if (this.lgObj.LanguageCode.Equals(SysCom.LANG_CODE_EN))
 				{
 					this.tbAuth.Margin = new Thickness(4.0, 0.0, 0.0, 0.0);
 				}
