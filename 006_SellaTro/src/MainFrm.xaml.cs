@@ -404,9 +404,7 @@ namespace SellaTro
         {
             FormattedText formattedText = new FormattedText(str, CultureInfo.CurrentUICulture, System.Windows.FlowDirection.LeftToRight,
                 new Typeface(fontFamily, fontStyle, fontWeight, fontStretch), FontSize, Brushes.Black);
-            // Only the width is returned; the height is computed but not used.
-            Size size = new Size(formattedText.Width, formattedText.Height);
-            return size.Width;
+            return formattedText.Width;
         }
         /// <summary>
         /// 用来加载用户的头像，因为通常在线程中调用，故需要参数
