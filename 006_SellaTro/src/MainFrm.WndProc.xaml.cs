@@ -371,7 +371,7 @@ namespace SellaTro
                         // the caption and border. SetWindowPos flags 3 mean SWP_NOSIZE |
                         // SWP_NOMOVE.
                         Win32API.SetParent(wParam, pnl.Handle);
-                        int oldproic = Win32API.GetWindowLong(wParam, -16);
+                        int oldStyle = Win32API.GetWindowLong(wParam, -16);
                         Win32API.SetWindowLong(wParam, -16, 0x10000000L);
                         Win32API.SetWindowPos(wParam, pnl.Handle, 0, 0, 0, 0, 3u);
                         TabContainer.MenuShowPan.SelectedItem = tb;
