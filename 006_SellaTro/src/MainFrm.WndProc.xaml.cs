@@ -371,8 +371,8 @@ namespace SellaTro
                         // the caption and border. SetWindowPos flags 3 mean SWP_NOSIZE |
                         // SWP_NOMOVE.
                         Win32API.SetParent(wParam, pnl.Handle);
-                        int oldStyle = Win32API.GetWindowLong(wParam, -16);
-                        Win32API.SetWindowLong(wParam, -16, 0x10000000L);
+                        int oldStyle = Win32API.GetWindowLong(wParam, Win32API.GWL_STYLE);
+                        Win32API.SetWindowLong(wParam, Win32API.GWL_STYLE, Win32API.WS_VISIBLE);
                         Win32API.SetWindowPos(wParam, pnl.Handle, 0, 0, 0, 0, 3u);
                         TabContainer.MenuShowPan.SelectedItem = tb;
                         dicFrmState.Remove(mnuId);
