@@ -89,7 +89,7 @@ namespace CefWebBrowerTC
             else
                 chromeWebBrowser1.OpenUrl(req);
 
-            aaa = req;
+            lastNewWindowRequest = req;
 
             browser_nowShow = chromeWebBrowser1;
         }
@@ -191,7 +191,7 @@ namespace CefWebBrowerTC
         }
 
         private System.Windows.Forms.TabControl tabControl1;
-        private object aaa;
+        private object lastNewWindowRequest;
 
         #endregion
     }
