@@ -32,7 +32,7 @@ namespace SellaTro
         /// this is set to true.
         /// </summary>
         private bool amtIsEnd;                  // 显示密码输入框的动画是否结束
-        private DispatcherTimer tSetop;         // 将密码输入框设置到顶层，最大化窗口的布局会将输入框掩盖，所以延迟执行
+        private DispatcherTimer setTopTimer;         // 将密码输入框设置到顶层，最大化窗口的布局会将输入框掩盖，所以延迟执行
         private bool isMinSize;                 // 是否为最小化锁屏
         private int result_winClose = -1;       // 关闭锁屏窗口的出口，是否为关闭软件；0为关闭软件，1为取消关闭软件
         private CBSControl.PasswordBoxForLock passwordBox1;    // 输入窗体密码
@@ -41,7 +41,7 @@ namespace SellaTro
         /// Created once and reused. Each use overwrites From, To and Duration, so a caller must set
         /// all three before starting it.
         /// </summary>
-        private DoubleAnimation tDouAmt;         // 窗口向上滑动位移的动画
+        private DoubleAnimation slideUpAnimation;         // 窗口向上滑动位移的动画
 
         #endregion
 
@@ -140,12 +140,12 @@ namespace SellaTro
         private void bd2_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Hides the panel again and clears amtIsEnd. The panel only reappears on mouse
-            // movement after tSetop ticks.
+            // movement after setTopTimer ticks.
             dp_inputPwd.Visibility = System.Windows.Visibility.Hidden;
             amtIsEnd = false;
-            // tSetop is created only in tDouAmt_Completed. This call assumes the slide animation
+            // setTopTimer is created only in slideUpAnimation_Completed. This call assumes the slide animation
             // has already finished once.
-            tSetop.Start();
+            setTopTimer.Start();
         }
 
         /// <summary>
@@ -153,33 +153,33 @@ namespace SellaTro
         /// </summary>
         private void showPwdPanel()
         {
-            if (tDouAmt == null) {
-                tDouAmt = new DoubleAnimation();
+            if (slideUpAnimation == null) {
+                slideUpAnimation = new DoubleAnimation();
             }
             // Slides the window from its current Top to the Top given at construction, over 2
             // seconds.
-            tDouAmt.From = Top; //窗体开始竖坐标
-            tDouAmt.To = WinTop;      //窗体结束竖坐标
-            tDouAmt.Duration = new Duration(TimeSpan.FromSeconds(2));
-            // A new handler is added on each call. Each completed run then starts tSetop once per
+            slideUpAnimation.From = Top; //窗体开始竖坐标
+            slideUpAnimation.To = WinTop;      //窗体结束竖坐标
+            slideUpAnimation.Duration = new Duration(TimeSpan.FromSeconds(2));
+            // A new handler is added on each call. Each completed run then starts setTopTimer once per
             // subscription.
-            tDouAmt.Completed += tDouAmt_Completed;
+            slideUpAnimation.Completed += slideUpAnimation_Completed;
             // SnapshotAndReplace starts from the current animated value, so a slide already in
             // progress is replaced without a jump.
-            this.BeginAnimation(Window.TopProperty, tDouAmt, HandoffBehavior.SnapshotAndReplace);
+            this.BeginAnimation(Window.TopProperty, slideUpAnimation, HandoffBehavior.SnapshotAndReplace);
         }
 
-        private void tDouAmt_Completed(object sender, EventArgs e)
+        private void slideUpAnimation_Completed(object sender, EventArgs e)
         {
-            if (tSetop == null)
+            if (setTopTimer == null)
             {
-                tSetop = new DispatcherTimer();         // 用于将输入密码的窗口显示到置顶
-                tSetop.Interval = new TimeSpan(0, 0, 2);
-                tSetop.Tick += tSetop_Tick;
+                setTopTimer = new DispatcherTimer();         // 用于将输入密码的窗口显示到置顶
+                setTopTimer.Interval = new TimeSpan(0, 0, 2);
+                setTopTimer.Tick += setTopTimer_Tick;
             }
             // The panel is not allowed to show until 2 seconds after the slide ends. This lets the
             // maximized layout settle so it does not cover the input.
-            tSetop.Start();
+            setTopTimer.Start();
         }
 
         /// <summary>
@@ -187,11 +187,11 @@ namespace SellaTro
         /// </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">对象参数</param>
-        private void tSetop_Tick(object sender, EventArgs e)
+        private void setTopTimer_Tick(object sender, EventArgs e)
         {
             // Stops after one tick, so this only acts as a one-shot delay.
             amtIsEnd = true;
-            tSetop.Stop();
+            setTopTimer.Stop();
         }
 
         /// <summary>
@@ -296,31 +296,31 @@ namespace SellaTro
         public void ReSetProperty(double fpCvsLeft, double fpCvsTop,
                                   double fpCvsWidth, double fpCvsHeight, bool fpIsAutoLock, bool fpIsMinSize)
         {
-            // Runs only if an earlier slide created tDouAmt. A 0-second animation snaps dp_maindP
+            // Runs only if an earlier slide created slideUpAnimation. A 0-second animation snaps dp_maindP
             // to its new Canvas.Top.
-            if (tDouAmt != null)
+            if (slideUpAnimation != null)
             {
                 if (!fpIsMinSize)
                 {
-                    tDouAmt.From = 0;     //窗体开始竖坐标
-                    tDouAmt.To = 0;      //窗体结束竖坐标
+                    slideUpAnimation.From = 0;     //窗体开始竖坐标
+                    slideUpAnimation.To = 0;      //窗体结束竖坐标
                 }
                 else
                 {
-                    tDouAmt.From = 0;     //窗体开始竖坐标
+                    slideUpAnimation.From = 0;     //窗体开始竖坐标
                     // Minimized mode moves the content up by its full height. For example, a
                     // height of 600 gives Canvas.Top = -600.
-                    tDouAmt.To = -fpCvsHeight;      //窗体结束竖坐标
+                    slideUpAnimation.To = -fpCvsHeight;      //窗体结束竖坐标
                     dp_inputPwd.Visibility = System.Windows.Visibility.Visible;
                 }
 
-                tDouAmt.Duration = new Duration(TimeSpan.FromSeconds(0));
+                slideUpAnimation.Duration = new Duration(TimeSpan.FromSeconds(0));
                 // Resets amtIsEnd when finished. The panel then needs a new delay cycle before
                 // mouse movement shows it.
-                tDouAmt.Completed += tDouAmt_ResetCompleted;
+                slideUpAnimation.Completed += slideUpAnimation_ResetCompleted;
                 // The animation holds Canvas.Top, so the Canvas.SetTop(dp_maindP, 0) below does
                 // not override the animated value.
-                dp_maindP.BeginAnimation(Canvas.TopProperty, tDouAmt, HandoffBehavior.SnapshotAndReplace);
+                dp_maindP.BeginAnimation(Canvas.TopProperty, slideUpAnimation, HandoffBehavior.SnapshotAndReplace);
             }
 
             isAutoLock = fpIsAutoLock;
@@ -346,7 +346,7 @@ namespace SellaTro
             Canvas.SetLeft(dp_maindP, 0);
         }
 
-        private void tDouAmt_ResetCompleted(object sender, EventArgs e)
+        private void slideUpAnimation_ResetCompleted(object sender, EventArgs e)
         {
             amtIsEnd = false;
         }
