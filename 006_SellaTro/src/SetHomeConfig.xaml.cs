@@ -112,12 +112,12 @@ namespace SellaTro
 			string localTheam = objLocalTheam == null ? "Default" : objLocalTheam.ToString();
 			// The URL is built off the UI thread. The values travel in obj in this order: engine
 			// flag, session id, theme.
-			WorkThread.SendWorkMessage(GetWebUrl1,new object[]{fp_isUserIE,sessionId, localTheam});
+			WorkThread.SendWorkMessage(LoadConfigPage,new object[]{fp_isUserIE,sessionId, localTheam});
 		}
 		/// <summary>
 		/// 异步修改
 		/// </summary>
-		private void GetWebUrl1(object[] obj)
+		private void LoadConfigPage(object[] obj)
 		{
 			bool isUserIE = (bool)obj[0];
 			sessionId = obj[1].ToString();
