@@ -36,7 +36,7 @@ namespace SellaTro.CBSControl
                 // shown.
                 if (value != null)
                 {
-                    string[] cfgArr = paserCommCnfigStr(value);
+                    string[] cfgArr = parseCommConfigStr(value);
                     if (cfgArr != null)
                     {
                         showCommCnfigInfo(cfgArr);
@@ -520,7 +520,7 @@ namespace SellaTro.CBSControl
         {
         }
 
-        private string[] paserCommCnfigStr(string fpStr)
+        private string[] parseCommConfigStr(string fpStr)
         {
             string[] infoStr = null;
             string proxyport = string.Empty;

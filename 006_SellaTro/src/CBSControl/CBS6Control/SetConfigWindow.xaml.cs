@@ -29,7 +29,7 @@ namespace SellaTro.CBSControl.CBS6Control
             {
                 if (value != null)
                 {
-                    string[] strArr = paserCommCnfigStr(value);
+                    string[] strArr = parseCommConfigStr(value);
                     if (strArr != null)
                     {
                         showCommCnfigInfo(strArr);
@@ -59,7 +59,7 @@ namespace SellaTro.CBSControl.CBS6Control
         /// SELHOST=范围式;PROXYAUTO=代理方式1-系统自动,9-用户指定;PROXYIP=代理主机;PROXYPORT=端口;NEEDAUTH=代理需要鉴权1-是;USERNAME=代理用户名;USERPSWD=代理用户密码
         /// </example>
         /// <returns></returns>
-        string[] paserCommCnfigStr(string fpStr)
+        string[] parseCommConfigStr(string fpStr)
         {
             string[] strArr = null;
             string port = string.Empty;
