@@ -1009,9 +1009,9 @@ namespace TalteLix
 
                 }
 
-                destoptPath = isHasXGInLast(destoptPath);
+                destoptPath = WithTrailingBackslash(destoptPath);
 
-                lnkPath = isHasXGInLast(lnkPath);
+                lnkPath = WithTrailingBackslash(lnkPath);
 
 
 
@@ -1080,7 +1080,7 @@ namespace TalteLix
                 // missing.
                 lnkPath += changeEncode(proNode.Attributes["SubDir"].Value);
 
-                lnkPath = isHasXGInLast(lnkPath);
+                lnkPath = WithTrailingBackslash(lnkPath);
 
 
 
@@ -1715,7 +1715,7 @@ namespace TalteLix
                 // The link is saved in the setup base directory first and then moved. Its name
                 // therefore comes from the XML and never passes through CreateShortcut.
                 // fpStr_genPath must already end with a backslash, which callers ensure through
-                // isHasXGInLast.
+                // WithTrailingBackslash.
                 File.Move(path + temFileName + ".lnk", fpStr_genPath + fpStr_fileName + ".lnk");
 
             }
@@ -1838,7 +1838,7 @@ namespace TalteLix
 
         /// <returns></returns>
 
-        private static string isHasXGInLast(string fpStr_str)
+        private static string WithTrailingBackslash(string fpStr_str)
 
         {
 
