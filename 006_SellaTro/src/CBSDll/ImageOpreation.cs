@@ -87,7 +87,7 @@ namespace SellaTro.CBSDll
         /// </summary>
         /// <param name="fpFilePath"></param>
         /// <returns></returns>
-        public static BitmapSource UploadImage(string fpFilePath)
+        public static BitmapSource LoadImageFile(string fpFilePath)
         {
             BitmapImage _bitmapImage;
             Byte[] buffer;

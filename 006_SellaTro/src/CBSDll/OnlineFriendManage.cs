@@ -361,7 +361,7 @@ namespace SellaTro.CBSDll
                 string tisHasLocalPicFile = isHasLocalPicFile(fpFriend.FriendNum, fpFriend.AttachFileNum);
                 if (!string.IsNullOrEmpty(tisHasLocalPicFile))
                 {
-                    fpFriend.FriendPic = new ImageBrush(ImageOpreation.UploadImage(tisHasLocalPicFile));
+                    fpFriend.FriendPic = new ImageBrush(ImageOpreation.LoadImageFile(tisHasLocalPicFile));
                 }
                 else
                 {
