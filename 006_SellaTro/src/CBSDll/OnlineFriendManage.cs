@@ -190,7 +190,7 @@ namespace SellaTro.CBSDll
         //AttachFileNum:附件号
         //是否有指定文件，并删除过期文件
         //有返回文件名，否则返回空
-        private string isHasLocalPicFile(string fpFriendNum, string fpAttachFileNum)
+        private string GetLocalPicFile(string fpFriendNum, string fpAttachFileNum)
         {
             string tFullPath = string.Empty;
                 if (!string.IsNullOrEmpty(fpFriendNum) && !string.IsNullOrEmpty(fpAttachFileNum))
@@ -358,10 +358,10 @@ namespace SellaTro.CBSDll
                     return;
                 }
 
-                string tisHasLocalPicFile = isHasLocalPicFile(fpFriend.FriendNum, fpFriend.AttachFileNum);
-                if (!string.IsNullOrEmpty(tisHasLocalPicFile))
+                string localPicFile = GetLocalPicFile(fpFriend.FriendNum, fpFriend.AttachFileNum);
+                if (!string.IsNullOrEmpty(localPicFile))
                 {
-                    fpFriend.FriendPic = new ImageBrush(ImageOpreation.LoadImageFile(tisHasLocalPicFile));
+                    fpFriend.FriendPic = new ImageBrush(ImageOpreation.LoadImageFile(localPicFile));
                 }
                 else
                 {
