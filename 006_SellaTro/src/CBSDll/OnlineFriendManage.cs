@@ -181,8 +181,7 @@ namespace SellaTro.CBSDll
         private byte[] base64StrToByteArr(string fpBase64Str)
         {
             char[] inArrayChar = fpBase64Str.ToCharArray();
-            byte[] rstArray = Convert.FromBase64CharArray(inArrayChar, 0, inArrayChar.Length);
-            return rstArray;
+            return Convert.FromBase64CharArray(inArrayChar, 0, inArrayChar.Length);
         }
 
         //文件缓存策略：用好友账号_附件号作为文件名进行缓存
