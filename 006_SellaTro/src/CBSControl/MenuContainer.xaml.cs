@@ -651,7 +651,7 @@ namespace SellaTro.CBSControl
             // ActualWidth and ActualHeight. That pass is delayed 10 ms on a worker thread and then
             // sent back to the dispatcher.
             LowerMenuPan.IsOpen = true;
-            Thread thre = new Thread(() =>
+            Thread thread = new Thread(() =>
             {
                 Thread.Sleep(10);
                 this.Dispatcher.Invoke(new Action(
@@ -661,7 +661,7 @@ namespace SellaTro.CBSControl
                         setLowerMenuRightBorder();
                     }));
             });
-            thre.Start();
+            thread.Start();
             LowerMenuViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
             // e.Handled stays false so the MouseEnter keeps routing to parent elements.
             LastClikMenuName = item.Name;
