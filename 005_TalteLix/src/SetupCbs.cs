@@ -1830,7 +1830,7 @@ namespace TalteLix
 
         /// <summary>
 
-        /// 文件夹路径最后是否存在\
+        /// 文件夹路径最后没有\时补上\
 
         /// </summary>
 

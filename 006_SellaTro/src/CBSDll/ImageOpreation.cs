@@ -83,7 +83,7 @@ namespace SellaTro.CBSDll
         }
 
         /// <summary>
-        /// 上传图片
+        /// 读取本地图片
         /// </summary>
         /// <param name="fpFilePath"></param>
         /// <returns></returns>
