@@ -93,7 +93,7 @@ namespace SellaTro
                 {
                     // Code 437 is taken as the English layout. Every other language splits at the
                     // full-width "！", and English splits at the ASCII "!".
-                    if (language != 437)
+                    if (language != SysCom.LANG_CODE_EN)
                     {
                         traContent = "\n       " + traContent;
                         // If no "！" is found, IndexOf returns -1 and the insert happens at

@@ -120,7 +120,7 @@ namespace SellaTro
             {
                 dpMenu.Width = 50;
             }
-            else if (lgObj.LanguageCode == 437)
+            else if (lgObj.LanguageCode == SysCom.LANG_CODE_EN)
             {
                 dpMenu.Width = 220;
 

@@ -457,7 +457,7 @@ namespace SellaTro
                 // become the first 19 plus "...". Otherwise titles of 9 or more become the first 8
                 // plus "...". Example: a 10-character Chinese title shows 8 characters and "...".
                 // The tooltip always shows the full text.
-                if (lgObj.LanguageCode == 437)
+                if (lgObj.LanguageCode == SysCom.LANG_CODE_EN)
                 {
                     if (menu.MnuMnuDsp.Trim().Length >= 22)
                     {

@@ -220,7 +220,7 @@ namespace SellaTro
                 }
                 // Language code 437 gets a smaller left shift than the other languages, so the
                 // popup lines up with the label in each language.
-                if (lgObj.LanguageCode == 437)
+                if (lgObj.LanguageCode == SysCom.LANG_CODE_EN)
                 {
                     this.ConState.StateMenuPan.HorizontalOffset = -96;
                 }

@@ -38,7 +38,7 @@ namespace SellaTro.CBSControl
             // The hint popup is placed above and left of imgTitle. English text gets a larger
             // upward offset (-188 instead of -158), so the taller text block stays clear of the
             // icon.
-            if (codepage == 437)
+            if (codepage == CBSDll.SysCom.LANG_CODE_EN)
             {
                 this.popupTitle.HorizontalOffset = -240;
                 this.popupTitle.VerticalOffset = -188;

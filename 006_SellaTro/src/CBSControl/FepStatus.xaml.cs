@@ -50,7 +50,7 @@ namespace SellaTro.CBSControl
             }
             // English (437) lifts the help popup 60 units higher than the other languages: a
             // vertical offset of -188 against -128, with the same horizontal offset.
-            if (code==437)
+            if (code==SysCom.LANG_CODE_EN)
             {
                 this.popupTitle.HorizontalOffset = -210;
                 this.popupTitle.VerticalOffset = -188;

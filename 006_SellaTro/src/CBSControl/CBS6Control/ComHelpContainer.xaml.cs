@@ -58,7 +58,7 @@ namespace SellaTro.CBSControl.CBS6Control
                 
             }
             // Only English gets the wider layout; 936 and 950 share the same widths.
-            bool flag = langKey == 437;
+            bool flag = langKey == SysCom.LANG_CODE_EN;
             if (flag)
             {
                 dplImg.Width = 106d;
