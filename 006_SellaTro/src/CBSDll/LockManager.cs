@@ -52,8 +52,7 @@ namespace SellaTro.CBSDll
         {
             // Drops the top 40 pixels of the rendered element. The element must be taller than 40
             // or the crop rectangle becomes invalid and throws.
-            CroppedBitmap lockBackground = new CroppedBitmap(ImageOpreation.renderVisaul2BitMap(EleMent), new Int32Rect(0, 40, (int)EleMent.ActualWidth, (int)EleMent.ActualHeight - 40)); 
-            return lockBackground;
+            return new CroppedBitmap(ImageOpreation.renderVisaul2BitMap(EleMent), new Int32Rect(0, 40, (int)EleMent.ActualWidth, (int)EleMent.ActualHeight - 40)); 
         }
 
         public BitmapSource getBuessWinBackgroud(FrameworkElement EleMent, TabControl MenuShowPan, DockPanel dp_foot, int leftmenuWidth)

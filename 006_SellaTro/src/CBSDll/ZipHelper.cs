@@ -133,8 +133,7 @@ namespace SellaTro.CBSDll
         /// <returns>是否压缩成功</returns>
         public static bool ZipDirectory(string folderToZip, string zipedFile)
         {
-            bool result = ZipDirectory(folderToZip, zipedFile, null);
-            return result;
+            return ZipDirectory(folderToZip, zipedFile, null);
         }
 
         /// <summary>
@@ -210,8 +209,7 @@ namespace SellaTro.CBSDll
         /// <returns>压缩结果</returns>
         public static bool ZipFile(string fileToZip, string zipedFile)
         {
-            bool result = ZipFile(fileToZip, zipedFile, null);
-            return result;
+            return ZipFile(fileToZip, zipedFile, null);
         }
         /// <summary>
         /// 压缩文件或文件夹
@@ -240,8 +238,7 @@ namespace SellaTro.CBSDll
         /// <returns>压缩结果</returns>
         public static bool Zip(string fileToZip, string zipedFile)
         {
-            bool result = Zip(fileToZip, zipedFile, null);
-            return result;
+            return Zip(fileToZip, zipedFile, null);
         }
         #endregion
 
