@@ -112,8 +112,6 @@ namespace SellaTro.CBSControl.CBS6Control
                         uItem.UserItemClickEvent += new UserInputItem.UserItemClick(uItem_UserItemClickEvent);
                         wpNameLst.Children.Add(uItem);
                     }
-                    double hei = this.sv_List.ExtentHeight;
-                    double shei = this.sv_List.ScrollableHeight;
 
                     itemsSource = value;
                 }
