@@ -40,33 +40,33 @@ namespace SellaTro
           : this()
         {
           this.Hide();
-          this.Height = (double) height;
-          this.Width = (double) width;
+          this.Height = height;
+          this.Width = width;
           this.isError = fp_isError;
           this.msgBoxModel = fp_MessageBoxModel;
           this.dp_3.Children.Clear();
           switch (fp_MessageBoxModel)
           {
             case 1:
-              this.dp_3.Children.Add((UIElement) this.grid_know);
+              this.dp_3.Children.Add(this.grid_know);
               break;
             case 2:
-              this.dp_3.Children.Add((UIElement) this.grid_ok);
+              this.dp_3.Children.Add(this.grid_ok);
               break;
             case 3:
-              this.dp_3.Children.Add((UIElement) this.grid_okCancel);
+              this.dp_3.Children.Add(this.grid_okCancel);
               break;
             case 4:
-              this.dp_3.Children.Add((UIElement) this.grid_yesNoCancel);
+              this.dp_3.Children.Add(this.grid_yesNoCancel);
               break;
             case 5:
-              this.dp_3.Children.Add((UIElement) this.grid_yesNo);
+              this.dp_3.Children.Add(this.grid_yesNo);
               break;
             case 6:
-              this.dp_3.Children.Add((UIElement) this.grid_i_know);
+              this.dp_3.Children.Add(this.grid_i_know);
               break;
             default:
-              this.dp_3.Children.Add((UIElement) this.grid_know);
+              this.dp_3.Children.Add(this.grid_know);
               break;
           }
           if (fp_showImg)
@@ -83,25 +83,25 @@ namespace SellaTro
           switch (fp_MessageBoxModel)
           {
             case 1:
-              this.dp_3.Children.Add((UIElement) this.grid_know);
+              this.dp_3.Children.Add(this.grid_know);
               break;
             case 2:
-              this.dp_3.Children.Add((UIElement) this.grid_ok);
+              this.dp_3.Children.Add(this.grid_ok);
               break;
             case 3:
-              this.dp_3.Children.Add((UIElement) this.grid_okCancel);
+              this.dp_3.Children.Add(this.grid_okCancel);
               break;
             case 4:
-              this.dp_3.Children.Add((UIElement) this.grid_yesNoCancel);
+              this.dp_3.Children.Add(this.grid_yesNoCancel);
               break;
             case 5:
-              this.dp_3.Children.Add((UIElement) this.grid_yesNo);
+              this.dp_3.Children.Add(this.grid_yesNo);
               break;
             case 6:
-              this.dp_3.Children.Add((UIElement) this.grid_i_know);
+              this.dp_3.Children.Add(this.grid_i_know);
               break;
             default:
-              this.dp_3.Children.Add((UIElement) this.grid_know);
+              this.dp_3.Children.Add(this.grid_know);
               break;
           }
           this.initLanguage(fp_TitleStr, fp_MessageStr);

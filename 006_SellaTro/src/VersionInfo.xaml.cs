@@ -39,8 +39,8 @@ namespace SellaTro
         public VersionInfo(string strNewVison, string infoUrl, string _strCource)
           : this()
         {
-          this.lbCurrtVersion.Content = (object) SysCom.getCurrtVersion();
-          this.lbVersion.Content = (object) strNewVison;
+          this.lbCurrtVersion.Content = SysCom.getCurrtVersion();
+          this.lbVersion.Content = strNewVison;
           this.getUpdateInfo(infoUrl);
           this.strCource = _strCource;
           this.downloadState = FileDownLoad.IsFileComplete(_strCource, Path.GetTempPath());
@@ -110,7 +110,7 @@ namespace SellaTro
                             while (enumerator2.MoveNext())
                             {
                                 YearInfo current = enumerator2.Current;
-                                this.wpNameLst.Children.Add((UIElement)new UpdateInfoItem(current));
+                                this.wpNameLst.Children.Add(new UpdateInfoItem(current));
                             }
                         }
                     }
@@ -181,8 +181,8 @@ namespace SellaTro
 
         private void btnNext_MouseEnter(object sender, MouseEventArgs e)
         {
-          this.btnNext.BtnForeground = this.TryFindResource((object) "BorderLineColor") as SolidColorBrush;
-          this.btnNext.BRDBrush = this.TryFindResource((object) "BorderLineColor") as SolidColorBrush;
+          this.btnNext.BtnForeground = this.TryFindResource("BorderLineColor") as SolidColorBrush;
+          this.btnNext.BRDBrush = this.TryFindResource("BorderLineColor") as SolidColorBrush;
         }
 
         private void btnNext_MouseLeave(object sender, MouseEventArgs e)

@@ -161,7 +161,7 @@ namespace SellaTro.CBSControl.CBS6Control
                             }
                             if (!string.IsNullOrEmpty(strInfo))
                             {
-                                MsgBox.Show((int)MsgBoxType.ShowWarning, "WSMB001", true, strInfo);
+                                MsgBox.Show(MsgBoxType.ShowWarning, "WSMB001", true, strInfo);
                             }
                             isDoMobileImgTimerWork = false;
                         }));
