@@ -280,6 +280,25 @@ namespace SellaTro
             }
             SysCom.SetProcessWorkingSetSize();
         }
+        /// <summary>
+        /// Closes a BI or internal page tab as TabItemCloseClickFunc closes it; false for any other tab.
+        /// </summary>
+        private bool CloseBIOrInternalTab(System.Windows.Controls.TabItem item)
+        {
+            if (item.Tag != null && item.Tag.ToString() == "BI")
+            {
+                BIWebDispose(item);
+                return true;
+            }
+            if (item.Tag != null && item.Tag.ToString().Contains(SysCom.INTERNAL_CHROME_WEB_PAGE))
+            {
+                m_lstCwbInternal.Find(x => x.Name.ToString().Equals(item.Name))?.Load("about:blank");
+                dicFrm.Remove(item.Name);
+                this.TabContainer.MenuShowPan.Items.Remove(item);
+                return true;
+            }
+            return false;
+        }
         private void DoSendMsg(object sendPtrStr)
         {
             try
@@ -748,17 +767,8 @@ namespace SellaTro
                     if (item.Name == pageCode)
                     {
                         dicFrmState.Remove(item.Name);
-                        // BI and internal page tabs are closed as TabItemCloseClickFunc closes them.
-                        if (item.Tag != null && item.Tag.ToString() == "BI")
+                        if (CloseBIOrInternalTab(item))
                         {
-                            BIWebDispose(item);
-                            continue;
-                        }
-                        if (item.Tag != null && item.Tag.ToString().Contains(SysCom.INTERNAL_CHROME_WEB_PAGE))
-                        {
-                            m_lstCwbInternal.Find(x => x.Name.ToString().Equals(item.Name))?.Load("about:blank");
-                            dicFrm.Remove(item.Name);
-                            this.TabContainer.MenuShowPan.Items.Remove(item);
                             continue;
                         }
                         if (item.Tag != null && item.Tag.ToString() != "")
@@ -829,17 +839,8 @@ namespace SellaTro
                     if (item.Name == pageCode)
                     {
                         dicFrmState.Remove(item.Name);
-                        // BI and internal page tabs are closed as TabItemCloseClickFunc closes them.
-                        if (item.Tag != null && item.Tag.ToString() == "BI")
+                        if (CloseBIOrInternalTab(item))
                         {
-                            BIWebDispose(item);
-                            continue;
-                        }
-                        if (item.Tag != null && item.Tag.ToString().Contains(SysCom.INTERNAL_CHROME_WEB_PAGE))
-                        {
-                            m_lstCwbInternal.Find(x => x.Name.ToString().Equals(item.Name))?.Load("about:blank");
-                            dicFrm.Remove(item.Name);
-                            this.TabContainer.MenuShowPan.Items.Remove(item);
                             continue;
                         }
                         if (item.Tag != null && item.Tag.ToString() != "")
