@@ -318,10 +318,8 @@ namespace SellaTro
 
         private void SetHelpContainerWidth()
         {
-            // OpenSubKey returns null when the key is missing, and the value is then treated as
-            // missing.
-            Microsoft.Win32.RegistryKey appKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application");
-            object objgetLanguage = appKey == null ? null : appKey.GetValue("Language");
+            // A missing key reads as a missing value.
+            object objgetLanguage = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Language");
             // The language name maps to a code page: Simplified Chinese → 936, English → 437, any
             // other value → 950, and a missing value → 0.
             int languageCode = objgetLanguage == null ? 0 : (objgetLanguage.ToString() == "Simplified Chinese" ? 936 : (objgetLanguage.ToString() == "English" ? 437 : 950));

@@ -107,8 +107,7 @@ namespace SellaTro
 			isUseIE = fp_isUserIE;
 			sessionId = sId;
 			// A missing "Theam" value or a missing registry key falls back to "Default".
-			Microsoft.Win32.RegistryKey appKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application");
-			object objLocalTheam = appKey == null ? null : appKey.GetValue("Theam");
+			object objLocalTheam = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\BELBERIA\SellaTro\Application")?.GetValue("Theam");
 			string localTheam = objLocalTheam == null ? "Default" : objLocalTheam.ToString();
 			// The URL is built off the UI thread. The values travel in obj in this order: engine
 			// flag, session id, theme.

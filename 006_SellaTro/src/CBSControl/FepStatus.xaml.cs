@@ -27,8 +27,7 @@ namespace SellaTro.CBSControl
 
             // A missing key or a missing Language value both reach the null branch and fall back
             // to the default.
-            Microsoft.Win32.RegistryKey appKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application");
-            object obj = appKey == null ? null : appKey.GetValue("Language");
+            object obj = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application")?.GetValue("Language");
             int code;
             // Maps the stored language name to a code page: 950 for an absent or unrecognised
             // value, 936 for Simplified Chinese, 437 for English.
