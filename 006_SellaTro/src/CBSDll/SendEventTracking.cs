@@ -244,19 +244,19 @@ namespace SellaTro.CBSDll
                         // Both dates use yyyy-MM-dd HH:mm:ss; CHNCOD is always "CS".
                         sendStrB.Append("{");
                         sendStrB.Append("\"ENDTIM\":\"" + ei.ENDTIM.ToString("yyyy-MM-dd HH:mm:ss") + "\",");
-                        sendStrB.Append("\"ESPTIM\":\"" + JsonEscape(ei.ESPTIM) + "\",");
-                        sendStrB.Append("\"EVTCOD\":\"" + JsonEscape(ei.EVTCOD) + "\",");
-                        sendStrB.Append("\"KEYVA1\":\"" + JsonEscape(ei.KEYVA1) + "\",");
-                        sendStrB.Append("\"KEYVA2\":\"" + JsonEscape(ei.KEYVA2) + "\",");
-                        sendStrB.Append("\"OBJCOD\":\"" + JsonEscape(ei.OBJCOD) + "\",");
-                        sendStrB.Append("\"OBJTYP\":\"" + JsonEscape(ei.OBJTYP) + "\",");
-                        sendStrB.Append("\"OTHINF\":\"" + JsonEscape(ei.OTHINF) + "\",");
-                        sendStrB.Append("\"PREOBJ\":\"" + JsonEscape(ei.PREOBJ) + "\",");
+                        sendStrB.Append("\"ESPTIM\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.ESPTIM) + "\",");
+                        sendStrB.Append("\"EVTCOD\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.EVTCOD) + "\",");
+                        sendStrB.Append("\"KEYVA1\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.KEYVA1) + "\",");
+                        sendStrB.Append("\"KEYVA2\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.KEYVA2) + "\",");
+                        sendStrB.Append("\"OBJCOD\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.OBJCOD) + "\",");
+                        sendStrB.Append("\"OBJTYP\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.OBJTYP) + "\",");
+                        sendStrB.Append("\"OTHINF\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.OTHINF) + "\",");
+                        sendStrB.Append("\"PREOBJ\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.PREOBJ) + "\",");
                         sendStrB.Append("\"STATIM\":\"" + ei.STATIM.ToString("yyyy-MM-dd HH:mm:ss") + "\",");
                         sendStrB.Append("\"CHNCOD\":\"CS\",");
-                        sendStrB.Append("\"PRJCOD\":\"" + JsonEscape(ei.PRJCOD) + "\",");
-                        sendStrB.Append("\"USRNBR\":\"" + JsonEscape(ei.USRNBR) + "\",");
-                        sendStrB.Append("\"USRSES\":\"" + JsonEscape(ei.USRSES) + "\"\r\n");
+                        sendStrB.Append("\"PRJCOD\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.PRJCOD) + "\",");
+                        sendStrB.Append("\"USRNBR\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.USRNBR) + "\",");
+                        sendStrB.Append("\"USRSES\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(ei.USRSES) + "\"\r\n");
                         sendStrB.Append("}");
                     }
                 }
@@ -329,34 +329,6 @@ namespace SellaTro.CBSDll
 
         private static void sendTo()
         {
-        }
-
-        private static string JsonEscape(object value)
-        {
-            string s = Convert.ToString(value);
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    default:
-                        if (c < 0x20)
-                        {
-                            sb.Append("\\u" + ((int)c).ToString("x4"));
-                        }
-                        else
-                        {
-                            sb.Append(c);
-                        }
-                        break;
-                }
-            }
-            return sb.ToString();
         }
 
         /// <summary>  
