@@ -79,13 +79,9 @@ namespace SellaTro
         private void Cwb_AddressChanged(object sender, AddressChangedEventArgs e)
         {
             LogHelper.WriteInfoLog("Cwb_AddressChanged Start");
-            if (e.Address != null && e.Address.IndexOf(@"client.close") > -1)
+            if (e.Address != null)
             {
-                this.Dispatcher.BeginInvoke(new Action(() =>
-                {
-                    FreeBrowser();
-                    Close();
-                }));
+                cwb_BrowserUrlChange(sender, new Sashulin.UrlChangeEventArgs(e.Address));
             }
         }
 

@@ -304,10 +304,9 @@ namespace SellaTro
 		private void Cwb_AddressChanged(object sender, AddressChangedEventArgs e)
 		{
             LogHelper.WriteInfoLog("Cwb_AddressChanged Start");
-			if (e.Address != null && e.Address.IndexOf("client.close") > -1)
+			if (e.Address != null)
 			{
-				// Window_Closing frees the browser.
-				this.Dispatcher.BeginInvoke(new Action(() => this.Close()));
+				cwb_BrowserUrlChange(sender, new UrlChangeEventArgs(e.Address));
 			}
 		}
 

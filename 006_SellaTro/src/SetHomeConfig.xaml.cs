@@ -170,16 +170,9 @@ namespace SellaTro
 		private void Cwb_AddressChanged(object sender, AddressChangedEventArgs e)
 		{
             LogHelper.WriteInfoLog("Cwb_AddressChanged Start");
-			if (e.Address != null && e.Address.IndexOf("client.close") > -1)
+			if (e.Address != null)
 			{
-				this.Dispatcher.BeginInvoke(new Action(() =>
-				{
-					if(ReloadHomePageEvent!=null)
-					{
-						ReloadHomePageEvent();
-					}
-					this.Close();
-				}));
+				cwb_BrowserUrlChange(sender, new UrlChangeEventArgs(e.Address));
 			}
 		}
 		//导航
