@@ -170,7 +170,7 @@ namespace SellaTro
             {
               this.downloadState = 1;
               this.btnDown.BtnText = LanguageStr.getLocalTrans("WSLG065");
-              if (PresentationSource.FromVisual((Visual) this) == null)
+              if (PresentationSource.FromVisual(this) == null)
                 return;
               new InstallWarn(this.strCource)
               {

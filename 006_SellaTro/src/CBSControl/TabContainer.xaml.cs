@@ -121,7 +121,7 @@ namespace SellaTro.CBSControl
         {
             try
             {
-                Border tabRight = (Border)this.Dispatcher.Invoke(new Func<Border>(() => this.MenuShowPan.Template.FindName("tabRightBorder", this.MenuShowPan) as Border));
+                Border tabRight = this.Dispatcher.Invoke(() => this.MenuShowPan.Template.FindName("tabRightBorder", this.MenuShowPan) as Border);
 
                 if (this.MenuShowPan == null || tabRight == null)
                 {

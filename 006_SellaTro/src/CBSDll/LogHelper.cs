@@ -305,8 +305,8 @@ namespace SellaTro.CBSDll
             string tLogLevel = "";
             try
             {
-                // The key is opened read-only. If the open fails,
-                // the catch returns "", which turns every levelled log off.
+                // The key is opened read-only. A missing key or value, or a failed open (through
+                // the catch), gives "", which turns every levelled log off.
                 Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\BELBERIA\\SellaTro\\Application", false);
                 object tLogLevelObj = regKey?.GetValue("LogLev");
                 if (tLogLevelObj != null)
