@@ -196,7 +196,7 @@ namespace Program.Tests
             AppDomain domain;
             LanguageStrProbe probe = ProbeInstall(
                 "<Root>"
-                + "<CHS><ArrayOfContent><Content><Name>WSLG001</Name><ContentText>Denglu</ContentText></Content></ArrayOfContent></CHS>"
+                + "<CHS><ArrayOfContent><Content><Name>WSLG001</Name><ContentText>登录</ContentText></Content></ArrayOfContent></CHS>"
                 + "<ENG><ArrayOfContent><Content><Name>WSLG001</Name><ContentText>Log in</ContentText></Content>"
                 + "<Content><Name>WSLG002</Name><ContentText>User</ContentText></Content></ArrayOfContent></ENG>"
                 + "</Root>", out domain);
@@ -209,7 +209,7 @@ namespace Program.Tests
 
                 // switching language replaces the texts it has and keeps the others
                 probe.Load(936);
-                Assert.Equal("Denglu", probe.Text("WSLG001"));
+                Assert.Equal("登录", probe.Text("WSLG001"));
                 Assert.Equal("User", probe.Text("WSLG002"));
                 Assert.NotEqual(SysCom.LANG_CODE_EN, probe.LanguageCode());
             }
@@ -643,6 +643,29 @@ namespace Program.Tests
             }
         }
 
+        static void ReLogin(object[] parameters) { }
+
+        // A task that throws, a message whose first parameter is null and a ReLogin waiting in the
+        // queue must neither stop the work thread nor drop the messages after them.
+        [Fact]
+        public void FailingTasksAndAWaitingReLoginLoseNoLaterMessage()
+        {
+            using (System.Threading.ManualResetEvent release = new System.Threading.ManualResetEvent(false))
+            using (System.Threading.CountdownEvent ran = new System.Threading.CountdownEvent(3))
+            {
+                WorkThread.SendWorkMessage(new InvokeWrok(o => { throw new InvalidOperationException(); }), null);
+                WorkThread.SendLowWorkMessage(new InvokeWrok(o => { throw new InvalidOperationException(); }), null);
+                WorkThread.SendWorkMessage(new InvokeWrok(o => ran.Signal()), new object[] { null });
+                WorkThread.SendWorkMessage(new InvokeWrok(o => release.WaitOne(5000)), null);
+                System.Threading.Thread.Sleep(300);
+                WorkThread.SendWorkMessage(new InvokeWrok(ReLogin), null);
+                WorkThread.SendWorkMessage(new InvokeWrok(o => ran.Signal()), null);
+                WorkThread.SendLowWorkMessage(new InvokeWrok(o => ran.Signal()), null);
+                release.Set();
+                Assert.True(ran.Wait(5000));
+            }
+        }
+
         // The C9 path of the bank status refresh: the direct-status answer is parsed and turned
         // into the list the status bar shows. Both steps are private; the refresh itself needs
         // the native library and the bank's server.
@@ -715,6 +738,26 @@ namespace Program.Tests
             again.CreateControl();
             Assert.Equal("http://localhost/other", again.Address);
             again.Dispose();
+        }
+
+        class CertificateDecision : CefSharp.IRequestCallback
+        {
+            public readonly System.Threading.ManualResetEventSlim Made = new System.Threading.ManualResetEventSlim();
+            public bool Allowed;
+            public bool IsDisposed { get; private set; }
+            public void Continue(bool allow) { Allowed = allow; Made.Set(); }
+            public void Dispose() { IsDisposed = true; }
+        }
+
+        // The getcid page's name in the address of another host does not pass a bad certificate.
+        [Fact]
+        public void ABadCertificateOfAnotherHostIsRefusedForTheGetcidPage()
+        {
+            var decision = new CertificateDecision();
+            MethodInfo onError = typeof(SellaTro.Chrome.ChromeRequestHandler).GetMethod("OnCertificateError", BindingFlags.NonPublic | BindingFlags.Instance);
+            onError.Invoke(new SellaTro.Chrome.ChromeRequestHandler(), new object[] { null, null, default(CefSharp.CefErrorCode), "https://other.example/x?common!getcid.do", null, decision });
+            Assert.True(decision.Made.Wait(5000));
+            Assert.False(decision.Allowed);
         }
     }
 }

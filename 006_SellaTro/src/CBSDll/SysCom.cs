@@ -377,13 +377,13 @@ namespace SellaTro.CBSDll
         }
 
         /// <summary>
-        /// 文字按GBK编码后再用系统默认代码页读出(同安装程序)
+        /// 文字原样返回(XML已按Unicode读出, 与系统代码页无关; 同安装程序), null为空串
         /// </summary>
         public static string changeEncode(string fpStr_str)
         {
             if (!string.IsNullOrEmpty(fpStr_str))
             {
-                return Encoding.Default.GetString(Encoding.GetEncoding("GBK").GetBytes(fpStr_str));
+                return fpStr_str;
             }
             return string.Empty;
         }

@@ -134,12 +134,11 @@ namespace SellaTro.CBSDll
                 {
                     InitWorkThread();
                 }
-                // While a ReLogin message is waiting, every new message of any kind is dropped,
-                // not only another ReLogin, and only the log records it.
+                // Only a ReLogin is dropped while another one is still waiting.
                 lock (WorkMessageQue)
                 {
                     //如果是ReLogin则不添加重复任务
-                    if (WorkMessageQue.ToList().Find(x => x.Invoke.Method.Name.Equals("ReLogin")) != null)
+                    if (fp_wm.Method.Name.Equals("ReLogin") && WorkMessageQue.ToList().Find(x => x.Invoke.Method.Name.Equals("ReLogin")) != null)
                     {
                         LogHelper.WriteTestLog("ReLogin task already exists.");
                     }
@@ -354,7 +353,14 @@ namespace SellaTro.CBSDll
                         // work waits at most one low-queue call.
                         if (!IsRepeatWork(t_lowMessages, wm))
                         {
-                            wm.Invoke(wm.Parameters);
+                            try
+                            {
+                                wm.Invoke(wm.Parameters);
+                            }
+                            catch (Exception ex)
+                            {
+                                LogHelper.WriteExceptionLog(ex, "WorkThreadMainFun Error");
+                            }
                             //处理掉窗体工作队列中的一个后再处理工作消息队列
                             WorkMessage[] t_workMessages = getWorkMessages();
 
@@ -376,8 +382,8 @@ namespace SellaTro.CBSDll
             }
             catch (Exception ex)
             {
-                // Any exception thrown by a task ends the loop, and the thread with it; later
-                // messages are queued but never run.
+                // A task's own exception is caught where it is called; only the abort in ExitApp
+                // ends the loop, and the thread with it.
                 LogHelper.WriteExceptionLog(ex, "WorkThreadMainFun Error");
             }
         }
@@ -417,9 +423,8 @@ namespace SellaTro.CBSDll
                 && !callMethod.Method.Name.Equals("LoginMainFrm") && !callMethod.Method.Name.Equals("getMenus"))
             {
                 DateTime t_dt;
-                // A null first parameter makes ToString throw; the exception escapes to the worker
-                // loop.
-                if (DateTime.TryParse(methodPara[0].ToString(), out t_dt))
+                // A null first parameter is no date, so the message runs.
+                if (DateTime.TryParse(methodPara[0]?.ToString(), out t_dt))
                 {
                     if (DateTime.Now > t_dt)
                     {
@@ -430,7 +435,16 @@ namespace SellaTro.CBSDll
             }
 
             if (!bInvokeErr)
-                callMethod(methodPara);
+            {
+                try
+                {
+                    callMethod(methodPara);
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.WriteExceptionLog(ex, "callMethod Error");
+                }
+            }
         }
 
         #endregion

@@ -22,8 +22,9 @@ namespace SellaTro.Chrome
 
 
         /// <summary>
-        /// Certificate errors are accepted only for URLs containing "common!getcid.do"; every other
-        /// request with a bad certificate is cancelled.
+        /// Certificate errors are accepted only for the getcid page ("common!getcid.do") on the host
+        /// of the session address the core library gives; every other request with a bad
+        /// certificate is cancelled.
         /// </summary>
         protected override bool OnCertificateError(IWebBrowser chromiumWebBrowser, IBrowser browser, CefErrorCode errorCode, string requestUrl, ISslInfo sslInfo, IRequestCallback callback)
         {
@@ -37,9 +38,7 @@ namespace SellaTro.Chrome
                 {
                     using (callback)
                     {
-                        // This is a substring match, so any URL carrying this text is allowed,
-                        // whatever its host.
-                        if (requestUrl.Contains("common!getcid.do"))
+                        if (requestUrl.Contains("common!getcid.do") && CBSDll.SysCom.checkDomain(requestUrl, CBSDll.FMBaseDllBLL.GetCidUrl()))
                         {
                             callback.Continue(true);
 
