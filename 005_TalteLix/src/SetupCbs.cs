@@ -1033,7 +1033,7 @@ namespace TalteLix
 
                             CreateUrl(changeEncode(item.Attributes["Name"].Value),
 
-                                destoptPath, item.InnerText.Replace("_$InstallingPath\\", InstallPath));
+                                destoptPath, item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)));
 
                         }
 
@@ -1063,7 +1063,7 @@ namespace TalteLix
 
                             CreateLnk(changeEncode(item.Attributes["Name"].Value),
 
-                               destoptPath, item.InnerText.Replace("_$InstallingPath\\", InstallPath), changeEncode(item.Attributes["Desc"].Value), iconpath);
+                               destoptPath, item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)), changeEncode(item.Attributes["Desc"].Value), iconpath);
 
                         }
 
@@ -1106,7 +1106,7 @@ namespace TalteLix
 
                         CreateUrl(changeEncode(item.Attributes["Name"].Value), lnkPath,
 
-                            item.InnerText.Replace("_$InstallingPath\\", InstallPath));
+                            item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)));
 
                     }
 
@@ -1116,7 +1116,7 @@ namespace TalteLix
 
                         CreateLnk(changeEncode(item.Attributes["Name"].Value),
 
-                                lnkPath, item.InnerText.Replace("_$InstallingPath\\", InstallPath), changeEncode(item.Attributes["Desc"].Value), "");
+                                lnkPath, item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)), changeEncode(item.Attributes["Desc"].Value), "");
 
                     }
 
@@ -1144,7 +1144,7 @@ namespace TalteLix
 
                         CreateLnk(changeEncode(item.Attributes["Name"].Value),
 
-                               lnkPath, item.InnerText.Replace("_$InstallingPath\\", InstallPath), changeEncode(item.Attributes["Desc"].Value), iconpath);
+                               lnkPath, item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)), changeEncode(item.Attributes["Desc"].Value), iconpath);
 
                     }
 
@@ -1814,11 +1814,10 @@ namespace TalteLix
 
             {
 
-                // Re-encodes the text as GBK bytes and reads those bytes back with the system
-                // default code page. Text only comes through unchanged when the default code page
-                // can decode GBK bytes. Null and empty input both return an empty string, so a
-                // missing XML value becomes an empty registry value instead of an error.
-                return Encoding.Default.GetString(Encoding.GetEncoding("GBK").GetBytes(fpStr_str));
+                // The XML is already read as Unicode text, so it is kept as it is on every system
+                // code page. Null and empty input both return an empty string, so a missing XML
+                // value becomes an empty registry value instead of an error.
+                return fpStr_str;
 
             }
 

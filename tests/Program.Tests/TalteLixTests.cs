@@ -153,6 +153,13 @@ namespace Program.Tests
                 Assert.Equal("CBS7 Client", entry.GetValue("DeskLink"));
                 Assert.Equal("Example Finance CBS7 Client", entry.GetValue("ProgFolder"));
             }
+            // Chinese names come through on a system whose code page is not GBK (here UTF-8).
+            SetupCbs.ChangeLanguage("CHSBIG5");
+            Assert.True(SetupCbs.WriteUninstallReg());
+            using (RegistryKey entry = Registry.LocalMachine.OpenSubKey(UninstallKey))
+            {
+                Assert.Equal("示例金融CBS7用戶端", entry.GetValue("DisplayName"));
+            }
         }
 
         [Fact]
@@ -180,6 +187,12 @@ namespace Program.Tests
                 Assert.Contains("Description=Example Finance CBS7 Client", desk);
                 string programs = root + "/progs\\Example Finance CBS7 Client\\";
                 Assert.Contains(@"TargetPath=C:\Apps\SellaTro\Bin\SellaTro.exe", File.ReadAllLines(programs + "CBS7 Client.lnk"));
+                Assert.Contains(@"TargetPath=C:\Apps\SellaTro\Uninstall.exe", File.ReadAllLines(programs + "Uninstall CBS7 Client.lnk"));
+
+                // An install path chosen without a closing backslash still gives one separator.
+                SetupCbs.InstallPath = @"C:\Apps\SellaTro";
+                SetupCbs.CreateShortcut(true);
+                Assert.Contains(@"TargetPath=C:\Apps\SellaTro\Bin\SellaTro.exe", File.ReadAllLines(root + "/desk\\CBS7 Client.lnk"));
                 Assert.Contains(@"TargetPath=C:\Apps\SellaTro\Uninstall.exe", File.ReadAllLines(programs + "Uninstall CBS7 Client.lnk"));
             }
             finally

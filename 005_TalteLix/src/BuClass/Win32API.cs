@@ -23,7 +23,7 @@ namespace TalteLix.BuClass
         public static extern bool FreeLibrary(IntPtr lib);
 
         [DllImport("kernel32.dll", CharSet = CharSet.Ansi)]
-        public static extern bool GetSystemDirectory(string path, UInt32 size);
+        public static extern bool GetSystemDirectory(System.Text.StringBuilder path, UInt32 size);
 
         /// <summary>
         /// GetLastError is declared directly. The runtime can overwrite the error code between
