@@ -827,9 +827,9 @@ namespace SellaTro.CBSDll
                         homeCwb = WebBrowserFactory.CreateChromiumWebBrowser_Home(strUrl);
                         homeCwb.Dock = DockStyle.Fill;
 
-                        // Registered at creation, before any page loads, and guarded against a
-                        // second registration. This path does not check the URL rules.
-                        if (!homeCwb.JavascriptObjectRepository.HasBoundObjects)
+                        // Registered at creation, before any page loads, only for a home address
+                        // the URL rules allow, and guarded against a second registration.
+                        if (SysCom.CheckUrlVailed(FMBaseDllBLL.GetSignSite(), strUrl) && !homeCwb.JavascriptObjectRepository.HasBoundObjects)
                         {
                             PrintChromiumState(homeCwb);
                             if (comBasic.ClientMainFrm != null && comBasic.ClientMainFrm.Tag != null)
