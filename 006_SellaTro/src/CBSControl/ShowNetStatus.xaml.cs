@@ -395,7 +395,7 @@ namespace SellaTro.CBSControl
                 }
             }
 
-            string contentStr = paramNew.ToString();
+            string contentStr = "{" + string.Join(",", paramNew.Select(item => System.Web.HttpUtility.JavaScriptStringEncode(item.Key, true) + ":" + System.Web.HttpUtility.JavaScriptStringEncode(item.Value, true))) + "}";
             byte[] postBytes = Encoding.UTF8.GetBytes(contentStr);
 
             // 创建输出流,将报文写入
@@ -543,9 +543,11 @@ namespace SellaTro.CBSControl
                     myRequest.Proxy = proxy;
                 }
 
-                // The 3 s timeout is set before the request starts, so it applies to this check.
+                // The 3 s timeout is set before the request starts. An asynchronous request does
+                // not apply it by itself, so the wait registered below aborts the request when it
+                // runs out, and the callback then reports the network as down.
                 myRequest.Timeout = 3000;
-                myRequest.BeginGetResponse(ar =>
+                IAsyncResult result = myRequest.BeginGetResponse(ar =>
                     {
                         // This callback runs on a thread-pool thread. UI updates therefore go
                         // through Dispatcher.Invoke.
@@ -606,6 +608,7 @@ namespace SellaTro.CBSControl
                         }
                     },
                     null);
+                ThreadPool.RegisterWaitForSingleObject(result.AsyncWaitHandle, (state, timedOut) => { if (timedOut) myRequest.Abort(); }, null, myRequest.Timeout, true);
             }
             catch (Exception ex)
             {
@@ -827,6 +830,12 @@ namespace SellaTro.CBSControl
                                     LogHelper.WriteExceptionLog(ex.Message + " StackTrace:" + ex.StackTrace);
                                 }
                             }
+                            else
+                            {
+                                // The gif made for an earlier slow check is shown again.
+                                this.dplNetStatusGif.Visibility = Visibility.Visible;
+                                this.dplNetStatus.Visibility = Visibility.Collapsed;
+                            }
                         }
 
                         this.sudu.Content = this.strTitleNetBad;
@@ -854,9 +863,9 @@ namespace SellaTro.CBSControl
 
                 if (speed <= 0)
                 {
-                    // In normal mode one recorded sample is enough. In the popup's 1 s mode, three
-                    // samples are required before the window can be raised.
-                    if (this.listOfNet.Count >= (this.testSpeed > 1 ? 1 : 3))
+                    // In normal mode no samples are recorded, so none is needed. In the popup's 1 s
+                    // mode, three samples are required before the window can be raised.
+                    if (this.listOfNet.Count >= (this.testSpeed > 1 ? 0 : 3))
                     {
                         // The failure threshold is NoNetspeedTime in normal mode and 30
                         // consecutive failures in 1 s mode. At most three windows are raised per

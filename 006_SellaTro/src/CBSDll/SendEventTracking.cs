@@ -136,8 +136,9 @@ namespace SellaTro.CBSDll
                 }
                 // The response is never read; the callback only aborts the request. A failed
                 // delivery shows up only as an exception from GetRequestStream or Write, which the
-                // catch below logs.
-                req.BeginGetResponse((IAsyncResult ar) =>
+                // catch below logs. An asynchronous request does not apply Timeout by itself, so
+                // the wait registered below aborts a request the server never answers.
+                IAsyncResult result = req.BeginGetResponse((IAsyncResult ar) =>
                 {
                     try
                     {
@@ -149,6 +150,7 @@ namespace SellaTro.CBSDll
                         LogHelper.WriteDEBUGLog("sendToHttp-BeginGetResponse" + Ex.Message + "\r\n" + Ex.StackTrace);
                     }
                 }, null);
+                ThreadPool.RegisterWaitForSingleObject(result.AsyncWaitHandle, (state, timedOut) => { if (timedOut) req.Abort(); }, null, req.Timeout, true);
             }
             catch (Exception ex)
             {
