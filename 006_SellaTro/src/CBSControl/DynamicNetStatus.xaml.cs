@@ -483,6 +483,9 @@ namespace SellaTro.CBSControl
         {
             try
             {
+                // The largest chart (bg_network_chart_2200) ends at 2200 KB/s, so a faster speed
+                // is drawn and kept at its top.
+                netSpeed = Math.Min(netSpeed, 2200);
                 // The history strip is updated on every tick, whichever curve the main chart
                 // shows.
                 HisdrawBezier(netSpeed, testSpeed);
