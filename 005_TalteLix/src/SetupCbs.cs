@@ -1798,7 +1798,7 @@ namespace TalteLix
 
         /// <summary>
 
-        /// 修改了编码格式
+        /// 文字原样返回(XML已按Unicode读出, 与系统代码页无关)
 
         /// </summary>
 
