@@ -1013,6 +1013,8 @@ namespace TalteLix
 
                 lnkPath = WithTrailingBackslash(lnkPath);
 
+                string installPath = WithTrailingBackslash(InstallPath);
+
 
 
                 if (fpBl_isCreateDestopLnk)
@@ -1033,7 +1035,7 @@ namespace TalteLix
 
                             CreateUrl(changeEncode(item.Attributes["Name"].Value),
 
-                                destoptPath, item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)));
+                                destoptPath, item.InnerText.Replace("_$InstallingPath\\", installPath));
 
                         }
 
@@ -1063,7 +1065,7 @@ namespace TalteLix
 
                             CreateLnk(changeEncode(item.Attributes["Name"].Value),
 
-                               destoptPath, item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)), changeEncode(item.Attributes["Desc"].Value), iconpath);
+                               destoptPath, item.InnerText.Replace("_$InstallingPath\\", installPath), changeEncode(item.Attributes["Desc"].Value), iconpath);
 
                         }
 
@@ -1106,7 +1108,7 @@ namespace TalteLix
 
                         CreateUrl(changeEncode(item.Attributes["Name"].Value), lnkPath,
 
-                            item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)));
+                            item.InnerText.Replace("_$InstallingPath\\", installPath));
 
                     }
 
@@ -1116,7 +1118,7 @@ namespace TalteLix
 
                         CreateLnk(changeEncode(item.Attributes["Name"].Value),
 
-                                lnkPath, item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)), changeEncode(item.Attributes["Desc"].Value), "");
+                                lnkPath, item.InnerText.Replace("_$InstallingPath\\", installPath), changeEncode(item.Attributes["Desc"].Value), "");
 
                     }
 
@@ -1144,7 +1146,7 @@ namespace TalteLix
 
                         CreateLnk(changeEncode(item.Attributes["Name"].Value),
 
-                               lnkPath, item.InnerText.Replace("_$InstallingPath\\", WithTrailingBackslash(InstallPath)), changeEncode(item.Attributes["Desc"].Value), iconpath);
+                               lnkPath, item.InnerText.Replace("_$InstallingPath\\", installPath), changeEncode(item.Attributes["Desc"].Value), iconpath);
 
                     }
 
@@ -1810,18 +1812,10 @@ namespace TalteLix
 
         {
 
-            if (!string.IsNullOrEmpty(fpStr_str))
-
-            {
-
-                // The XML is already read as Unicode text, so it is kept as it is on every system
-                // code page. Null and empty input both return an empty string, so a missing XML
-                // value becomes an empty registry value instead of an error.
-                return fpStr_str;
-
-            }
-
-            return string.Empty;
+            // The XML is already read as Unicode text, so it is kept as it is on every system code
+            // page. Null gives an empty string, so a missing XML value becomes an empty registry
+            // value instead of an error.
+            return fpStr_str ?? string.Empty;
 
         }
 

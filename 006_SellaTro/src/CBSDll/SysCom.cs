@@ -381,11 +381,7 @@ namespace SellaTro.CBSDll
         /// </summary>
         public static string changeEncode(string fpStr_str)
         {
-            if (!string.IsNullOrEmpty(fpStr_str))
-            {
-                return fpStr_str;
-            }
-            return string.Empty;
+            return fpStr_str ?? string.Empty;
         }
 
         public static byte[] base64StrToByteArr(string fp_base64)
